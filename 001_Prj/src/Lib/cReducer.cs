@@ -2,7 +2,6 @@ using System;
 using Sys.Enums;
 using Sys.GUI;
 using Sys.U;
-using Sys.IO;
 
 
 using Sys.Base;

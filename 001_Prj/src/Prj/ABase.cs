@@ -3,7 +3,6 @@ using Sys;
 using Sys.Enums;
 using Sys.Base;
 using Sys.GUI;
-using Sys.Items;
 using Sys.U;
 using A;
 using Excel = BRASATEC.Excel2000.Interop;

@@ -2,7 +2,6 @@ using System;
 using A;
 using Sys;
 using Sys.U;
-using Sys.Iterators;
 using Sys.GUI;
 using Sys.Enums;
 

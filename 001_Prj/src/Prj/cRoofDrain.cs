@@ -4,7 +4,6 @@ using System.Xml;
 using A;
 using Sys;
 using Sys.U;
-using Sys.Iterators;
 using Sys.Enums;
 using Sys.GUI;
 

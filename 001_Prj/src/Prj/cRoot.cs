@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Xml;
 using Lib;
-using Sys.XMLTag;
 using Sys;
 using A;
 using Sys.Base;

@@ -1,6 +1,5 @@
 using System.Collections;
 using Lib;
-using Sys.XMLTag;
 using Sys;
 using A;
 using Sys.Base;

@@ -4,7 +4,6 @@ using System.Collections;
 using System.Threading;
 using System.Drawing;
 
-using Excel2000;
 using BRASATEC.ExcelHelper;
 using Prj;
 using Sys;

@@ -1,4 +1,3 @@
-using Op;
 
 namespace A {
 	public abstract class AAttrNode  : ANodeCnfg{

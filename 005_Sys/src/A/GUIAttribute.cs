@@ -7,9 +7,7 @@ using System.Drawing;
 using System.ComponentModel;
 
 using Sys;
-using Sys.Reflection;
 using Sys.Base;
-using Sys.FileIO;
 using Sys.Except;
 
 using Sys.GUI;
@@ -376,7 +374,7 @@ namespace A {
 
         Color m_oControlBackColor = SystemColors.Window;
 
-        U.EUnit m_eUnit;
+        Sys.U.EUnit m_eUnit;
 
         string m_sLabBeg = ""; // label beginning
         string m_sLabEnd = ""; // label ending
@@ -647,8 +645,8 @@ namespace A {
                 if (m_sLabEnd != null)
                     zsName = zsName + m_sLabEnd;
                 // No unit suffix is added when the unit is eNone.
-                if (m_eUnit != U.EUnit.eNone) {
-                    zsName = zsName + "(" + U.gCulture.sUnitName(m_eUnit) + ")";
+                if (m_eUnit != Sys.U.EUnit.eNone) {
+                    zsName = zsName + "(" + Sys.U.gCulture.sUnitName(m_eUnit) + ")";
                 }
                 return zsName;
             }
@@ -709,7 +707,7 @@ namespace A {
         /// The object argument is not used; the ending is always the unit name in brackets.
         /// </summary>
         public string GetLabEnd(object o) {
-            string zsLabEnd = "(" + U.gCulture.sUnitName(m_eUnit) + ")";
+            string zsLabEnd = "(" + Sys.U.gCulture.sUnitName(m_eUnit) + ")";
             return zsLabEnd;
         }
 

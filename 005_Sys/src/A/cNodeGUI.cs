@@ -1,5 +1,4 @@
 using System;
-using Op;
 
 namespace A {
 	public class cNodeGUI : AAttrNode {

@@ -1,12 +1,10 @@
 using System;
 using System.Data;
 using System.Text;
-using Op;
 using Sys;
 using Sys.Base;
 using Sys.Enums;
 using Sys.SQL;
-using Sys.Types;
 
 namespace A {
 	public class cNodeTableDB : AAttrRoot {

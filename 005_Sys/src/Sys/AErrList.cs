@@ -4,7 +4,7 @@ namespace Sys {
 /// <summary>
 /// The log keeps its newest entries up to its own size limit, which always comes from iMAX_COUNT.
 /// </summary>
-public abstract class AErrList : IErrList, IErrorList, IEnumerable
+public abstract class AErrList : IErrorList, IEnumerable
 {
 	public const int iMAX_COUNT = 100;
 

@@ -1,7 +1,6 @@
 using Lib;
 using Sys.Enums;
 using Sys.GUI;
-using Sys.Iterators;
 using Sys.Base;
 using Prj;
 namespace Sys.U

@@ -4,9 +4,7 @@ using System.Xml;
 using A;
 using Sys;
 using Sys.Xml;
-using A.Report;
 using Sys.SQL;
-using Sys.Forms;
 using Sys.Enums;
 
 

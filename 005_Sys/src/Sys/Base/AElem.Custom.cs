@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using A;
 using Sys.Xml;
-using A.Report;
 using Sys.SQL;
 using System.Runtime;
 using Sys.Enums;

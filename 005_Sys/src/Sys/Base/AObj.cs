@@ -4,7 +4,6 @@ using System.Data;
 using System.Xml;
 using A;
 using Sys.Xml;
-using A.Report;
 using Sys.SQL;
 using System.Runtime;
 using Sys.Enums;

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Sys.Enums;
-using Sys.Logger;
-using Sys.Objects;
-using Sys.Validation;
 using SWin = System.Windows.Forms;
 
 namespace Sys.Base
