@@ -180,7 +180,7 @@ namespace BRASATEC.ExcelHelper
     /// </summary>
     public cWorkSheet FindOrCreateNew(string name)
     {
-      cWorkSheet ws = xGetWorkSheetByName(name, EErrRule.ReturnNull);
+      cWorkSheet ws = xGetWorkSheetByName(name, EErrRule.eIgnore);
       if (ws != null)
         return ws;
 
@@ -213,7 +213,7 @@ namespace BRASATEC.ExcelHelper
     }
     public cWorkSheet GetByName(string name)
     {
-      return xGetWorkSheetByName(name, EErrRule.RaiseException);
+      return xGetWorkSheetByName(name, EErrRule.eRaiseError);
     }
     public cWorkSheet FindByName(string name, EErrRule errRule)
     {
@@ -221,7 +221,7 @@ namespace BRASATEC.ExcelHelper
     }
     public cWorkSheet FindByName(string name)
     {
-      return xGetWorkSheetByName(name, EErrRule.ReturnNull);
+      return xGetWorkSheetByName(name, EErrRule.eIgnore);
     }
   }
 }
