@@ -1814,13 +1814,13 @@ namespace GUI.Forms
 				oPipe = (Prj.cPipe)m_oBaseObj;
 				switch (oPipe.eOrientation)
 				{
-					case Sys.Enums.EOrientation.Y:
+					case Sys.Enums.EOrientation.eVertical:
 						A.GUIAttribute.PopulateControlRowDeep(panProperties, m_oBaseObj, typeof(Prj.IPipe_Vertical_GUI));
 						break;
-					case Sys.Enums.EOrientation.X:
+					case Sys.Enums.EOrientation.eHorizontal:
 						A.GUIAttribute.PopulateControlRowDeep(panProperties, m_oBaseObj, typeof(Prj.IPipe_Horizontal_GUI));
 						break;
-					case Sys.Enums.EOrientation.XY:
+					case Sys.Enums.EOrientation.eSlope:
 						A.GUIAttribute.PopulateControlRowDeep(panProperties, m_oBaseObj, typeof(Prj.IPipe_Slope_GUI));
 						break;
 					default:
@@ -1846,7 +1846,7 @@ namespace GUI.Forms
 			{
 				if (oCurProject != null)
 				{
-					oCurProject.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+					oCurProject.CheckAll(Sys.Enums.EErrRule.eAddError);
 				}
 				m_oTrvProjects.Refresh_Tree();
 			}
@@ -1855,7 +1855,7 @@ namespace GUI.Forms
 				if (x_oBaseObj is Prj.ABase)
 				{
 					Prj.ABase oPrjABase = (Prj.ABase)x_oBaseObj;
-					oPrjABase.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+					oPrjABase.CheckAll(Sys.Enums.EErrRule.eAddError);
 				}
 				m_oTrvLibrary.Refresh_Tree();
 			}
@@ -1974,13 +1974,13 @@ namespace GUI.Forms
 			{
 				if (oCurProject != null)
 				{
-                    oCurProject.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+                    oCurProject.CheckAll(Sys.Enums.EErrRule.eAddError);
 				}
 				else
 				{
 					foreach (Prj.cProject oPrj in Prj.cProject.oAllProjects)
 					{
-                        oPrj.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+                        oPrj.CheckAll(Sys.Enums.EErrRule.eAddError);
 					}
 				}
 				m_oTrvLibrary.DrawAll();
@@ -2136,7 +2136,7 @@ namespace GUI.Forms
 
                 Exception oEx;
                 oDb.TestConnection(oDb.sConnectString, out oEx);
-                Lib.cLibrary.LoadFromDB(oDb, Sys.Enums.EErrRule.OnlyGUI);
+                Lib.cLibrary.LoadFromDB(oDb, Sys.Enums.EErrRule.eAddError);
 
             }
             catch (Exception oEx)
@@ -2181,7 +2181,7 @@ namespace GUI.Forms
 
 			if (oCurProject != null)
 			{
-				oCurProject.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+				oCurProject.CheckAll(Sys.Enums.EErrRule.eAddError);
 				xxRefreshProjectLabel();
 			}
 			if (o is Sys.Base.AChild)
@@ -2265,7 +2265,7 @@ namespace GUI.Forms
 					return;
 				}
 			}
-			if (attr.eControl == A.EControl.Button_Image)
+			if (attr.eControl == A.EControl.eCmd)
 			{
 				if (attr.sName == "K")
 				{
@@ -2880,7 +2880,7 @@ namespace GUI.Forms
                 {
                     if (this.oCurProject != null)
                     {
-                        this.oCurProject.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+                        this.oCurProject.CheckAll(Sys.Enums.EErrRule.eAddError);
                         xRebuildAll();
                     }
                     return;
@@ -3343,7 +3343,7 @@ namespace GUI.Forms
             try
             {
                 Sys.GUI.gGUI.DoBeg();
-                Sys.U.gCulture.eCulture = Sys.U.ECulture.English_SAE;
+                Sys.U.gCulture.eCulture = Sys.U.ECulture.eEnglish;
                 this.xRebuildAll();
             }
             catch (Exception oEx)
@@ -3361,7 +3361,7 @@ namespace GUI.Forms
             try
             {
                 Sys.GUI.gGUI.DoBeg();
-                Sys.U.gCulture.eCulture = Sys.U.ECulture.Metric;
+                Sys.U.gCulture.eCulture = Sys.U.ECulture.eMetric;
                 this.xRebuildAll();
             }
             catch (Exception oEx)
@@ -3452,15 +3452,15 @@ namespace GUI.Forms
 		{
 			switch (zEProgressStatus)
 			{
-				case Sys.U.EProgressStatus.ManyItemBegin :
+				case Sys.U.EProgressStatus.eStart :
 					labPropertyStatus.Text = "Saving Zip Code is Started...";
 					labPropertyStatus.Refresh();
 					break ; 
-				case Sys.U.EProgressStatus.ItemDone :
+				case Sys.U.EProgressStatus.eInProgress :
 					labPropertyStatus.Text = ziCount.ToString() + " Zip Code have been saved";
 					labPropertyStatus.Refresh();
 					break ;
-				case Sys.U.EProgressStatus.ManyItemEnd :
+				case Sys.U.EProgressStatus.eFinished :
 					labPropertyStatus.Text = "Saving Zip Code is finished...";
 					labPropertyStatus.Refresh();
 					break ;
@@ -3494,7 +3494,7 @@ namespace GUI.Forms
                         // The progress callback is attached before UpdateDB so the zip code save
                         // can report its count.
                         Lib.cZipCode.oRoot.m_FProgressBar = new Sys.U.FProgressBar(this.FProgressBar_For_ZipCode);
-                        Lib.cLibrary.UpdateDB(oDb, Sys.Enums.EErrRule.OnlyGUI);
+                        Lib.cLibrary.UpdateDB(oDb, Sys.Enums.EErrRule.eAddError);
                         labPropertyStatus.BackColor = Color.LightGreen;
                         labPropertyStatus.Text = "Library is saved in DB";
                     }
@@ -3543,7 +3543,7 @@ namespace GUI.Forms
                     labPropertyStatus.Text = "Loading Library from DB...";
                     try
                     {
-                        Lib.cLibrary.LoadFromDB(oDb, Sys.Enums.EErrRule.OnlyGUI);
+                        Lib.cLibrary.LoadFromDB(oDb, Sys.Enums.EErrRule.eAddError);
                         labPropertyStatus.BackColor = Color.LightGreen;
                         labPropertyStatus.Text = "Library is loaded from DB";
                         this.Refresh();
@@ -3594,7 +3594,7 @@ namespace GUI.Forms
                 {
                     oPipe = (Prj.ABasicPiping)m_oBaseObj;
                     Sys.AError.oErrList.ClearAll();
-                    oPipe.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+                    oPipe.CheckAll(Sys.Enums.EErrRule.eAddError);
                     this.xxRefreshAllErrorList();
                 }
             }
@@ -3713,7 +3713,7 @@ namespace GUI.Forms
                 if (!(x_oBaseObj is Prj.cPipe)) return;
                 Prj.cPipe oPipe = (Prj.cPipe)x_oBaseObj;
 
-                oPipe.eOrientation = Sys.Enums.EOrientation.Y;
+                oPipe.eOrientation = Sys.Enums.EOrientation.eVertical;
                 this.xxShowDetails();
             }
             catch (Exception oEx)
@@ -3733,7 +3733,7 @@ namespace GUI.Forms
                 if (!(x_oBaseObj is Prj.cPipe)) return;
                 Prj.cPipe oPipe = (Prj.cPipe)x_oBaseObj;
 
-                oPipe.eOrientation = Sys.Enums.EOrientation.X;
+                oPipe.eOrientation = Sys.Enums.EOrientation.eHorizontal;
                 this.xxShowDetails();
             }
             catch (Exception oEx)
@@ -3753,7 +3753,7 @@ namespace GUI.Forms
                 if (!(x_oBaseObj is Prj.cPipe)) return;
                 Prj.cPipe oPipe = (Prj.cPipe)x_oBaseObj;
 
-                oPipe.eOrientation = Sys.Enums.EOrientation.XY;
+                oPipe.eOrientation = Sys.Enums.EOrientation.eSlope;
                 this.xxShowDetails();
             }
             catch (Exception oEx)
@@ -3911,7 +3911,7 @@ namespace GUI.Forms
                 m_oBaseObj = oF;
                 if (tabs_Left.SelectedTab == tabLibrary)
                 {
-                    Lib.cLibrary.CheckAll(Sys.Enums.EErrRule.OnlyGUI);
+                    Lib.cLibrary.CheckAll(Sys.Enums.EErrRule.eAddError);
                 }
             }
             catch (Exception oEx)
@@ -3953,7 +3953,7 @@ namespace GUI.Forms
 				this.labPropertyStatus.Text = "Loading Zips from Access DB...";
 				string connectString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + sPath;
 
-				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.OleDb, connectString);
+				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [StateAbr], State, CapitalCity from TableOfStates";
 				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);
@@ -4021,7 +4021,7 @@ namespace GUI.Forms
 				this.labPropertyStatus.Text = "Loading Zips from Access DB ...";
 				string connectString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + sPath;
 
-				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.OleDb, connectString);
+				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [ZIP_CODE], State, City, Latitude, Longitude  from TableOfZips";
 				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);
@@ -4106,7 +4106,7 @@ namespace GUI.Forms
 				this.labPropertyStatus.Text = "Loading Water Data from Access DB ...";
 				string connectString = "Provider=Microsoft.Jet.OLEDB.4.0; Data Source=" + sPath;
 
-				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.OleDb, connectString);
+				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [Temp (R)], [Density (lb/cf)], [Viscosity (ft2/s)] from [Water]";
 				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);

@@ -3,7 +3,7 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 
-using A = Sys.Attributes;
+using A;
 using Sys.Enums;
 using Sys.GUI;
 using Sys.Base;
@@ -752,7 +752,7 @@ namespace Lib
                 )
             {
                 xxAdddErrorToLog("ShortName must have 2 letter : \"" + Sys.gU.ObjToStr(this.m_sShortName) + "\"");
-                m_eCnfgStatus = EStatus.eInvalid;
+                m_eCnfgStatus = EStatus.eError;
                 if (zeRule == Sys.Enums.EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, Sys.gU.ObjToStr(m_sShortName));
@@ -769,14 +769,14 @@ namespace Lib
             // The log and statuses are reset first so that errors from an earlier check do not
             // survive into this one.
             m_sErrorLog = "";
-            m_eCnfgStatus = Sys.Enums.EStatus.eValid;
-            m_eCalStatus = Sys.Enums.EStatus.eValid;
+            m_eCnfgStatus = Sys.Enums.EStatus.eOK;
+            m_eCalStatus = Sys.Enums.EStatus.eOK;
             bool oRet = base.CheckAll(zeErrRule);
             if (!xxCheckShortName(Sys.Enums.EColorExceptioRule.eIgnore))
                 oRet = false;
             // The status is set again at the end because base.CheckAll or the short-name check may
             // have changed it in between.
-            m_eCnfgStatus = oRet ? Sys.Enums.EStatus.eValid : Sys.Enums.EStatus.eInvalid;
+            m_eCnfgStatus = oRet ? Sys.Enums.EStatus.eOK : Sys.Enums.EStatus.eError;
             return oRet;
         }
  
@@ -871,8 +871,8 @@ namespace Lib
                 s_oRoot = new cMaterialRoot();
                 // NaN roughness marks these two entries as having no physical roughness. eInitial
                 // is passed to the base as their persistence mode.
-                s_oNull = new cMaterial(S_NULL_MATERIAL, double.NaN, EDBPersistance.eInitial);
-                s_oAny = new cMaterial(S_ANY_MATERIAL, double.NaN, EDBPersistance.eInitial);
+                s_oNull = new cMaterial(S_NULL_MATERIAL, double.NaN, EDBPersistance.eFalse);
+                s_oAny = new cMaterial(S_ANY_MATERIAL, double.NaN, EDBPersistance.eFalse);
             }
         }
         #endregion
@@ -883,7 +883,7 @@ namespace Lib
         /// </summary>
         private double m_rRoughness = 0;
         public cMaterial() :
-            base(oRoot, EDBPersistance.eInitial) {}   
+            base(oRoot, EDBPersistance.eFalse) {}   
         public cMaterial(string zsName) :
             base(oRoot, zsName) {}
         public cMaterial(string zsName, double zrRoughness) :

@@ -6,7 +6,7 @@ using Sys.Enums;
 using Sys.U;
 using Sys.GUI;
 
-using A = Sys.Attributes;
+using A;
 using Prj;
 #endregion
 
@@ -101,7 +101,7 @@ namespace Lib
             {
                 // Only the configuration status is shown. The calculation status does not affect
                 // this text.
-                if (eCnfgStatus == EStatus.eInvalid)
+                if (eCnfgStatus == EStatus.eError)
                     return "Configuration is Invalid";
                 else
                     return "Configuration is Valid";
@@ -187,7 +187,7 @@ namespace Lib
             if (rVal <= 0 || rVal >= 360)
             {
                 xxAdddErrorToLog(zsTitile + " is out of range [0..360] : " +  rVal.ToString());
-                m_eCnfgStatus = Sys.Enums.EStatus.eInvalid;
+                m_eCnfgStatus = Sys.Enums.EStatus.eError;
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rVal.ToString());
@@ -212,7 +212,7 @@ namespace Lib
             if (rVal <= 0 || rVal >100)
             {
                 xxAdddErrorToLog(zsTitile + " is out of range [0..100] : " + rVal.ToString("G4"));
-                m_eCnfgStatus = Sys.Enums.EStatus.eInvalid;
+                m_eCnfgStatus = Sys.Enums.EStatus.eError;
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rVal.ToString("G4"));
@@ -240,7 +240,7 @@ namespace Lib
             {
                 xxAdddErrorToLog(zsTitile + " is negative: " + rOuter.ToString("G4") + " is less than "
                        + rInner.ToString("G4") + ".");
-                m_eCnfgStatus = Sys.Enums.EStatus.eInvalid;
+                m_eCnfgStatus = Sys.Enums.EStatus.eError;
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rInner.ToString("G4"));
@@ -266,7 +266,7 @@ namespace Lib
             {
                 xxAdddErrorToLog("Default Coefficient of Energy lost(K) is out of range [0..100] : " 
                     + rVal.ToString("G4"));
-                m_eCnfgStatus = Sys.Enums.EStatus.eInvalid;
+                m_eCnfgStatus = Sys.Enums.EStatus.eError;
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rVal.ToString("G4"));
@@ -288,7 +288,7 @@ namespace Lib
                 string sVal = rVal.ToString();
                 xxAdddErrorToLog("Default Coefficient of Energy lost(K) is out of range [0..100] : "
                     + sVal);
-                m_eCnfgStatus = Sys.Enums.EStatus.eInvalid;
+                m_eCnfgStatus = Sys.Enums.EStatus.eError;
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
                     A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rVal.ToString("G4"));
@@ -332,13 +332,13 @@ namespace Lib
             // The log and statuses are cleared before the base check so that only this run's
             // errors remain.
             m_sErrorLog = "";
-            m_eCnfgStatus = Sys.Enums.EStatus.eValid;
-            m_eCalStatus = Sys.Enums.EStatus.eValid;
+            m_eCnfgStatus = Sys.Enums.EStatus.eOK;
+            m_eCalStatus = Sys.Enums.EStatus.eOK;
             bool oRet = base.CheckAll(zeErrRule);
             // Uses eIgnore so that a bad K makes the full check return false instead of throwing.
             if (!xxCheck_K(Sys.Enums.EColorExceptioRule.eIgnore, 0.2))
                 oRet = false;
-            eCnfgStatus = oRet ? Sys.Enums.EStatus.eValid : Sys.Enums.EStatus.eInvalid;
+            eCnfgStatus = oRet ? Sys.Enums.EStatus.eOK : Sys.Enums.EStatus.eError;
             return oRet;
         }
 
@@ -355,7 +355,7 @@ namespace Lib
         public const string S_ROOT_NAME = "Elbows";
         public const string S_NEW_ITEM_NAME = "New Elbow";
         public cElbowRoot() :
-            base(cLibrary.oRoot, typeof(cElbow), S_ROOT_NAME, EDBPersistance.eInitial)
+            base(cLibrary.oRoot, typeof(cElbow), S_ROOT_NAME, EDBPersistance.eFalse)
         {
         }
         public bool bHasMultiplyChildType { get { return true; } }
@@ -381,7 +381,7 @@ namespace Lib
         public const string S_ROOT_NAME = "Junctions";
         public const string S_NEW_ITEM_NAME = "New Junction";
         public cJunctionRoot() :
-            base(cLibrary.oRoot, typeof(cJunction), S_ROOT_NAME, EDBPersistance.eInitial)
+            base(cLibrary.oRoot, typeof(cJunction), S_ROOT_NAME, EDBPersistance.eFalse)
         {
         }
         public bool bHasMultiplyChildType { get { return true; } }

@@ -16,7 +16,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "Water Density table";
 		public const string S_NEW_ITEM_NAME = "New Water Density";
 
-		public cWaterDensityRoot(): base (cLibrary.oRoot, typeof(cWaterDensity), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cWaterDensityRoot(): base (cLibrary.oRoot, typeof(cWaterDensity), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

@@ -16,7 +16,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "Water Viscosity table";
 		public const string S_NEW_ITEM_NAME = "new Water Viscosity";
 
-		public cWaterViscosityRoot(): base (cLibrary.oRoot, typeof(cWaterViscosity), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cWaterViscosityRoot(): base (cLibrary.oRoot, typeof(cWaterViscosity), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

@@ -22,7 +22,7 @@ namespace Lib
 
 		cZipCode m_oCurZipCode = null ;
 
-		public cZipCodeRoot(): base (cLibrary.oRoot, typeof(cZipCode), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cZipCodeRoot(): base (cLibrary.oRoot, typeof(cZipCode), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 
@@ -59,7 +59,7 @@ namespace Lib
 			}
 		}
 
-		[GUIAttribute ("State", EControl.ePopUpList, typeof(cStateUSA))]
+		[GUIAttribute ("State", EControl.eComboBox, typeof(cStateUSA))]
 		public string sState
 		{
 			get 
@@ -370,7 +370,7 @@ namespace Lib
 			}
 		}
 		
-		[GUIAttribute ("State", EControl.ePopUpList, typeof(cStateUSA))]
+		[GUIAttribute ("State", EControl.eComboBox, typeof(cStateUSA))]
 		public string sState
 		{
 			get 
@@ -549,11 +549,11 @@ namespace Lib
 		public override bool CheckAll (EErrRule zeErrRule)
 		{ 
 			m_sErrorLog = "" ;
-			m_eCnfgStatus = EStatus.eNormal ;
-			m_eCalStatus = EStatus.eNormal ;
+			m_eCnfgStatus = EStatus.eOK ;
+			m_eCalStatus = EStatus.eOK ;
 			bool bReturn = base.CheckAll (zeErrRule) ;
 			if (! xCheckZipCode (EColorExceptioRule.eIgnore)) bReturn = false ;	
-			m_eCnfgStatus = (bReturn)?EStatus.eNormal : EStatus.eError ;
+			m_eCnfgStatus = (bReturn)?EStatus.eOK : EStatus.eError ;
 			return bReturn;
 		}
 		public bool xCheckZipCode (EColorExceptioRule zeRule)

@@ -76,7 +76,7 @@ namespace Lib
 		
 		public static void InitAll()
 		{
-			if (s_oRoot == null) s_oRoot = new cEnum (cLibrary.oRoot, typeof(cCulture), S_NAME, EDBPersistance.ePersist) ;
+			if (s_oRoot == null) s_oRoot = new cEnum (cLibrary.oRoot, typeof(cCulture), S_NAME, EDBPersistance.eFalse) ;
 			if (s_oNull == null) 
 			{
 				// The default is an existing "English" entry if there is one, otherwise a hidden

@@ -242,7 +242,7 @@ namespace Lib
 				this.m_rDiam_Branch = cNominalSize.FindOrCreateNew(value.rValue);}
 		}
 		//------------------------------------------------------
-		[GUI("Diameter Branch (inches)",EControl.Combo,typeof(cNominalSize))] 
+		[GUI("Diameter Branch (inches)",EControl.eComboBox,typeof(cNominalSize))] 
 		public double rDiam_Branch_GUI 
 		{
 			get
@@ -271,7 +271,7 @@ namespace Lib
 			set{ this.m_rDiam_Leg = cNominalSize.FindOrCreateNew(value /12);}
 		}
 		//------------------------------------------------------
-		[GUI("Diameter Leg (inches)",EControl.Combo,typeof(cNominalSize))] 
+		[GUI("Diameter Leg (inches)",EControl.eComboBox,typeof(cNominalSize))] 
 		public double rDiam_Leg_GUI 
 		{
 			get
@@ -390,7 +390,7 @@ namespace Lib
 			}
 		}
 		//------------------------------------------------------
-		[GUI("Angle",EControl.Combo,typeof(cNominalAngle))] 
+		[GUI("Angle",EControl.eComboBox,typeof(cNominalAngle))] 
 		public double rAngle_GUI
 		{
 			get

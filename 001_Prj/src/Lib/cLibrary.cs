@@ -41,7 +41,7 @@ namespace Lib
                 string  sConnectionStr = System.Configuration.ConfigurationSettings.AppSettings[ "ConnectionStr" ];
                 sConnectionStr += "; Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;";
                 float rDiamTolerance = float.Parse(System.Configuration.ConfigurationSettings.AppSettings[ "DiamTolerance" ].ToUpper());
-                ESql	eEsql =  bzIsItAccess ? ESql.eAccess : ESql.eMySql;
+                ESql	eEsql =  bzIsItAccess ? ESql.eOleDb : ESql.eSql;
 
                 s_oSqlDb = new SqlDb ( eEsql , sConnectionStr );
 
@@ -80,7 +80,7 @@ namespace Lib
 
                 // eThrowError makes the first bad library entry end initialisation, and the error
                 // is logged by the catch.
-                CheckAll ( EErrRule.eThrowError );
+                CheckAll ( EErrRule.eRaiseError );
             }
             catch(Exception zo ) 
             {
@@ -159,7 +159,7 @@ namespace Lib
 
         // ---------------------------------------------------------------
 
-        private cLibrary ( ) : base ( "Library" , EDBPersistance.eCheckOnly)
+        private cLibrary ( ) : base ( "Library" , EDBPersistance.eFalse)
         {
         }
 

@@ -17,7 +17,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "Materials";
 		public const string S_NEW_ITEM_NAME = "New Material";
 
-		public cMaterialRoot(): base (cLibrary.oRoot, typeof(cMaterial), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cMaterialRoot(): base (cLibrary.oRoot, typeof(cMaterial), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

@@ -17,7 +17,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "Nominal Angles";
 		public const string S_NEW_ITEM_NAME = "New Nominal Angle";
 
-		public cNominalAngleRoot(): base (cLibrary.oRoot, typeof(cNominalAngle), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cNominalAngleRoot(): base (cLibrary.oRoot, typeof(cNominalAngle), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

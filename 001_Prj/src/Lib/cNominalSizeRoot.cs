@@ -17,7 +17,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "Nominal Sizes";
 		public const string S_NEW_ITEM_NAME = "New Nominal Size";
 
-		public cNominalSizeRoot(): base (cLibrary.oRoot, typeof(cNominalSize), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cNominalSizeRoot(): base (cLibrary.oRoot, typeof(cNominalSize), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
-using A = Sys.Attribute;
+using A;
 using Sys;
 using Sys.Enums;
+using Sys.GUI;
 using Sys.Base;
 using Sys.U;
 using Prj;
@@ -14,7 +15,7 @@ namespace Lib {
 
     //-------------------------------------------------------------------------------------------
     public cPipeRoot()
-      : base(cLibrary.oRoot, typeof(cPipe), S_ROOT_NAME, EDBPersistance.eDBEnum) {
+      : base(cLibrary.oRoot, typeof(cPipe), S_ROOT_NAME, EDBPersistance.eFalse) {
     }
     //-------------------------------------------------------------------------------------------
 
@@ -42,7 +43,7 @@ namespace Lib {
 
     //-------------------------------------------------------------------------------------------
     public cRoofDrainRoot()
-      : base(cLibrary.oRoot, typeof(cRoofDrain), S_ROOT_NAME, EDBPersistance.eDBEnum) {
+      : base(cLibrary.oRoot, typeof(cRoofDrain), S_ROOT_NAME, EDBPersistance.eFalse) {
     }
     //-------------------------------------------------------------------------------------------
 
@@ -70,7 +71,7 @@ namespace Lib {
 
     //-------------------------------------------------------------------------------------------
     public cReducerRoot()
-      : base(cLibrary.oRoot, typeof(cReducer), S_ROOT_NAME, EDBPersistance.eDBEnum) {
+      : base(cLibrary.oRoot, typeof(cReducer), S_ROOT_NAME, EDBPersistance.eFalse) {
     }
     //-------------------------------------------------------------------------------------------
 
@@ -194,7 +195,7 @@ namespace Lib {
         this.rDiam_Inner = rDiamFeet;
       }
     }
-    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextDlbRO)]
+    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextBoxReadOnly)]
     public double rInnerDiam_GUI {
       get {
         double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
@@ -254,7 +255,7 @@ namespace Lib {
         m_rDiameter = cNominalSize.FindOrCreateNew(value / 12.0);
       }
     }
-    [A.GUIAttribute("Diameter (inches)", A.EControl.eSearchLookup, typeof(cNominalSize))]
+    [A.GUIAttribute("Diameter (inches)", A.EControl.eComboBox, typeof(cNominalSize))]
     public double rDiameterGUI {
       get {
         xxCheckDiameter(EColorExceptioRule.eRaise, rDiameter * 12.0);
@@ -306,8 +307,8 @@ namespace Lib {
       // over.
       try {
         m_sErrorLog = "";
-        m_eCnfgStatus = EStatus.eECnfgStatusOK;
-        m_eCalStatus = EStatus.eECnfgStatusOK;
+        m_eCnfgStatus = EStatus.eOK;
+        m_eCalStatus = EStatus.eOK;
 
         // The base checks run first, and their result is combined with the diameter and wall
         // checks. eIgnore collects the problems instead of raising them.
@@ -316,11 +317,11 @@ namespace Lib {
         if(!xxCheckDiameter(EColorExceptioRule.eIgnore, rDiameter * 12.0)) bCnfgOK = false;
         if(!xxCheckWallThickness(EColorExceptioRule.eIgnore, rDiam_Inner, rDiameter)) bCnfgOK = false;
 
-        this.eCnfgStatus = bCnfgOK ? EStatus.eECnfgStatusOK : EStatus.eECnfgStatusError;
+        this.eCnfgStatus = bCnfgOK ? EStatus.eOK : EStatus.eError;
         return bCnfgOK;
       } catch(Exception oExc) {
-        this.eCnfgStatus = EStatus.eECnfgStatusError; // I assume internal errors are due to configuration
-        this.eCalStatus = EStatus.eECalStatusError;
+        this.eCnfgStatus = EStatus.eError; // I assume internal errors are due to configuration
+        this.eCalStatus = EStatus.eError;
         string sLog = "**** INTERNAL ERROR ****\r\n Non Handle exception in Check All of object :"
           + this.GetInfo() + " Raw Reason: " + oExc.Message;
         xxAdddErrorToLog(sLog);
@@ -412,7 +413,7 @@ namespace Lib {
     //the diameter does not have to be the nominal size according to design standards but in most
     //cases it is best to use it. Better still select a pipe where the inner radius is the correct
     //size
-    [A.GUIAttribute("Diameter (inches)", A.EControl.eSearchLookup, typeof(cNominalSize))]
+    [A.GUIAttribute("Diameter (inches)", A.EControl.eComboBox, typeof(cNominalSize))]
     public double rDiameterGUI {
       get {
         double rDiameterInch = gMathEngine.FeetToInches(rDiameter);
@@ -475,7 +476,7 @@ namespace Lib {
         this.rDiam_Inner = rDiamFeet;
       }
     }
-    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextDlbRO)]
+    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextBoxReadOnly)]
     public double rInnerDiam_GUI {
       get {
         double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
@@ -518,18 +519,18 @@ namespace Lib {
         Prj.cPipe oMeBasic = (Prj.cPipe)zoBasicEl;
         // The configuration status is reset to OK first. Each failed check below then sets it to
         // error, and later checks never undo that.
-        oMeBasic.eCnfgStatus = EStatus.eECnfgStatusOK;
+        oMeBasic.eCnfgStatus = EStatus.eOK;
 
-        if(!U.CheckLibElem(oMeBasic, this)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
-        if(!U.CheckDiameter(rDiam_In)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
-        if(!U.CheckDiameter(rDiam_Out)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
-        if(!U.CheckDiameter(rDiam_Inner)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
-        if(!U.CheckLength(oMeBasic.rLength)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
-        if(!U.CheckMaterial(oMeBasic.oMaterial)) oMeBasic.eCnfgStatus = EStatus.eECnfgStatusError;
+        if(!U.CheckLibElem(oMeBasic, this)) oMeBasic.eCnfgStatus = EStatus.eError;
+        if(!U.CheckDiameter(rDiam_In)) oMeBasic.eCnfgStatus = EStatus.eError;
+        if(!U.CheckDiameter(rDiam_Out)) oMeBasic.eCnfgStatus = EStatus.eError;
+        if(!U.CheckDiameter(rDiam_Inner)) oMeBasic.eCnfgStatus = EStatus.eError;
+        if(!U.CheckLength(oMeBasic.rLength)) oMeBasic.eCnfgStatus = EStatus.eError;
+        if(!U.CheckMaterial(oMeBasic.oMaterial)) oMeBasic.eCnfgStatus = EStatus.eError;
         // A bad flow rate marks only the calculation status. A bad configuration skips the
         // computation. Either case falls through to return NaN.
-        if(!U.CheckQ(oMeBasic.rQ)) oMeBasic.eCalStatus = EStatus.eECalStatusError;
-        else if(oMeBasic.eCnfgStatus == EStatus.eECnfgStatusOK) {
+        if(!U.CheckQ(oMeBasic.rQ)) oMeBasic.eCalStatus = EStatus.eError;
+        else if(oMeBasic.eCnfgStatus == EStatus.eOK) {
           double rSpeed = oMeBasic.rV_In;
           double rPipeDiameter = oMeBasic.rDiam_In_Inner;
           double rLength = oMeBasic.rLength;
@@ -570,19 +571,19 @@ namespace Lib {
     public override bool CheckAll(EErrRule zeErrRule) {
       try {
         m_sErrorLog = "";
-        m_eCnfgStatus = EStatus.eECnfgStatusOK;
-        m_eCalStatus = EStatus.eECnfgStatusOK;
+        m_eCnfgStatus = EStatus.eOK;
+        m_eCalStatus = EStatus.eOK;
 
         bool bCnfgOK = base.CheckAll(zeErrRule);
         //check diameter to see if exists
         if(!xxCheckDiameter(EColorExceptioRule.eIgnore, rDiameter * 12.0)) bCnfgOK = false;
         if(!xxCheckWallThickness(EColorExceptioRule.eIgnore, rDiam_Inner, rDiameter)) bCnfgOK = false;
 
-        this.eCnfgStatus = bCnfgOK ? EStatus.eECnfgStatusOK : EStatus.eECnfgStatusError;
+        this.eCnfgStatus = bCnfgOK ? EStatus.eOK : EStatus.eError;
         return bCnfgOK;
       } catch(Exception oExc) {
-        this.eCnfgStatus = EStatus.eECnfgStatusError; // I assume internal errors are due to configuration
-        this.eCalStatus = EStatus.eECalStatusError;
+        this.eCnfgStatus = EStatus.eError; // I assume internal errors are due to configuration
+        this.eCalStatus = EStatus.eError;
         string sLog = "**** INTERNAL ERROR ****\r\n Non Handle exception in Check All of object :"
           + this.GetInfo() + " Raw Reason: " + oExc.Message;
         xxAdddErrorToLog(sLog);
@@ -688,7 +689,7 @@ namespace Lib {
         m_rDiameter = cNominalSize.FindOrCreateNew(value / 12.0);
       }
     }
-    [A.GUIAttribute("Diameter (inches)", A.EControl.eSearchLookup, typeof(cNominalSize))]
+    [A.GUIAttribute("Diameter (inches)", A.EControl.eComboBox, typeof(cNominalSize))]
     public double rDiameterGUI {
       get {
         double rDiameterInch = gMathEngine.FeetToInches(m_rDiameter.rValue);
@@ -734,7 +735,7 @@ namespace Lib {
         this.rDiam_Inner = rDiamFeet;
       }
     }
-    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextDlbRO)]
+    [A.GUIAttribute("Inner Diameter (inches)", A.EControl.eTextBoxReadOnly)]
     public double rInnerDiamIn_GUI {
       get {
         double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
@@ -804,7 +805,7 @@ namespace Lib {
         m_oAngle = cNominalAngle.FindOrCreateNew(value);
       }
     }
-    [A.GUIAttribute("Angle", A.EControl.eSearchLookup, typeof(cNominalAngle))]
+    [A.GUIAttribute("Angle", A.EControl.eComboBox, typeof(cNominalAngle))]
     public double rAngle_GUI {
       get {
         double rValue = m_oAngle.rAngle;
@@ -829,8 +830,8 @@ namespace Lib {
     public override bool CheckAll(EErrRule zeErrRule) {
       try {
         m_sErrorLog = "";
-        m_eCnfgStatus = EStatus.eECnfgStatusOK;
-        m_eCalStatus = EStatus.eECnfgStatusOK;
+        m_eCnfgStatus = EStatus.eOK;
+        m_eCalStatus = EStatus.eOK;
 
         bool bCnfgOK = base.CheckAll(zeErrRule);
         //check diameter to see if exists
@@ -840,11 +841,11 @@ namespace Lib {
         // configuration as an error.
         if(!xxCheckAngle(EColorExceptioRule.eIgnore, rAngle)) bCnfgOK = false;
 
-        this.eCnfgStatus = bCnfgOK ? EStatus.eECnfgStatusOK : EStatus.eECnfgStatusError;
+        this.eCnfgStatus = bCnfgOK ? EStatus.eOK : EStatus.eError;
         return bCnfgOK;
       } catch(Exception oExc) {
-        this.eCnfgStatus = EStatus.eECnfgStatusError; // I assume internal errors are due to configuration
-        this.eCalStatus = EStatus.eECalStatusError;
+        this.eCnfgStatus = EStatus.eError; // I assume internal errors are due to configuration
+        this.eCalStatus = EStatus.eError;
         string sLog = "**** INTERNAL ERROR ****\r\n Non Handle exception in Check All of object :"
           + this.GetInfo() + " Raw Reason: " + oExc.Message;
         xxAdddErrorToLog(sLog);

@@ -416,7 +416,7 @@ namespace Lib
             }
         }
 
-        [GUIAttribute("Inner Diameter In (inches)"   , EControl.eEdit)]
+        [GUIAttribute("Inner Diameter In (inches)"   , EControl.eTextBox)]
         public double rInnerDiamIn_GUI
         {
             get
@@ -482,7 +482,7 @@ namespace Lib
             }
         }
 
-        [GUIAttribute("Inner Diameter Out (inches)" , EControl.eEdit)]
+        [GUIAttribute("Inner Diameter Out (inches)" , EControl.eTextBox)]
         public double rInnerDiamOut_GUI
         {
             get
@@ -522,7 +522,7 @@ namespace Lib
 
 
 
-        [GUIAttribute("K", EControl.eReadOnly)]
+        [GUIAttribute("K", EControl.eCmd)]
         public override double rK_GUI
         {
             get { return base.rK_GUI; }

@@ -18,7 +18,7 @@ namespace Lib
 		public const string S_ROOT_NAME  = "States & Provinces";
 		public const string S_NEW_ITEM_NAME = "New State & Province";
 
-		public cStateUSARoot(): base (cLibrary.oRoot, typeof(cStateUSA), S_ROOT_NAME, EDBPersistance.ePersist)
+		public cStateUSARoot(): base (cLibrary.oRoot, typeof(cStateUSA), S_ROOT_NAME, EDBPersistance.eFalse)
 		{	
 		}		
 		////////////////////////////////////////////////////////////

@@ -21,22 +21,22 @@ namespace Prj {
         protected virtual void xxInitIcon() {
 
             if (this is cDischarge) {
-                m_ePipingType = EPipingType.edischarge;
+                m_ePipingType = EPipingType.eDischarge;
                 m_iGreenIcon = 104;
             } else if (this is cEmptyElem) {
-                m_ePipingType = EPipingType.emptyElem;
+                m_ePipingType = EPipingType.eEmptyElem;
                 m_iGreenIcon = 2;
             } else if (this is cElbow) {
-                m_ePipingType = EPipingType.elbow;
+                m_ePipingType = EPipingType.eElbow;
                 m_iGreenIcon = 92;
             } else if (this is cJunction) {
-                m_ePipingType = EPipingType.junction;
+                m_ePipingType = EPipingType.eJunction;
                 m_iGreenIcon = 107;
             } else if (this is cReducer) {
-                m_ePipingType = EPipingType.reducer;
+                m_ePipingType = EPipingType.eReducer;
                 m_iGreenIcon = 98;
             } else if (this is cRoofDrain) {
-                m_ePipingType = EPipingType.roofDrain;
+                m_ePipingType = EPipingType.eRoofDrain;
                 m_iGreenIcon = 101;
 
             }
@@ -50,7 +50,7 @@ namespace Prj {
 
         protected EStatus m_eCalStatus = EStatus.eOK;
 
-        protected EPipingType m_ePipingType = EPipingType.eUndefinedPipingType;
+        protected EPipingType m_ePipingType = EPipingType.eNone;
 
         protected string m_sErrorLog = "";
         #endregion Members

@@ -1,6 +1,7 @@
 using System;
 using System.Xml;
-using A = Prj;
+using XmlAttribute = A.XmlAttribute;
+using A;
 
 using Sys;
 using Sys.Enums;
@@ -172,7 +173,7 @@ namespace Prj
 		}
 		
 
-		[GUIAttribute("Loss Coefficient (K)",EControl.eTextBoxDouble)]
+		[GUIAttribute("Loss Coefficient (K)",EControl.eTextBox)]
 		[XmlAttribute("K")]
 		public virtual double rK
 		{
@@ -465,7 +466,7 @@ namespace Prj
 			set	{ m_oMaterial = value;}
 		}
 
-		[GUIAttribute("Material",EControl.eComboBoc,typeof( cMaterial))]
+		[GUIAttribute("Material",EControl.eComboBox,typeof( cMaterial))]
 		[XmlAttribute("Mat")]
 		public virtual string sMaterial 
 		{
@@ -860,7 +861,7 @@ namespace Prj
 			if ( lrQ <= 0.0 )
 			{
                 var lsMsg = zsTitle + " flow rate is too small\r\n : " + lrQ.ToString("G4") + "\r\n";
-				eCalStatus = EStatus.eCalError ;
+				eCalStatus = EStatus.eError ;
 				xxAdddErrorToLog(lsMsg);
 				if ( zeRule == EColorExceptioRule.eRaise )
 				{
@@ -872,7 +873,7 @@ namespace Prj
 			}
 
 			if (lbRes == false)
-				eCalStatus = EStatus.eCalError ;
+				eCalStatus = EStatus.eError ;
 
 			return lbRes ;
 		}
@@ -886,10 +887,10 @@ namespace Prj
 		#region AdditionalCheckSection
 		protected bool xxCheckLibraryElem(EColorExceptioRule zeRule)
 		{
-			if ( m_oLibElem == null  || m_oLibElem.eCnfgStatus == EStatus.eCnfqError  )
+			if ( m_oLibElem == null  || m_oLibElem.eCnfgStatus == EStatus.eError  )
 			{
 				this.xxAdddErrorToLog("Bad Configuration of Library Element : \"" + Sys.U.U.DisplayNameOf(m_oLibElem ) + "\"");
-				eCnfgStatus = EStatus.eCnfqError ;
+				eCnfgStatus = EStatus.eError ;
 
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -909,7 +910,7 @@ namespace Prj
 			if ( double.IsNaN(rPst) || double.IsNegativeInfinity(rPst) || double.IsPositiveInfinity(rPst) )
 			{
 				this.xxAdddErrorToLog("Pressure has bad value");
-				eCalStatus = EStatus.eCalError ;
+				eCalStatus = EStatus.eError ;
 			
 				if ( zeRule == EColorExceptioRule.eRaise )
 				{
@@ -929,7 +930,7 @@ namespace Prj
 					+ "\r\n Element : "  +	this.GetInfo();
 				this.xxAdddErrorToLog(lsMsg);					
 				
-				eCalStatus = EStatus.eCalError ;			
+				eCalStatus = EStatus.eError ;			
 				if ( zeRule == EColorExceptioRule.eRaise )
 				{
 					cExceptionColor loE = new cExceptionColor(this,gColor.GrayRed,rPst.ToString("G4")) ;
@@ -947,7 +948,7 @@ namespace Prj
 					+ "\r\n Max negative pressure : " + loPrj.rMaxNegativePressure.ToString()
 					+ "\r\n Element : "  +	this.GetInfo();
 				xxAdddErrorToLog(lsMsg);
-			    eCalStatus = EStatus.eCalError ;			
+			    eCalStatus = EStatus.eError ;			
 				if ( zeRule == EColorExceptioRule.eRaise )
 				{
 					cExceptionColor loE = new cExceptionColor(this,gColor.GrayYellow,rPst.ToString("G4")) ;
@@ -965,7 +966,7 @@ namespace Prj
 					+ "\r\n Max Positive Pressure : " + loPrj.rMaxPositivePressure.ToString("G4")
 					+ "\r\n Element : "  +	this.GetInfo();
 				this.xxAdddErrorToLog(lsMsg) ;
-				this.eCalStatus = EStatus.eCalError ;			
+				this.eCalStatus = EStatus.eError ;			
 
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -982,7 +983,7 @@ namespace Prj
 					+ "\r\n Max Positive Pressure : " + loPrj.rMaxPositivePressure.ToString("G4")
 					+ "\r\n Element : "  +	this.GetInfo();
 				xxAdddErrorToLog(lsMsg);
-				eCalStatus = EStatus.eCalError ;			
+				eCalStatus = EStatus.eError ;			
   
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -998,9 +999,9 @@ namespace Prj
 
 		protected bool xxCheckHeight_In()
 		{
-			if ( ! xxCheckRange(EErrRule.eRaise) )
+			if ( ! xxCheckRange(EErrRule.eRaiseError) )
 			{
-				eCnfgStatus = EStatus.eCnfqError ;
+				eCnfgStatus = EStatus.eError ;
 				cExceptionColor loE = new cExceptionColor(this,gColor.LightRed,rHeight_In.ToString("G4")) ;
 				throw loE ;
 			}
@@ -1008,9 +1009,9 @@ namespace Prj
 		}
 		protected bool xxCheckHeight_Out()
 		{
-			if ( ! xxCheckRange(EErrRule.eRaise) )
+			if ( ! xxCheckRange(EErrRule.eRaiseError) )
 			{
-				eCnfgStatus = EStatus.eCnfqError ;
+				eCnfgStatus = EStatus.eError ;
 				cExceptionColor loE = new cExceptionColor(this,gColor.LightRed,rHeight_Out.ToString("G4")) ;
 				throw loE ;
 			}
@@ -1018,9 +1019,9 @@ namespace Prj
 		}
 		protected bool xxCheckLength( )
 		{
-			if ( ! xxCheckRange(EErrRule.eRaise) )
+			if ( ! xxCheckRange(EErrRule.eRaiseError) )
 			{
-				eCnfgStatus = EStatus.eCnfqError ;
+				eCnfgStatus = EStatus.eError ;
 				cExceptionColor loE = new cExceptionColor(this,gColor. GrayRed,rLength.ToString("G4")) ;
 				throw loE ;
 			}
@@ -1034,7 +1035,7 @@ namespace Prj
 				// real material that is neither null, "Null" nor "Any".
 				if ( m_oMaterial == null  || m_oMaterial != cMaterial.oAny)
 				{
-					eCnfgStatus = EStatus.eCnfqError ;
+					eCnfgStatus = EStatus.eError ;
 					this.xxAdddErrorToLog("Material must be \"<Any>\" for element " + this.GetInfo());
 					if (zeRule == EColorExceptioRule.eRaise)
 					{
@@ -1049,7 +1050,7 @@ namespace Prj
 			{
 				if ( m_oMaterial == null || m_oMaterial == cMaterial.oNull ||  m_oMaterial == cMaterial.oAny )
 				{	
-					eCnfgStatus = EStatus.eCnfqError ;
+					eCnfgStatus = EStatus.eError ;
 					this.xxAdddErrorToLog("Bad Material for element :" + this.GetInfo() );
 					if (zeRule == EColorExceptioRule.eRaise)
 					{
@@ -1079,7 +1080,7 @@ namespace Prj
 			// fail. rV_Out_GUI calls the inlet check rather than this one.
 			if (lrV <0.0 ||  lrV > 100.0 || double.IsNaN(lrV) || double.IsPositiveInfinity(lrV) || double.IsNegativeInfinity(lrV) )
 			{
-				this.eCalStatus = EStatus.eCalError ;
+				this.eCalStatus = EStatus.eError ;
 				this. xxAdddErrorToLog( zsTitle + " is out of range [0..100]" + this.GetInfo());
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -1104,7 +1105,7 @@ namespace Prj
 				// 0.1. This also catches NaN from a missing library element.
 				if (Math.Abs(lrV) > 0.1 || double.IsNaN(lrV) || double.IsPositiveInfinity(lrV) || double.IsNegativeInfinity(lrV) )
 				{
-					eCalStatus = EStatus.eCalError ;
+					eCalStatus = EStatus.eError ;
 					this. xxAdddErrorToLog("Up stream Velocity for Roof drain must be 0" + this.GetInfo());
 					if (zeRule == EColorExceptioRule.eRaise)
 					{
@@ -1119,7 +1120,7 @@ namespace Prj
 			}
 			else if (lrV <0.0 ||  lrV > 100.0 || double.IsNaN(lrV) || double.IsPositiveInfinity(lrV) || double.IsNegativeInfinity(lrV) )
 			{
-				this.eCalStatus = EStatus.eCalError ;
+				this.eCalStatus = EStatus.eError ;
 				this. xxAdddErrorToLog("Up stream Velocity is out of range [0..100]" + this.GetInfo());
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -1143,7 +1144,7 @@ namespace Prj
 				// 0.1.
 				if (Math.Abs(lrV) > 0.1 || double.IsNaN(lrV) || double.IsPositiveInfinity(lrV) || double.IsNegativeInfinity(lrV) )
 				{
-					eCalStatus = EStatus.eCalError ;
+					eCalStatus = EStatus.eError ;
 					this. xxAdddErrorToLog("Down stream Velocity for Discharge must be 0" + this.GetInfo());
 					if (zeRule == EColorExceptioRule.eRaise)
 					{
@@ -1158,7 +1159,7 @@ namespace Prj
 			}
 			else if (lrV <0.0 ||  lrV > 100.0 || double.IsNaN(lrV) || double.IsPositiveInfinity(lrV) || double.IsNegativeInfinity(lrV) )
 			{
-				this.eCalStatus = EStatus.eCalError ;
+				this.eCalStatus = EStatus.eError ;
 				this. xxAdddErrorToLog("Down stream Velocity is out of range [0..100]" + this.GetInfo());
 				if (zeRule == EColorExceptioRule.eRaise)
 				{
@@ -1180,7 +1181,7 @@ namespace Prj
 			{
 				lsMsg = "Element \"" + this.sName + "\" doesn't range(length, height) setup" ;
 				xxAdddErrorToLog(lsMsg) ;
-				m_eCnfgStatus = EStatus.eCnfqError ;
+				m_eCnfgStatus = EStatus.eError ;
 				
 				return false ;				
 			}
@@ -1193,7 +1194,7 @@ namespace Prj
 						+  m_oRange.rHeight_Diff.ToString ("G4") + "\r\n length : " + m_oRange.rLength.ToString ("G4")	;
 				xxAdddErrorToLog(lsMsg ) ;
 				
-				m_eCnfgStatus = EStatus.eCnfqError ;
+				m_eCnfgStatus = EStatus.eError ;
 				lbRes = false ;
 
 			}
@@ -1209,7 +1210,7 @@ namespace Prj
 					lsMsg = "Pipe \"" + this.sName + "\" has too small a length\r\n length : " + m_oRange.rLength.ToString("G4");
 					xxAdddErrorToLog(lsMsg) ;
 				
-					m_eCnfgStatus = EStatus.eCnfqError ;
+					m_eCnfgStatus = EStatus.eError ;
 					lbRes = false ;
 				}
 				if ( ! loPipe.bIsHorizontal  )
@@ -1220,7 +1221,7 @@ namespace Prj
 										+ "Height_Out:" + m_oRange.rHeight_Out.ToString("G4")	;
 						xxAdddErrorToLog(lsErr) ;
 						
-						m_eCnfgStatus = EStatus.eCnfqError ;
+						m_eCnfgStatus = EStatus.eError ;
 						lbRes = false ;
 					}
 				}
@@ -1232,7 +1233,7 @@ namespace Prj
 										+ "Height_Out:" + m_oRange.rHeight_Out.ToString("G4")	;
 						xxAdddErrorToLog(lsErr) ;
 						
-						m_eCnfgStatus = EStatus.eCnfqError ;
+						m_eCnfgStatus = EStatus.eError ;
 						lbRes = false ;
 					}
 				}
@@ -1245,7 +1246,7 @@ namespace Prj
 						+ "Height_Out:" + m_oRange.rHeight_Out.ToString("G4")	;
 					xxAdddErrorToLog(lsErr) ;
 						
-					m_eCnfgStatus = EStatus.eCnfqError ;
+					m_eCnfgStatus = EStatus.eError ;
 					lbRes = false ;
 				}
 			}
@@ -1262,7 +1263,7 @@ namespace Prj
 			if ( ! xxCheckRange(EErrRule.eIgnore) )
 			{
 
-				eCnfgStatus = EStatus.eCnfqError ;
+				eCnfgStatus = EStatus.eError ;
 
 				this.xxAdddErrorToLog(
 										zsTitle + " has bad value :" + 
@@ -1467,14 +1468,14 @@ namespace Prj
                 // logged below describe only this run.
                 var lbRes = base.CheckAll(zeErrRule);
 
-                this.m_eCnfgStatus = EStatus.eCnfgOk ;
-                this.m_eCalStatus = EStatus.eCalOk ;
+                this.m_eCnfgStatus = EStatus.eOK ;
+                this.m_eCalStatus = EStatus.eOK ;
                 this.m_sErrorLog ="";
 
                 if (this.m_oMaterial == null )
                 {
                     lbRes = false;
-                    this.m_eCnfgStatus = EStatus.eCnfqError;
+                    this.m_eCnfgStatus = EStatus.eError;
                     var loErr = g.Error(zeErrRule, "m_oMaterial == null + Element : " + this.GetInfo() ) ;
                     this.xxAdddErrorToLog(loErr);
                 }
@@ -1482,7 +1483,7 @@ namespace Prj
                 if (!m_oMaterial.CheckAll(zeErrRule))
                 {
                     lbRes = false;
-                    this.m_eCnfgStatus = EStatus.eCnfqError;
+                    this.m_eCnfgStatus = EStatus.eError;
                     this.xxAdddErrorToLog("Bad Material");
                 }
 
@@ -1492,7 +1493,7 @@ namespace Prj
                     if ( !(this is cDischarge) )
                     { 
                         lbRes = false;
-                        this.m_eCnfgStatus = EStatus.eCnfqError;
+                        this.m_eCnfgStatus = EStatus.eError;
                         var loErr = g.Error(zeErrRule, "m_oLibElem == null + Element : " + this.GetInfo() ) ;
                         this.xxAdddErrorToLog(loErr);
                     }
@@ -1501,14 +1502,14 @@ namespace Prj
                 if (!m_oLibElem.CheckAll(zeErrRule))
                 {
                     lbRes = false;
-                    this.m_eCnfgStatus = EStatus.eCnfqError;
+                    this.m_eCnfgStatus = EStatus.eError;
                     this.xxAdddErrorToLog("Bad Library Element");
                 }
 
                 if (this.m_oRange == null )
                 {
                     lbRes = false;
-                    this.m_eCnfgStatus = EStatus.eCnfqError;
+                    this.m_eCnfgStatus = EStatus.eError;
                     var loErr = g.Error(zeErrRule, "m_oRange == null + Element : " + this.GetInfo()  );
                     this.xxAdddErrorToLog(loErr);
                 }
@@ -1538,15 +1539,15 @@ namespace Prj
 
                 // The final config status comes only from lbRes. The warning checks above can set
                 // eCalStatus, but their results do not affect the return value.
-                this.eCnfgStatus   = lbRes ? EStatus.eCnfgOk:EStatus.eCnfqError;
+                this.eCnfgStatus   = lbRes ? EStatus.eOK:EStatus.eError;
                 return lbRes;
 			}
 			catch (Exception loX)
 			{
                 // Any exception marks both statuses as failed and returns false, so CheckAll does
                 // not propagate exceptions.
-                this.m_eCnfgStatus = EStatus.eCnfqError;
-                this.m_eCalStatus =  EStatus.eCalError;
+                this.m_eCnfgStatus = EStatus.eError;
+                this.m_eCalStatus =  EStatus.eError;
 
                 if ( braneRel.oLastError != null )
 				{

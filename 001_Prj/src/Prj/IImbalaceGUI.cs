@@ -16,7 +16,7 @@ namespace Prj
         /// The element is picked from a list of cRoofDrain entries using the eEnum control, not the
         /// eLibElm picker used by pipes.
         /// </summary>
-        [GUIAttribute("Library Element", EControl.eEnum, typeof(cRoofDrain))]
+        [GUIAttribute("Library Element", EControl.eComboBox, typeof(cRoofDrain))]
         string sLibElemName { get; set; }
 
         [GUIAttribute("Area (sq.f)")]

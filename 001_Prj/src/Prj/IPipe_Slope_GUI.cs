@@ -12,10 +12,10 @@ namespace Prj
         [GUIAttribute("Name")]
         string sName { get; set; }
 
-        [GUIAttribute("Library Element", EControl.eLibElm, typeof(ALibElem))]
+        [GUIAttribute("Library Element", EControl.eDynamicComboBoxWithDetails, typeof(ALibElem))]
         string sLibElemName { get; set; }
 
-        [GUIAttribute("Material", EControl.eEnum, typeof(cMaterial))]
+        [GUIAttribute("Material", EControl.eComboBox, typeof(cMaterial))]
         string sMaterial { get; set; }
 
         [GUIAttribute("Height In (ft)")]

@@ -56,13 +56,13 @@ namespace Prj
 		}
 
 		[XmlAttribute("Diam.Inc", 0)]
-		[GUI("Diameter (inches)", EControl.eCombo, typeof(Lib.cNominalSize))]
+		[GUI("Diameter (inches)", EControl.eComboBox, typeof(Lib.cNominalSize))]
 		public double rDiameterGUI
 		{
 			get			
 			{ 
 				double rValue = m_oDiameter.rValue * 12; 
-				if (!Sys.U.U.CheckDiameter(EErrRule.eCorrect, rValue))
+				if (!Sys.U.U.CheckDiameter(EErrRule.eIgnore, rValue))
 				{
 					cExceptionColor oExc = new cExceptionColor(this, gColor.LightRed, rValue.ToString("G4")); 
 					throw oExc;
@@ -75,13 +75,13 @@ namespace Prj
 		#endregion
 
 		[XmlAttribute("DiamInner.Inc", 0)]
-		[GUI("Inner Diameter (inches)", EControl.eNumber)]
+		[GUI("Inner Diameter (inches)", EControl.eTextBox)]
 		public double rDiameterInnerGUI
 		{
 			get			
 			{ 
 				double rValue = m_oDiameter_Inner * 12;
-				if (!Sys.U.U.CheckDiameter(EErrRule.eCorrect, rValue))
+				if (!Sys.U.U.CheckDiameter(EErrRule.eIgnore, rValue))
 				{
 					cExceptionColor oExc = new cExceptionColor(this, gColor.LightRed, rValue.ToString("G4")); 
 					throw oExc;
@@ -94,7 +94,7 @@ namespace Prj
 		}
 		#region static head
 		[XmlAttribute("StaticHead.Ft", 0)]
-		[GUI("Static Head (ft)", EControl.eNumber)]
+		[GUI("Static Head (ft)", EControl.eTextBox)]
 		public double rStaticHead
 		{
 			get {return m_rStaticHead;}
@@ -302,7 +302,7 @@ namespace Prj
 				eCnfgStatus = EStatus.eError;
 				bRes = false;
 			}
-			eCnfgStatus =  bRes ? EStatus.eOk : EStatus.eError;
+			eCnfgStatus =  bRes ? EStatus.eOK : EStatus.eError;
 			return bRes;
 		}
 		#region pressure

@@ -56,7 +56,7 @@ namespace Prj
 		}
 
 		[XmlAttribute("Lib")]
-		[GUI("Library Element", EControl.eSelect, typeof(Lib.ALibElem))]
+		[GUI("Library Element", EControl.eDynamicComboBoxWithDetails, typeof(Lib.ALibElem))]
 		public string sLibElemName
 		{
 			get	
@@ -81,7 +81,7 @@ namespace Prj
 				// exception.
 				if (oLibElbow == null)
 				{	return double.NaN;}
-				if (!Sys.U.U.CheckDiameter(EErrRule.eCorrect, oLibElbow.rDiameter))
+				if (!Sys.U.U.CheckDiameter(EErrRule.eIgnore, oLibElbow.rDiameter))
 				{
 					cExceptionColor oExc = new cExceptionColor(this, gColor.LightRed, (oLibElbow.rDiameter * 12).ToString("G4")); 
 					throw oExc;

@@ -34,7 +34,7 @@ namespace Prj
         {
             double rDiam = ( oParent is ABasicPiping) ? ((ABasicPiping) oParent ).rDiam_In : 0;
             m_oLibElem = Lib.cJunction.FindLibElByDiameter ( rDiam );
-            m_ePipingType = EPipingType.Junction;
+            m_ePipingType = EPipingType.eJunction;
 
             sName = "Junction";
             // An empty placeholder is added as a child so the branch slot is filled from the
@@ -240,7 +240,7 @@ namespace Prj
 			{	m_oLibElem=value;}
 		}
 
-        [GUI("Library Element" , EControl.eFindCombo , typeof(Lib.ALibElem ))]
+        [GUI("Library Element" , EControl.eDynamicComboBoxWithDetails , typeof(Lib.ALibElem ))]
         [XmlAttribute("Lib")]
         public string sLibElemName
 		{
@@ -322,7 +322,7 @@ namespace Prj
             {
                 bzQ = false;
             }
-            if ( ! bzQ ) eCalStatus = EStatus.Bad;
+            if ( ! bzQ ) eCalStatus = EStatus.eError;
             return bzQ;
         }
         private bool xxCheckQ_Leg_In ( EColorExceptioRule zeRule )
@@ -333,7 +333,7 @@ namespace Prj
                 bzQ = false;
 
             }
-            if ( ! bzQ ) eCalStatus = EStatus.Bad;
+            if ( ! bzQ ) eCalStatus = EStatus.eError;
             return bzQ;
         }
         private bool xxCheckQ_Leg_Out  ( EColorExceptioRule zeRule)
@@ -343,7 +343,7 @@ namespace Prj
             {
                 bzQ = false;
             }
-            if ( ! bzQ ) eCalStatus = EStatus.Bad;
+            if ( ! bzQ ) eCalStatus = EStatus.eError;
             return bzQ;
         }
 
@@ -370,7 +370,7 @@ namespace Prj
             xxCheckQ_Leg_In ( EColorExceptioRule.eIgnore );
             xxCheckQ_Leg_Out ( EColorExceptioRule.eIgnore );
       
-            eCnfgStatus = bzOK ? EStatus.Ok : EStatus.Bad;
+            eCnfgStatus = bzOK ? EStatus.eOK : EStatus.eError;
             return bzOK;
 
         }

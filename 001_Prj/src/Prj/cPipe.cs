@@ -346,7 +346,7 @@ namespace Prj
 				// value that fails CheckDiameter is thrown as a light red colour exception instead
 				// of being returned.
 				double rValue = oLibPipe==null? 0 : oLibPipe.rDiameter * 12;
-				if (!Sys.U.U.CheckDiameter(EErrRule.eCorrect, rValue))
+				if (!Sys.U.U.CheckDiameter(EErrRule.eIgnore, rValue))
 				{
 					cExceptionColor oExc = new cExceptionColor(this, gColor.LightRed, rValue.ToString("G4")); 
 					throw oExc;
@@ -392,7 +392,7 @@ namespace Prj
 		}
 
 		[XmlAttribute("Lib")]
-		[GUI("Library Element", EControl.eSelect, typeof(Lib.ALibElem))]
+		[GUI("Library Element", EControl.eDynamicComboBoxWithDetails, typeof(Lib.ALibElem))]
 		public string sLibElemName
 		{
 			get	

@@ -60,7 +60,7 @@ namespace Prj
 		}
 
 		[XmlAttribute("Lib")]
-		[GUI("Library Element", EControl.eSelect, typeof(Lib.ALibElem))]
+		[GUI("Library Element", EControl.eDynamicComboBoxWithDetails, typeof(Lib.ALibElem))]
 		public string sLibElemName
 		{
 			get	

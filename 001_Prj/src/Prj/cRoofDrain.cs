@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml;
+using XmlAttribute = A.XmlAttribute;
 using A;
 using Sys;
 using Sys.U;
@@ -25,7 +26,7 @@ namespace Prj
         {
             double rDiam = ( oParent is ABasicPiping) ? ((ABasicPiping) oParent ).rDiam_In : 0;
             m_oLibElem = Lib.cRoofDrain.FindLibElByDiameter ( rDiam );
-            m_ePipingType = EPipingType.RoofDrain;
+            m_ePipingType = EPipingType.eRoofDrain;
             sName = "RoofDrain";
         }
         public cRoofDrain ( Sys.Base.ANode zoParent , XmlElement zoXmlElem ) : base ( zoParent , zoXmlElem ){}
@@ -36,7 +37,7 @@ namespace Prj
             get{ return (Lib.cRoofDrain) m_oLibElem;} set { m_oLibElem = value;}
         }
         [XmlAttribute("Lib")]
-        [GUI("Library Element" , EControl.eFindCombo , typeof(Lib.ALibElem ))]
+        [GUI("Library Element" , EControl.eDynamicComboBoxWithDetails , typeof(Lib.ALibElem ))]
         public string sLibElemName
         {
             get
@@ -55,7 +56,7 @@ namespace Prj
         {
             get
             {
-                if ( ! xxCheckArea(EErrRule.eThrowError) )throw new cExceptionColor ( this , gColor.LightRed , m_rArea.ToString("N") );
+                if ( ! xxCheckArea(EErrRule.eRaiseError) )throw new cExceptionColor ( this , gColor.LightRed , m_rArea.ToString("N") );
                 return m_rArea;
             }
             set
@@ -154,7 +155,7 @@ namespace Prj
             get	
             {
                 double rDiam = oLibRoofDrain == null? 0 :  oLibRoofDrain.rDiameter * 12;  // LibPiece is in Feat * 12 = Inches
-                if ( ! U.CheckDiameter ( EErrRule.eThrowError , rDiam ) ) throw new cExceptionColor ( this , gColor.LightRed , rDiam.ToString("G4") );
+                if ( ! U.CheckDiameter ( EErrRule.eRaiseError , rDiam ) ) throw new cExceptionColor ( this , gColor.LightRed , rDiam.ToString("G4") );
                 return rDiam;
             }
         }
@@ -163,7 +164,7 @@ namespace Prj
         {
             get
             {
-                if( !  U.CheckDiameter ( EErrRule.eThrowError , oLibRoofDrain.rDiameterGUI ) )
+                if( !  U.CheckDiameter ( EErrRule.eRaiseError , oLibRoofDrain.rDiameterGUI ) )
                     throw new cExceptionColor ( this , gColor.LightRed , oLibRoofDrain.rDiameterGUI.ToString("G4") );
 
                 if ( oLibRoofDrain == null) return 0;
@@ -246,7 +247,7 @@ namespace Prj
             // carries.
             if ( m_rArea <= 0 )
             {
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
                 return false;
             }
             return true;
@@ -271,7 +272,7 @@ namespace Prj
                     " was exceeded:" + rQ_GUI.ToString("G4") + " (cfs).  \r\n cRoofDrain :" +
                     GetInfo()   );
                 xxAdddErrorToLog ( zoErr );
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
                 bIsGood = false;
             }
             if ( ! U.CheckDiameter ( zeErrRule , m_rDiameter ) )
@@ -279,7 +280,7 @@ namespace Prj
                 braneRel		zoErr = g.Error ( zeErrRule , " Bad Diameter: " + m_rDiameter.ToString() +"\r\n cRoofDrain :" +
                     GetInfo() );
                 xxAdddErrorToLog ( zoErr );
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
                 bIsGood = false;
             }
             if ( oElem_In != null )
@@ -288,7 +289,7 @@ namespace Prj
                     GetInfo() );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
             }
             if ( oElem_Out == null )
             {
@@ -296,7 +297,7 @@ namespace Prj
                     GetInfo()   );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
             }
             if( ! xxCheckArea ( zeErrRule ) )
             {
@@ -304,7 +305,7 @@ namespace Prj
                                             GetInfo() );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );
-                eCnfgStatus = EStatus.Bad;
+                eCnfgStatus = EStatus.eError;
             }
              return bIsGood;
         }

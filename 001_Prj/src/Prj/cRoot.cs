@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Xml;
+using XmlAttribute = A.XmlAttribute;
 using Lib;
 using Sys;
 using A;
@@ -55,7 +56,7 @@ namespace Prj
         bool m_bIsDisplayHeightPrfx = true;
         //--------------------------------------------
         [XmlAttribute( "Display.Height.Prefix", true )]
-        [GUIAttribute( "Display Height Prefix", EControl.PopupControl, typeof( Lib.cBool ) )]
+        [GUIAttribute( "Display Height Prefix", EControl.eComboBox, typeof( Lib.cBool ) )]
         public bool bIsDisplayHeightPrfx
         {
             get
@@ -70,7 +71,7 @@ namespace Prj
         //--------------------------------------------
         bool m_bIsDisplayDiameterPrfx = true;
         //--------------------------------------------
-        [GUIAttribute( "Display Diameter Prefix", EControl.PopupControl, typeof( Lib.cBool ) )]
+        [GUIAttribute( "Display Diameter Prefix", EControl.eComboBox, typeof( Lib.cBool ) )]
         [XmlAttribute( "Display.Diameter.Prefix", true )]
         public bool bIsDisplayDiameterPrfx
         {
@@ -372,20 +373,20 @@ namespace Prj
             // base icon.
             switch ( m_eCnfgStatus )
             {
-                case EStatus.eOk:
+                case EStatus.eOK:
                     {
                         switch ( m_eCalStatus )
                         {
-                            case EStatus.eOk:
+                            case EStatus.eOK:
                                 return 0;
-                            case EStatus.eBad:
+                            case EStatus.eError:
                                 return 2;
 
 
                         }
                         break;
                     }
-                case EStatus.eBad:
+                case EStatus.eError:
                     return 1;
             }
 
@@ -410,7 +411,7 @@ namespace Prj
             }
         }
         //--------------------------------------------
-        [GUIAttribute( "Name", "Name of Project", EControl.LineControl )]
+        [GUIAttribute( "Name", "Name of Project", EControl.eTextBox )]
         [XmlAttribute( "Name" )]
         public override string sName
         {
@@ -555,7 +556,7 @@ namespace Prj
         /// </summary>
         //--------------------------------------------
         [XmlAttribute( "City" )]
-        [GUIAttribute( "City", "USA City", EControl.TextControl )]
+        [GUIAttribute( "City", "USA City", EControl.eTextBox )]
         public string sCity
         {
             get
@@ -641,7 +642,7 @@ namespace Prj
         }
         //--------------------------------------------
         [XmlAttribute( "Email" )]
-        [GUIAttribute( "E-mail", EControl.LineControl )]
+        [GUIAttribute( "E-mail", EControl.eTextBox )]
         public string sEMail
         {
             get
@@ -659,7 +660,7 @@ namespace Prj
         /// </summary>
         //--------------------------------------------
         [XmlAttribute( "Material.Default" )]
-        [GUIAttribute( "Pipe Material (Default)", EControl.PopupControl, typeof( Lib.cMaterial ) )]
+        [GUIAttribute( "Pipe Material (Default)", EControl.eComboBox, typeof( Lib.cMaterial ) )]
         public string sMaterial
         {
             get
@@ -891,7 +892,7 @@ namespace Prj
                 xxAdddErrorToLog( "Rain intensity is too small : " + m_rRainIntensity );
                 // The status field is set directly, so the eCnfgStatus setter's log line is not
                 // produced here.
-                m_eCnfgStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
 
                 if ( zeRule == EColorExceptioRule.eRaise )
                 {
@@ -905,7 +906,7 @@ namespace Prj
             if ( m_rRainIntensity > 100 )
             {
                 xxAdddErrorToLog( "Rain intensity is too big : " + m_rRainIntensity );
-                m_eCnfgStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
 
                 if ( zeRule == EColorExceptioRule.eRaise )
                 {
@@ -921,7 +922,7 @@ namespace Prj
         //--------------------------------------------
         /// <summary>
         /// if Zip Code is not OK - loZipCode == null or "UNKNOWN" State:
-        ///	xxAdddErrorToLog " and eCnfgStatus  = EStatus.eBad
+        ///	xxAdddErrorToLog " and eCnfgStatus  = EStatus.eError
         /// </summary>
         /// <returns>
         /// True  in final result
@@ -936,7 +937,7 @@ namespace Prj
                 )
             {
                 xxAdddErrorToLog( "Invalid Zip Code" );
-                m_eCnfgStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
 
                 if ( zeRule == EColorExceptioRule.eRaise )
                 {
@@ -954,7 +955,7 @@ namespace Prj
         //--------------------------------------------
         /// <summary>
         /// if Zip Code is not OK - loZipCode == null or "UNKNOWN" State:
-        ///	xxAdddErrorToLog " and eCnfgStatus  = EStatus.eBad
+        ///	xxAdddErrorToLog " and eCnfgStatus  = EStatus.eError
         /// </summary>
         /// <returns>
         /// True  in final result
@@ -968,7 +969,7 @@ namespace Prj
                 )
             {
                 xxAdddErrorToLog( "Invalid Zip Code : \"" + sZipCode + "\"" );
-                m_eCnfgStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
 
                 if ( zeRule == EColorExceptioRule.eRaise )
                 {
@@ -1018,7 +1019,7 @@ namespace Prj
                 )
             {
                 xxAdddErrorToLog( "Tempearutre out of limit [32(F)..213(F)]" );
-                m_eCnfgStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
 
                 if ( zeRule == EColorExceptioRule.eRaise )
                 {
@@ -1062,8 +1063,8 @@ namespace Prj
                 // The log and both statuses are reset first, so the results reflect only this
                 // pass.
                 m_sErrorLog = "";
-                m_eCnfgStatus = EStatus.eOk;
-                m_eCalStatus = EStatus.eOk;
+                m_eCnfgStatus = EStatus.eOK;
+                m_eCalStatus = EStatus.eOK;
 
                 bool lbRet = base.CheckAll( zeErrRule );
 
@@ -1072,9 +1073,9 @@ namespace Prj
                 {
                     // Children are always checked with eShowCheckAll, whatever rule the caller
                     // passed in.
-                    if ( !loElem.CheckAll( EErrRule.eShowCheckAll ) )
+                    if ( !loElem.CheckAll( EErrRule.eAddError ) )
                     {
-                        if ( loElem.eCnfgStatus == EStatus.eBad )
+                        if ( loElem.eCnfgStatus == EStatus.eError )
                         {
                             xxAdddErrorToLog( "Element: \"" + loElem + "\" has bad Configuraion" );
                         }
@@ -1093,14 +1094,14 @@ namespace Prj
 
                 // This goes through the property setter, so a status change also writes its log
                 // line.
-                eCnfgStatus = lbRet	?	EStatus.eOk :	EStatus.eBad;
+                eCnfgStatus = lbRet	?	EStatus.eOK :	EStatus.eError;
 
                 return lbRet;
             }
             catch ( Exception e )
             {
-                m_eCnfgStatus = EStatus.eBad;
-                m_eCalStatus = EStatus.eBad;
+                m_eCnfgStatus = EStatus.eError;
+                m_eCalStatus = EStatus.eError;
 
                 // When there is a recorded error, it takes precedence over the exception's own
                 // message.
@@ -1218,7 +1219,7 @@ namespace Prj
             }
 
             // This runs once every junction has merged, before energy loss is calculated.
-            m_eCalStatus = EStatus.eOk;
+            m_eCalStatus = EStatus.eOK;
 
         }
         //--------------------------------------------
@@ -1250,11 +1251,11 @@ namespace Prj
                 Calculate_Energy_Lost( loAllElems );
                 Calculate_Pressure();
 
-                m_eCalStatus = EStatus.eOk;
+                m_eCalStatus = EStatus.eOK;
             }
             catch ( Exception e )
             {
-                m_eCalStatus = EStatus.eBad;
+                m_eCalStatus = EStatus.eError;
                 // The status is set to bad before the error is passed on, so the icon reflects the
                 // failure.
                 g.ThrowError( e );
@@ -1352,7 +1353,7 @@ namespace Prj
         {
             // The path arguments are ignored; the stored project paths are used instead, and
             // errors are raised.
-            return Report.cExcelReport.BuildExcelReport(this, m_pathExcelFrom, m_pathExcelTo, isExcelVisible, EErrRule.eRaise);
+            return Report.cExcelReport.BuildExcelReport(this, m_pathExcelFrom, m_pathExcelTo, isExcelVisible, EErrRule.eRaiseError);
         }
         //--------------------------------------------
         #endregion
@@ -1368,8 +1369,8 @@ namespace Prj
             : base( zoParent )
         {
             sName = "Empty";
-            // An empty element always uses the NPS40 piping type.
-            m_ePipingType = Sys.U.EPipingType.eNPS40;
+            // An empty element always uses the empty element piping type.
+            m_ePipingType = Sys.U.EPipingType.eEmptyElem;
         }
         //--------------------------------------------
         public cEmptyElem( ANode zoParent, XmlElement zoXmlElem )
@@ -1509,7 +1510,7 @@ namespace Prj
         public override bool CheckAll( EErrRule zeErrRule )
         {
             // Any empty element left in the tree marks the whole project as badly configured.
-            oProject.eCnfgStatus = EStatus.eBad;
+            oProject.eCnfgStatus = EStatus.eError;
             g.Error( zeErrRule, "Empty Element:" + GetInfo() );
             return false;
         }

@@ -244,7 +244,7 @@ namespace Report
         private cCell xxFindAndWriteDataCell( cWorkSheet sheet, cCell[,] cellArr, cExcelRect excelRect, string cellName, object cellValue)
         {
             SetStatus( Color.LightGreen, "Populating sheet \\ cell {0} \\ {1} ...", sheet.Name, cellName);
-            cCell cell = xxxFindDataCell( cellArr, cellName, excelRect, EErrRule.Error);
+            cCell cell = xxxFindDataCell( cellArr, cellName, excelRect, EErrRule.eAddError);
             if( cell != null)
                 sheet.WriteCell( cell, gU.ObjToStr( cellValue));
             return cell;
@@ -255,7 +255,7 @@ namespace Report
         private cCell xxFindAndWriteCell( cWorkSheet sheet, cCell[,] cellArr, cExcelRect excelRect, string cellName, object cellValue)
         {
             SetStatus( Color.LightGreen, "Populating shift \\ cell {0} \\ {1} ...", sheet.Name, cellName);
-            cCell cell = xxxFindCell( cellArr, cellName, excelRect, EErrRule.Error);
+            cCell cell = xxxFindCell( cellArr, cellName, excelRect, EErrRule.eAddError);
             if( cell != null)
                 sheet.WriteCell( cell, gU.ObjToStr( cellValue));
             return cell;
@@ -282,7 +282,7 @@ namespace Report
         /// </summary>
         private bool xPopulateTitlePage( cWorkBook workbook, cProject project)
         {
-            cWorkSheet    sheet   = workbook.FindByName( TITLE_TEMPLATE, EErrRule.None);
+            cWorkSheet    sheet   = workbook.FindByName( TITLE_TEMPLATE, EErrRule.eIgnore);
             cExcelRect     excelRect = new cExcelRect(0,LAST_ROW+1,0, LAST_COLUMN+1);
             if( IsSignalToStopON) 
                 return false;
@@ -301,7 +301,7 @@ namespace Report
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, "Roof Area (sq ft):", project.rTotalRoofArea);
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, "Rainfall Intensity (in/hr):", totalIntensityStr);
 
-            cCell cellSummary = xxxFindCell( cellArr, "Discharge Summary", excelRect,  EErrRule.Error);
+            cCell cellSummary = xxxFindCell( cellArr, "Discharge Summary", excelRect,  EErrRule.eAddError);
             cDischargeRoot discharges = project.oAllDischarges;
             // Table rows start two rows below the "Discharge Summary" heading, which leaves one
             // row for column headers.
@@ -380,7 +380,7 @@ namespace Report
             string sheetName = string.Format( "{0} \"{1}\"({2})", DISCHARGE_PREFIX, discharge.sName, sheetIndex);
             // Each outlet can span several pages named "Discharge \"name\"(n)", with n starting at
             // 1. An existing page with that name is reused.
-            sheet = workbook.FindByName( sheetName, EErrRule.Fatal);
+            sheet = workbook.FindByName( sheetName, EErrRule.eRaiseError);
             if( null == sheet)
             {
                 if( null == sheetTemplate)
@@ -408,7 +408,7 @@ namespace Report
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, DISCHARGE_PREFIX, string.Format("\"{0}\" at:\"{1}\"", discharge.sName, discharge.rStaticHead.ToString()));
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, "Imbalance:", discharge.rImbalance.ToString());
 
-            cCell cellDrain = xxxFindCell( cellArr, DRAIN_PREFIX, excelRect, EErrRule.Fatal);
+            cCell cellDrain = xxxFindCell( cellArr, DRAIN_PREFIX, excelRect, EErrRule.eRaiseError);
             if( null == cellDrain)
             {
                 g.AddErrorF( "Sheet \"{0}\" must have cell \"Drain\"... Process this sheet is aborted...", sheet.Name);
@@ -511,7 +511,7 @@ namespace Report
             bool result = true;
 
             cDischargeRoot discharges = project.oAllDischarges;
-            cWorkSheet sheetTemplate = workbook.FindByName( DISCHARGE_TEMPLATE, EErrRule.Fatal);
+            cWorkSheet sheetTemplate = workbook.FindByName( DISCHARGE_TEMPLATE, EErrRule.eRaiseError);
             cCell[,] cellArrTemplate = null;
 
             //----------------------------------------------------------------
@@ -524,7 +524,7 @@ namespace Report
             }
 
             if( null != sheetTemplate) 
-                result = sheetTemplate.DeleteMe( EErrRule.Error);
+                result = sheetTemplate.DeleteMe( EErrRule.eAddError);
             return result;
         }
 
@@ -550,7 +550,7 @@ namespace Report
             if( IsSignalToStopON) 
                 return false;
 
-            sheet = workbook.FindByName( sheetName, EErrRule.Fatal);
+            sheet = workbook.FindByName( sheetName, EErrRule.eRaiseError);
             if( null == sheet)
             {
                 if( null == sheetTemplate)
@@ -587,7 +587,7 @@ namespace Report
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, "Total Pressure Loss:", roofDrain.rTotalEnergyLost.ToString());
             xxFindAndWriteDataCell( sheet, cellArr, excelRect, "Residual Head:", roofDrain.rResidualHead.ToString());
 
-            cCell cellElement = xxxFindCell( cellArr, "Element", excelRect, EErrRule.Fatal);
+            cCell cellElement = xxxFindCell( cellArr, "Element", excelRect, EErrRule.eRaiseError);
 
             if( null == cellElement)
             {
@@ -737,7 +737,7 @@ namespace Report
             bool result = true;
 
             cDischargeRoot allDischarges = project.oAllDischarges;
-            cWorkSheet sheetTemplate = workbook.FindByName( DRAIN_TEMPLATE, EErrRule.Fatal);
+            cWorkSheet sheetTemplate = workbook.FindByName( DRAIN_TEMPLATE, EErrRule.eRaiseError);
             cCell[,] cellArrTemplate = null;
 
             //----------------------------------------------------------------
@@ -761,7 +761,7 @@ namespace Report
             }
 
             if( null != sheetTemplate) 
-                result = sheetTemplate.DeleteMe( EErrRule.Error);
+                result = sheetTemplate.DeleteMe( EErrRule.eAddError);
             return result;
         }
 
