@@ -39,7 +39,7 @@ namespace Lib
                 // startup goes on with an incomplete library.
                 bool	bzIsItAccess = bool.Parse(System.Configuration.ConfigurationSettings.AppSettings[ "IsItAccess" ]);
                 string  sConnectionStr = System.Configuration.ConfigurationSettings.AppSettings[ "ConnectionStr" ];
-                sConnectionStr += "; Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;";
+                if (bzIsItAccess) sConnectionStr += "; Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;";
                 float rDiamTolerance = float.Parse(System.Configuration.ConfigurationSettings.AppSettings[ "DiamTolerance" ].ToUpper());
                 ESql	eEsql =  bzIsItAccess ? ESql.eOleDb : ESql.eSql;
 
