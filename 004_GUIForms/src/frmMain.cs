@@ -3075,12 +3075,12 @@ namespace GUI.Forms
                             "Delete Children", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                         if (oDr == DialogResult.Yes)
                         {
-                            oCon.RemoveMe(Sys.Enums.ENodeDeleteMode.All);
+                            oCon.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
                         }
                     }
                     else if (sender == this.mmnu_Prj_Delete_MoveChildrenUp)
                     {
-                        oCon.RemoveMe(Sys.Enums.ENodeDeleteMode.Only);
+                        oCon.RemoveMe(Sys.Enums.ENodeDeleteMode.eMoveChildrenUp);
                     }
                     else
                     {
@@ -3114,7 +3114,7 @@ namespace GUI.Forms
                 {
                     Prj.cProject oPrj;
                     oPrj = (Prj.cProject)m_oBaseObj;
-                    oPrj.RemoveMe(Sys.Enums.ENodeDeleteMode.All);
+                    oPrj.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
                     x_oBaseObj = oPrj.oParent;
                     xRebuildAll();
                     return;
@@ -3123,7 +3123,7 @@ namespace GUI.Forms
                 {
                     Prj.cDischarge oDis;
                     oDis = (Prj.cDischarge)m_oBaseObj;
-                    oDis.RemoveMe(Sys.Enums.ENodeDeleteMode.All);
+                    oDis.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
                     x_oBaseObj = oDis.oParent;
                     xRebuildAll();
                     return;
@@ -3203,10 +3203,10 @@ namespace GUI.Forms
                         Prj.ABasicPiping oNodeChild;
                         oNodeChild = (Prj.ABasicPiping)oX;
                         if (oNodeChild.oElem_In != null)
-                            oNodeChild.oElem_In.RemoveMe(Sys.Enums.ENodeDeleteMode.All);
+                            oNodeChild.oElem_In.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
                         oRemoveAnode.MoveChildren(oNodeChild);
                     }
-                    oRemoveAnode.RemoveMe(Sys.Enums.ENodeDeleteMode.Only);
+                    oRemoveAnode.RemoveMe(Sys.Enums.ENodeDeleteMode.eMoveChildrenUp);
 
                 }
                 xRebuildAll();
@@ -3260,7 +3260,7 @@ namespace GUI.Forms
 
                 oNewO = (Prj.ABasicPiping)((Sys.GUI.ICreateChild)oParent).CreateChild(oMi.Text);
 
-                if (oNewO.oElem_In != null) oNewO.oElem_In.RemoveMe(Sys.Enums.ENodeDeleteMode.All);
+                if (oNewO.oElem_In != null) oNewO.oElem_In.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
 
                 oMove.oParent = oNewO;
                 m_oBaseObj = oNewO;
