@@ -1,8 +1,8 @@
+using System.Linq;
 using System;
 using System.Collections;
-using System.Xml;
+using System.IO;
 using Sys;
-using Sys.Base;
 using Sys.Enums;
 using Xunit;
 
@@ -10,18 +10,159 @@ using Xunit;
 
 namespace Tests
 {
+    // A library and a project as a user would set them up: a discharge, a vertical pipe, an elbow,
+    // a horizontal pipe and a junction whose leg (a sloped pipe) and branch (a reducer) each end in
+    // a roof drain.
+    public static class Model
+    {
+        public static Lib.cPipe oPipe;
+        public static Lib.cRoofDrain oDrain;
+        public static Lib.cReducer oReducer;
+        public static Lib.cJunction oJunction;
+        public static Lib.cElbow oElbow;
+
+        static Model()
+        {
+            Lib.cLibrary.InitAll(); Prj.cProject.InitAll(); A.cType.InitAll();
+            new Lib.cMaterial("PVC", 0.000005);
+            oPipe = new Lib.cPipe("P6") { rDiameter = 0.5, rDiam_Inner = 0.48 };
+            oDrain = new Lib.cRoofDrain("RD6") { rDiameter = 0.5, rDiam_Inner = 0.48, rMaxflowRate = 1 };
+            oReducer = new Lib.cReducer("R6") { rDiam_In = 0.5, rDiam_Out = 0.5, rInnerDiamIn_GUI = 5.76, rInnerDiamOut_GUI = 5.76, rAngle = 30 };
+            oJunction = new Lib.cJunction("J6") { rDiam_Leg = 0.5, rDiam_Branch = 0.5, rDiam_Leg_Inner = 0.48, rDiam_Branch_Inner = 0.48, rAngle = 45 };
+            oElbow = new Lib.cElbow("E6") { rDiameter = 0.5, rInnerDiamIn = 0.48, rAngle = 90 };
+        }
+
+        // As Replace on the empty placeholder does: the new element takes its place.
+        public static Prj.ABasicPiping Add(Prj.ABasicPiping zoParent, string zsKind)
+        {
+            foreach (object c in new ArrayList((ICollection)zoParent.oChildren))
+                if (c is Prj.cEmptyElem) ((Prj.cEmptyElem)c).RemoveMe(ENodeDeleteMode.eDelteAllChildren);
+            return (Prj.ABasicPiping)zoParent.CreateChild(zsKind);
+        }
+
+        public static Prj.cProject Project()
+        {
+            var p = new Prj.cProject();
+            p.sZipCode = "22030"; p.rRainIntensity = 0.05; p.sMaterial = "PVC";
+            var d = (Prj.cDischarge)((Prj.cDischargeRoot)p.oChild(0)).CreateChild("New Discharge");
+            d.rDiameter = 0.5; d.rDiameterInnerGUI = 5.76;
+            var pv = (Prj.cPipe)Add(d, "Vertical"); pv.sLibElemName = oPipe.sDisplayName; pv.rHeight_In_GUI = 10;
+            var el = (Prj.cElbow)Add(pv, "Elbow"); el.sLibElemName = oElbow.sDisplayName;
+            var ph = (Prj.cPipe)Add(el, "Horizontal"); ph.sLibElemName = oPipe.sDisplayName; ph.rLength_X_GUI = 20; ph.rHeight_In_GUI = 10;
+            var j = (Prj.cJunction)Add(ph, "Junction"); j.sLibElemName = oJunction.sDisplayName;
+            var ps = (Prj.cPipe)Add(j, "Slope"); ps.sLibElemName = oPipe.sDisplayName; ps.rLength_X_GUI = 5; ps.rHeight_In_GUI = 12;
+            var rd1 = (Prj.cRoofDrain)Add(ps, "Roof Drain"); rd1.rArea = 1000; rd1.sLibElemName = oDrain.sDisplayName;
+            var red = (Prj.cReducer)Add(j, "Reducer"); red.sLibElemName = oReducer.sDisplayName;
+            var rd2 = (Prj.cRoofDrain)Add(red, "Roof Drain"); rd2.rArea = 2000; rd2.sLibElemName = oDrain.sDisplayName;
+            return p;
+        }
+
+        public static string Errors()
+        {
+            var sb = new System.Text.StringBuilder();
+            foreach (cLogItem o in AError.oErrList) sb.AppendLine(o.sMsg);
+            return sb.ToString();
+        }
+    }
+
     public class ModelTests
     {
-        [Fact]
-        public void StartInitialisesWithoutErrors()
+        // Main's start, in a domain of its own so that nothing other tests made is around.
+        public static AppDomain StartDomain()
         {
-            AError.oErrList.ClearAll();
+            AppDomainSetup setup = new AppDomainSetup();
+            setup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+            setup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+            return AppDomain.CreateDomain("start", null, setup);
+        }
+
+        static void Start()
+        {
             Lib.cLibrary.InitAll();
             Prj.cProject.InitAll();
             A.cType.InitAll();
-            var sb = new System.Text.StringBuilder();
-            foreach (cLogItem o in AError.oErrList) sb.AppendLine(o.sMsg);
-            Assert.Equal("", sb.ToString());
+            AppDomain.CurrentDomain.SetData("errors", Model.Errors());
+        }
+
+        [Fact]
+        public void StartInitialisesWithoutErrors()
+        {
+            AppDomain d = StartDomain();
+            try
+            {
+                d.DoCallBack(Start);
+                Assert.Equal("", (string)d.GetData("errors"));
+            }
+            finally { AppDomain.Unload(d); }
+        }
+
+        [Fact]
+        public void ProjectChecksAndCalculatesFromItsInputs()
+        {
+            Prj.cProject p = Model.Project();
+            ArrayList all = p.BuildArrOfAllElements();
+            Assert.Equal(new[] { "cDischarge", "cPipe", "cElbow", "cPipe", "cJunction", "cPipe", "cRoofDrain", "cReducer", "cRoofDrain" },
+                ((Prj.ABasicPiping[])all.ToArray(typeof(Prj.ABasicPiping))).Select(x => x.GetType().Name));
+            AError.oErrList.ClearAll();
+            p.CalculateAll();
+            Assert.True(p.CheckAll(EErrRule.eAddError), p.sErrorLog);
+            Assert.Equal("", Model.Errors());
+
+            var d = (Prj.cDischarge)all[0]; var rd1 = (Prj.cRoofDrain)all[6]; var rd2 = (Prj.cRoofDrain)all[8];
+            Assert.Equal(0.05 * 1000 / 3600, rd1.rQ, 10);
+            Assert.Equal(0.05 * 2000 / 3600, rd2.rQ, 10);
+            Assert.Equal(rd1.rQ + rd2.rQ, d.rQ, 10);
+            // flow through the 0.48 ft pipe: V = Q / (pi d^2 / 4)
+            var pv = (Prj.cPipe)all[1];
+            Assert.Equal(d.rQ / (Math.PI * 0.48 * 0.48 / 4), pv.rV_Out, 6);
+            foreach (Prj.ABasicPiping x in all)
+            {
+                Assert.True(x.rEnergyLost > 0 && !double.IsInfinity(x.rEnergyLost), x.GetType().Name);
+                Assert.False(double.IsNaN(x.rPressure_GUI), x.GetType().Name);
+            }
+            // the drain 2 ft higher sees about 2 ft less pressure
+            Assert.InRange(((Prj.cPipe)all[5]).rPressure_GUI - ((Prj.cPipe)all[3]).rPressure_GUI, -2.1, -1.9);
+        }
+
+        [Fact]
+        public void SavedProjectLoadsBackTheSameTree()
+        {
+            Prj.cProject p = Model.Project();
+            string f = Path.GetTempFileName();
+            p.SaveAll(f);
+            AError.oErrList.ClearAll();
+            Prj.cProject p2 = Prj.cProject.LoadAll(f);
+            Assert.Equal("", Model.Errors());
+            ArrayList a = p.BuildArrOfAllElements(), b = p2.BuildArrOfAllElements();
+            Assert.Equal(a.Count, b.Count);
+            for (int i = 0; i < a.Count; i++)
+            {
+                var x = (Prj.ABasicPiping)a[i]; var y = (Prj.ABasicPiping)b[i];
+                Assert.Equal(x.GetType(), y.GetType());
+                Assert.Equal(x.sName, y.sName);
+                Assert.Same(x.oLibElem, y.oLibElem);
+                Assert.Equal(x.rHeight_In, y.rHeight_In);
+                Assert.Equal(x.rLength, y.rLength);
+                Assert.Equal(x.iIndex, y.iIndex);
+            }
+            Assert.Equal(2000, ((Prj.cRoofDrain)b[8]).rArea);
+            Assert.Equal(p.rRainIntensity, p2.rRainIntensity, 12);
+            Assert.Equal("22030", p2.sZipCode);
+            File.Delete(f);
+        }
+
+        [Fact]
+        public void ReportRunsUpToTheExcelActivationAndReportsItsError()
+        {
+            Prj.cProject p = Model.Project();
+            p.PathExcelFrom = Path.GetTempFileName();
+            p.PathExcelTo = p.PathExcelFrom;
+            Assert.False(p.BuildExcelReportAsyn(null, null, false));
+            Assert.StartsWith("Error", Report.cExcelReport.CurStatus);
+            Assert.False(Report.cExcelReport.IsReportBuilding);
+            p.PathExcelFrom = "/nonexistent/template.xls";
+            Assert.False(p.BuildExcelReportAsyn(null, null, false));
+            Assert.StartsWith("Cannot find template", Report.cExcelReport.CurStatus);
         }
     }
 }
