@@ -80,10 +80,10 @@ namespace Prj
 				}
 				if (m_eOrientation == EOrientation.eHorizontal && value == EOrientation.eVertical)
 				{
-					// rDX is zeroed before it is read on the next line, so going from horizontal
-					// to vertical always leaves rHeight_Diff set from 0, not from the old run.
-					rDX = 0;
+					// Going from horizontal to vertical turns the horizontal run into the vertical
+					// drop, and the run becomes 0.
 					rHeight_Diff = rDX;
+					rDX = 0;
 				}
 
 				m_eOrientation = value;
@@ -278,11 +278,9 @@ namespace Prj
 				double rValue = m_oRange.rHeight_Out + value;
 				if (eOrientation == EOrientation.eHorizontal)
 				{
+					if (m_oRange.rHeight_In == rValue)	return;
 					m_oRange.rHeight_In = rValue;
 					m_oRange.rHeight_Out = rValue;
-					// This check comes after the assignment above, so it is always true and the
-					// horizontal branch never propagates.
-					if (m_oRange.rHeight_In == rValue)	return;
 					if (AAttribute.bIsSetInProgress)	return;
 					base.xxPropagate_Height_UpStream(rValue);
 					base.xxPropagate_Height_DownStream(rValue);

@@ -986,8 +986,6 @@ namespace Prj
         bool xxCheckDensity( EColorExceptioRule zeRule )
         {
             {
-                // The value passed in is the density even though the label here is Viscosity, so
-                // the viscosity check runs on density.
                 bool lbOk = xCheckDoubleReadOnly("Density", zeRule, rDensity);
 
                 return lbOk;
@@ -998,7 +996,7 @@ namespace Prj
         bool xxCheckViscosity( EColorExceptioRule zeRule )
         {
             {
-                bool lbOk = xCheckDoubleReadOnly("Viscosity", zeRule, rDensity);
+                bool lbOk = xCheckDoubleReadOnly("Viscosity", zeRule, rViscosity);
 
                 return lbOk;
 
@@ -1007,9 +1005,7 @@ namespace Prj
         //--------------------------------------------
         bool xxCheckTemperature( EColorExceptioRule zeRule )
         {
-            // The label is Temperature but the value checked is density; the range test below
-            // covers the temperature itself.
-            bool lbOk = xCheckDouble("Temperature", zeRule, rDensity);
+            bool lbOk = xCheckDouble("Temperature", zeRule, rTemperature);
 
             // The accepted range is 32 to 213 °F inclusive; values outside it mark the
             // configuration bad.

@@ -1,0 +1,100 @@
+using System;
+using System.Collections;
+using MathEngine;
+using Sys;
+using Sys.Enums;
+using Sys.U;
+using Xunit;
+
+namespace Tests
+{
+    public class RulesTests
+    {
+        [Fact]
+        public void RangeChecksRejectOutOfRangeValuesAndRaiseOnRequest()
+        {
+            Assert.False(U.CheckTemperature(EErrRule.eIgnore, 31.99));
+            Assert.True(U.CheckTemperature(EErrRule.eIgnore, 32));
+            Assert.False(U.CheckTemperature(EErrRule.eIgnore, 215));
+            Assert.False(U.CheckTemperature(EErrRule.eIgnore, double.NaN));
+            Assert.False(U.CheckDiameter(0.000001));
+            Assert.False(U.CheckDiameter(double.PositiveInfinity));
+            Assert.True(U.CheckDiameter(0.5));
+            Assert.False(U.CheckQ(0));
+            Assert.False(U.CheckQ(double.NaN));
+            Assert.False(U.CheckLength(-1));
+            Assert.False(U.CheckSpeed(double.PositiveInfinity));
+            Assert.False(U.CheckMaterial(Lib.cMaterial.oNull));
+            Exception e = Assert.Throws<Exception>(() => U.CheckDiameter(EErrRule.eRaiseError, -1));
+            Assert.Contains("diameter is too small", e.Message);
+        }
+
+        [Fact]
+        public void UnitsConvertAndVelocityFollowsTheArea()
+        {
+            Assert.Equal(6, gMathEngine.FeetToInches(0.5));
+            Assert.Equal(0.25, gMathEngine.InchesToFeet(3));
+            Assert.Equal(4 / Math.PI, gMathEngine.CalculateVelocity(1, 1), 12);
+            var r = new cRange { rHeight_In = 7, rHeight_Out = 3, rDX = 3 };
+            Assert.Equal(4, r.rHeight_Diff);
+            Assert.Equal(5, r.rLength);
+            Assert.True(r.CheckAll(EErrRule.eIgnore));
+            r.rDX = -1;
+            Assert.False(r.CheckAll(EErrRule.eIgnore));
+        }
+
+        [Fact]
+        public void FrictionFactorIsLaminarThenColebrookThenRoughOnly()
+        {
+            Assert.Equal(64.0 / 1000, gEngine.Calculate_FrictionFactor(1000, 0.5, 0.0001));
+            double f = gEngine.Calculate_FrictionFactor(100000, 0.5, 0.0001);
+            Assert.True(Math.Abs(1 / Math.Sqrt(f) + 2 * Math.Log10(0.0001 / (3.71 * 0.5) + 2.51 / (100000 * Math.Sqrt(f)))) <= 1e-5);
+            Assert.InRange(f, 0.015, 0.025);
+            Assert.Equal(Math.Pow(1.14 - 0.869 * Math.Log(0.001), -2), gEngine.Calculate_FrictionFactor(2e8, 1, 0.001), 12);
+            Assert.Throws<Exception>(() => gEngine.Calculate_FrictionFactor(1e5, 1, 0.1));
+            Assert.Equal(Math.PI, gEngine.Calculate_Square(2), 12);
+            Assert.Equal(2 * 0.5 / 0.25, gEngine.Calculate_Re(2, 0.5, 0.25));
+        }
+
+        [Fact]
+        public void JunctionMergesFlowsAndPutsTheBranchSecond()
+        {
+            Prj.cProject p = Model.Project();
+            p.CalculateAll();
+            var j = (Prj.cJunction)p.BuildArrOfAllElements()[4];
+            Assert.IsType<Prj.cReducer>(j.oBranch);
+            Assert.IsType<Prj.cPipe>(j.oElem_In);
+            Assert.Equal(j.rQleg_In + j.rQbranch_In, j.rQleg_Out, 12);
+            Assert.True(j.rKleg > 0 && j.rKbranch > 0);
+            var jNew = (Prj.cJunction)j.CreateChild("Junction");
+            Assert.Equal("(Branch) Empty", jNew.oBranch.sName);
+        }
+
+        [Fact]
+        public void ImbalanceIsTheSpreadOfResidualHeadsAndMarksMinAndMax()
+        {
+            Prj.cProject p = Model.Project();
+            p.CalculateAll();
+            ArrayList all = p.BuildArrOfAllElements();
+            var d = (Prj.cDischarge)all[0]; var rd1 = (Prj.cRoofDrain)all[6]; var rd2 = (Prj.cRoofDrain)all[8];
+            Assert.Equal(Math.Abs(rd1.rResidualHead - rd2.rResidualHead), d.rImbalance, 9);
+            Assert.Equal(rd1.rResidualHead > rd2.rResidualHead ? "max" : "min", rd1.sMinMaxMarker);
+            Assert.Equal(rd1.rResidualHead > rd2.rResidualHead ? "min" : "max", rd2.sMinMaxMarker);
+        }
+
+        [Fact]
+        public void LibraryLookupsFindByDiameterOrCreateByName()
+        {
+            Assert.Same(Model.oDrain, Lib.cRoofDrain.FindLibElByDiameter(0.5004));
+            Assert.Same(Lib.cRoofDrain.oNull, Lib.cRoofDrain.FindLibElByDiameter(0.51));
+            Assert.Same(Model.oPipe, Lib.cPipe.FindLibElByInnerDiameter(0.48));
+            Assert.Same(Model.oPipe, Lib.cPipe.FindOrCreateNewByDisplName(Model.oPipe.sDisplayName));
+            Lib.cNominalSize s = Lib.cNominalSize.FindOrCreateNew(0.5);
+            Assert.Same(s, Lib.cNominalSize.FindOrCreateNew(0.500001));
+            int n = Lib.cNominalSize.oRoot.iChildCount;
+            Lib.cNominalSize s2 = Lib.cNominalSize.FindOrCreateNew(0.71);
+            Assert.Equal(n + 1, Lib.cNominalSize.oRoot.iChildCount);
+            Assert.Same(Lib.cMaterial.FindOrCreateNew("PVC"), Lib.cMaterial.FindOrCreateNew("PVC"));
+        }
+    }
+}
