@@ -82,6 +82,13 @@ namespace Tests
             Prj.cProject.InitAll();
             A.cType.InitAll();
             AppDomain.CurrentDomain.SetData("errors", Model.Errors());
+            var f = new GUI.Forms.frmMain();
+            f.Show();
+            System.Windows.Forms.Application.DoEvents();
+            var t = (System.Windows.Forms.TreeView)f.Controls.Find("trvProjects", true)[0];
+            var l = (System.Windows.Forms.TreeView)f.Controls.Find("trvLibrary", true)[0];
+            AppDomain.CurrentDomain.SetData("window", f.Visible + " " + t.Nodes[0].Text + " " + l.Nodes[0].Text);
+            f.Close();
         }
 
         [Fact]
@@ -92,6 +99,7 @@ namespace Tests
             {
                 d.DoCallBack(Start);
                 Assert.Equal("", (string)d.GetData("errors"));
+                Assert.Equal("True All Projects Library", (string)d.GetData("window"));
             }
             finally { AppDomain.Unload(d); }
         }
