@@ -50,6 +50,7 @@ namespace A {
             foreach(cNodeGUI zNode in zArr) {
                 GUIAttribute zAttr = (GUIAttribute)zNode.oAttr;
                 zTempLabel.Text = zAttr.sName;
+                zTempLabel.Size = zTempLabel.PreferredSize;
                 zAttr.m_osNameSize = zTempLabel.Size;
                 if (zosMaxName.Width < zAttr.m_osNameSize.Width)
                     zosMaxName = zTempLabel.Size;
@@ -411,6 +412,8 @@ namespace A {
             ComboBox zoComboBox = null;
 
             m_oCaption = new Label();
+            // Sized to its text, so the caption shows in full on rows lower than the font.
+            ((Label)m_oCaption).AutoSize = true;
             // A command row shows no caption text; its value control is itself the "..." button.
             m_oCaption.Text = (zeControl == EControl.eCmd) ? "" : sName;
             m_oCaption.Click += new EventHandler(Caption_Click);
