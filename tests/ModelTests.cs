@@ -57,6 +57,10 @@ namespace Tests
             return p;
         }
 
+    }
+
+    public static class Log
+    {
         public static string Errors()
         {
             var sb = new System.Text.StringBuilder();
@@ -81,7 +85,7 @@ namespace Tests
             Lib.cLibrary.InitAll();
             Prj.cProject.InitAll();
             A.cType.InitAll();
-            AppDomain.CurrentDomain.SetData("errors", Model.Errors());
+            AppDomain.CurrentDomain.SetData("errors", Log.Errors());
             var f = new GUI.Forms.frmMain();
             f.Show();
             System.Windows.Forms.Application.DoEvents();
@@ -114,7 +118,7 @@ namespace Tests
             AError.oErrList.ClearAll();
             p.CalculateAll();
             Assert.True(p.CheckAll(EErrRule.eAddError), p.sErrorLog);
-            Assert.Equal("", Model.Errors());
+            Assert.Equal("", Log.Errors());
 
             var d = (Prj.cDischarge)all[0]; var rd1 = (Prj.cRoofDrain)all[6]; var rd2 = (Prj.cRoofDrain)all[8];
             Assert.Equal(0.05 * 1000 / 3600, rd1.rQ, 10);
@@ -140,7 +144,7 @@ namespace Tests
             p.SaveAll(f);
             AError.oErrList.ClearAll();
             Prj.cProject p2 = Prj.cProject.LoadAll(f);
-            Assert.Equal("", Model.Errors());
+            Assert.Equal("", Log.Errors());
             ArrayList a = p.BuildArrOfAllElements(), b = p2.BuildArrOfAllElements();
             Assert.Equal(a.Count, b.Count);
             for (int i = 0; i < a.Count; i++)

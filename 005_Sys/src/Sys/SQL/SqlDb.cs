@@ -406,7 +406,7 @@ namespace Sys.SQL
                 }
                 catch (Exception e)
                 {
-                    g.RaiseError("SQL Server test connection succeeded, but failed to close the connection:\n" +
+                    g.AddError("SQL Server test connection succeeded, but failed to close the connection:\n" +
                         "\tReason:" + e.Message);
 					// A failed Close still leaves bResult true, so the test reports success and
 					// also returns the close exception in zoE.
@@ -415,7 +415,7 @@ namespace Sys.SQL
             }
             catch (Exception e)
             {
-                g.RaiseError("SQL Server test connection failed:\n", e);
+                g.AddError("SQL Server test connection failed:\n", e);
 					zoE = e;
 			}
 
