@@ -1956,7 +1956,7 @@ namespace GUI.Forms
 		/// </summary>
 		private void xxRefreshMenuLoadRecentProject()
 		{
-			string sPath = Sys.g.FromWindowsRegistry("SOLRITRA", "RecentProjectPath", "");
+			string sPath = Sys.g.FromWindowsRegistry(Prj.cProject.WINDOWS_REGISTRY_FOLDER, Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH, "");
 			mnuitm_LoadRecentProject.Enabled = Sys.gU.bIsStrEmpty(sPath) ? false : true;
 			mnuitm_LoadRecentProject.Text = String.Format("Load Recent Project \"{0}\"", sPath);
 		}
@@ -2324,7 +2324,7 @@ namespace GUI.Forms
 				m_trvArr.Add(m_oTrvProjects);
 				// ======================================
 
-				string sPath = Sys.g.FromWindowsRegistry("SOLRITRA", "RecentProjectPath", "");
+				string sPath = Sys.g.FromWindowsRegistry(Prj.cProject.WINDOWS_REGISTRY_FOLDER, Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH, "");
 				mnuitm_LoadRecentProject.Text = String.Format("Load Recent Project \"{0}\"", sPath);
 				// The database load is deferred to the timer, so it starts only after the form has
 				// been shown.
@@ -3397,7 +3397,7 @@ namespace GUI.Forms
                     string sFile;
                     sFile = dlg_SaveFile.FileName;
                     oCurProject.SaveAll(sFile);
-                    Sys.g.ToWindowsRegistry("SOLRITRA", "RecentProjectPath", sFile);
+                    Sys.g.ToWindowsRegistry(Prj.cProject.WINDOWS_REGISTRY_FOLDER, Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH, sFile);
                     xxRefreshMenuLoadRecentProject();
                 }
             }
@@ -3779,7 +3779,7 @@ namespace GUI.Forms
 			{
 				Sys.GUI.gGUI.DoBeg();
 				sLastLoadedProjectPath =
-					Sys.g.FromWindowsRegistry("SOLRITRA", "RecentProjectPath", "");
+					Sys.g.FromWindowsRegistry(Prj.cProject.WINDOWS_REGISTRY_FOLDER, Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH, "");
 
 				if (sLastLoadedProjectPath == null) return;
 

@@ -56,7 +56,7 @@ namespace Prj
         {
             get
             {
-                if ( ! xxCheckArea(EErrRule.eRaiseError) )throw new cExceptionColor ( this , gColor.LightRed , m_rArea.ToString("N") );
+                if ( ! xxCheckArea(EErrRule.eIgnore) )throw new cExceptionColor ( this , gColor.LightRed , m_rArea.ToString("N") );
                 return m_rArea;
             }
             set
@@ -155,7 +155,7 @@ namespace Prj
             get	
             {
                 double rDiam = oLibRoofDrain == null? 0 :  oLibRoofDrain.rDiameter * 12;  // LibPiece is in Feat * 12 = Inches
-                if ( ! U.CheckDiameter ( EErrRule.eRaiseError , rDiam ) ) throw new cExceptionColor ( this , gColor.LightRed , rDiam.ToString("G4") );
+                if ( ! U.CheckDiameter ( EErrRule.eIgnore , rDiam ) ) throw new cExceptionColor ( this , gColor.LightRed , rDiam.ToString("G4") );
                 return rDiam;
             }
         }
@@ -164,7 +164,7 @@ namespace Prj
         {
             get
             {
-                if( !  U.CheckDiameter ( EErrRule.eRaiseError , oLibRoofDrain.rDiameterGUI ) )
+                if( !  U.CheckDiameter ( EErrRule.eIgnore , oLibRoofDrain.rDiameterGUI ) )
                     throw new cExceptionColor ( this , gColor.LightRed , oLibRoofDrain.rDiameterGUI.ToString("G4") );
 
                 if ( oLibRoofDrain == null) return 0;

@@ -179,7 +179,15 @@ namespace A {
                 ListViewItem item = lv.Items.Add(i.ToString());
                 foreach(cNodeGUI zNode in guiHelper) {
                     GUIAttribute zAttr = (GUIAttribute) zNode.oAttr;
-                    string s = zAttr.GetValueStr(o);
+                    string s;
+                    // A value the getter refuses shows as the text its cExceptionColor carries,
+                    // as in the Configuration rows, so one bad row leaves the others listed.
+                    try {
+                        s = zAttr.GetValueStr(o);
+                    }
+                    catch(Exception ex) {
+                        s = (ex.InnerException is cExceptionColor) ? ((cExceptionColor) ex.InnerException).sValue : "<ERROR>";
+                    }
                     item.SubItems.Add(s);
                     // Rows with a non-empty "Min/Max" value are highlighted as a whole.
                     if (zAttr.m_sName=="Min/Max" && s != "") {

@@ -1,0 +1,98 @@
+using System;
+using System.Reflection;
+using System.Windows.Forms;
+using GUI.Forms;
+using Sys;
+using Sys.Base;
+using Xunit;
+
+namespace Tests
+{
+    // The editing jobs, through the main window's own handlers, in a domain of their own.
+    public class GuiTests
+    {
+        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
+        static frmMain F;
+        static object Field(string n) { return typeof(frmMain).GetField(n, NP).GetValue(F); }
+        static void Call(string n, object zoSender, EventArgs e = null) { typeof(frmMain).GetMethod(n, NP).Invoke(F, new object[] { zoSender, e ?? EventArgs.Empty }); }
+        static AObj Cur { get { return (AObj)typeof(frmMain).GetProperty("m_oBaseObj", NP).GetValue(F); } }
+
+        // As a click on the node does: it becomes the selected node and the current object.
+        static void Select(AObj o, string zsTree = "Projects")
+        {
+            var t = (Sys.GUI.cTreeView)Field("m_oTrv" + zsTree);
+            t.oTrv.SelectedNode = t.FindTreeNodeByObj(o);
+            typeof(frmMain).GetProperty("m_oBaseObj", NP).SetValue(F, o);
+        }
+
+        static void Check(bool zbOk, string zsWhat) { if (!zbOk) throw new Exception(zsWhat + "\n" + Log.Errors()); }
+
+        static void Jobs()
+        {
+            Lib.cPipe oLibPipe = Model.oPipe;
+            F = new frmMain();
+            F.Show();
+            AError.oErrList.ClearAll();
+
+            Select(Prj.cProject.oRoot); Call("mmnuPrjElemNew_Click", null);
+            var p = (Prj.cProject)Cur;
+            Select((AObj)p.oChild(0)); Call("mmnuPrjElemNew_Click", null);
+            var d = (Prj.cDischarge)Cur;
+            d.rDiameter = 0.5; d.rDiameterInnerGUI = 5.76;
+            Select((AObj)d.oFirstChild); Call("mitm_Replace_Item_Click", new MenuItem("Vertical"));
+            var pipe = (Prj.cPipe)Cur;
+            Check(d.oFirstChild == pipe && pipe.eOrientation == Sys.Enums.EOrientation.eVertical && pipe.oLibElem == oLibPipe, "replace");
+
+            Select(pipe); Call("mitm_New_Item_Click", new MenuItem("Roof Drain"));
+            Check(Cur is Prj.cRoofDrain && pipe.iChildCount == 2, "add");
+            var drain = (Prj.cRoofDrain)Cur;
+            Select(pipe); Call("mitm_InsertBefore_Item_Click", new MenuItem("Junction"));
+            var j = (Prj.cJunction)pipe.oParent;
+            Check(d.oFirstChild == j && j.oFirstChild == pipe, "insert");
+            AChild branch = j.oBranch;
+            Select(j); Call("mnuSwapLegAndBranch_Click", null);
+            Check(j.oFirstChild == branch && j.oBranch == pipe, "swap");
+
+            Select(pipe); Call("mnuPipeOrientation_X_Click", null);
+            Check(pipe.eOrientation == Sys.Enums.EOrientation.eHorizontal, "orientation");
+            Select(drain); Call("toolBarMain_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)Field("toolBar_MoveUp")));
+            Check(drain.iIndex == 0, "move up");
+            Call("toolBarMain_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)Field("toolBar_MoveUp")));
+            Check(drain.iIndex == 0, "move up on the first child");
+            Select(pipe); Call("mmnu_Prj_Delete_Node_Click", Field("mmnu_Prj_Delete_MoveChildrenUp"));
+            Check(drain.oParent == j && pipe.iIndex == -1 && Cur == j, "delete, children up");
+
+            var tree = (Sys.GUI.cTreeView)Field("m_oTrvProjects");
+            Call("trvProjects_AfterLabelEdit", tree.oTrv, new NodeLabelEditEventArgs(tree.FindTreeNodeByObj(j), "Main tee"));
+            Check(j.sName == "Main tee", "rename");
+
+            // a row of the Configuration tab takes a typed value when the field is left
+            Select(drain);
+            var row = (A.GUIAttribute)((A.cNodeGUI)A.cType.FindType(typeof(Prj.cRoofDrain)).oNodeRootGUI.aAttrArr[0]).oAttr;
+            foreach (A.cNodeGUI n in A.cType.FindType(typeof(Prj.cRoofDrain)).oNodeRootGUI.aAttrArr)
+                if (n.oAttrGUI.sName.StartsWith("Area")) row = n.oAttrGUI;
+            row.oControlValue.Text = "1500";
+            typeof(Control).GetMethod("OnLeave", NP).Invoke(row.oControlValue, new object[] { EventArgs.Empty });
+            Check(drain.rArea == 1500, "row edit");
+            row.oControlValue.Text = "lots";
+            typeof(Control).GetMethod("OnLeave", NP).Invoke(row.oControlValue, new object[] { EventArgs.Empty });
+            Check(drain.rArea == 1500 && Log.Errors().Contains("lots"), "bad value reported");
+
+            Select(d); Call("mmnuPrjElemDelete_Click", null);
+            Check(d.iIndex == -1 && p.oChild(0).ToString() == "Discharges", "delete discharge");
+
+            int n0 = Lib.cRoofDrain.oRoot.iChildCount;
+            Select(Lib.cRoofDrain.oRoot, "Library"); Call("mmnuLibNew_Click", null);
+            Check(Lib.cRoofDrain.oRoot.iChildCount == n0 + 1 && Cur is Lib.cRoofDrain, "library new roof drain");
+            F.Close();
+        }
+
+        [Fact]
+        public void EditingJobsWorkThroughTheMainWindow()
+        {
+            AppDomain d = ModelTests.StartDomain();
+            try { d.DoCallBack(Jobs); }
+            finally { AppDomain.Unload(d); }
+        }
+    }
+}
