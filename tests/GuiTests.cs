@@ -91,8 +91,79 @@ namespace Tests
         public void EditingJobsWorkThroughTheMainWindow()
         {
             AppDomain d = ModelTests.StartDomain();
-            try { d.DoCallBack(Jobs); }
+            try { d.DoCallBack(Run); }
             finally { AppDomain.Unload(d); }
         }
+
+        static void Run() { try { Jobs(); } catch (Exception e) { throw new Exception(e.ToString()); } }
+    }
+}
+
+namespace Tests
+{
+    public class GuiCalculationTests
+    {
+        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
+        static frmMain F;
+        static object Field(string n) { return typeof(frmMain).GetField(n, NP).GetValue(F); }
+        static void Check(bool zbOk, string zsWhat) { if (!zbOk) throw new Exception(zsWhat + "\n" + Log.Errors()); }
+        static void Click(string zsButton) { typeof(frmMain).GetMethod("toolBarMain_ButtonClick", NP).Invoke(F, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)Field(zsButton)) }); }
+        static void Select(AObj o) { typeof(frmMain).GetProperty("m_oBaseObj", NP).SetValue(F, o); }
+
+        static void Jobs()
+        {
+            Prj.cProject p = Model.Project();
+            var all = p.BuildArrOfAllElements();
+            var rd1 = (Prj.cRoofDrain)all[6];
+            F = new frmMain();
+            F.Show();
+
+            // Calculate: the wait dialog closes itself when the thread has ended
+            Select(rd1);
+            Click("toolBar_Calculate");
+            Check(Math.Abs(rd1.rQ - 0.05 * 1000 / 3600) < 1e-12, "calculate");
+            ((TabControl)Field("tabs_Right")).SelectedTab = (TabPage)Field("tabCalculation");
+            Check(((Control)Field("tabCalculation")).Controls.Count > 0, "calculation tab");
+
+            // Imbalance: the discharge's two roof drains and the total
+            ((TabControl)Field("tabs_Right")).SelectedTab = (TabPage)Field("tabImbalance");
+            Click("toolBar_Refresh");
+            Check(((ListView)Field("lvImbalance")).Items.Count == 2, "imbalance list");
+            string sTotal = null;
+            try { sTotal = ((Prj.cDischarge)all[0]).rImbalace_GUI.ToString(); } catch (A.cExceptionColor e) { sTotal = e.sValue; }
+            Check(((TextBox)Field("txtTotalImbalanced")).Text == sTotal && sTotal.StartsWith("Imbalance: "), "imbalance total");
+
+            // Load Recent Project: the path Load Project stored is loaded again and calculated
+            string f = System.IO.Path.GetTempFileName();
+            p.SaveAll(f);
+            Prj.cProject.LoadAll(f);
+            int n = Prj.cProject.oRoot.iChildCount;
+            typeof(frmMain).GetMethod("mnuitm_LoadRecentProject_Click", NP).Invoke(F, new object[] { null, EventArgs.Empty });
+            Check(Prj.cProject.oRoot.iChildCount == n + 1, "load recent");
+            var q = ((Prj.cProject)Prj.cProject.oRoot.oLastChild).BuildArrOfAllElements();
+            Check(Math.Abs(((Prj.cRoofDrain)q[8]).rQ - rd1.rQ * 2) < 1e-12, "recent project calculated");
+
+            // Export dialog: paths stored on the project, the Excel activation's error shown
+            var x = new frmExportToExcel { CurProject = p };
+            x.Show();
+            ((TextBox)typeof(frmExportToExcel).GetField("txtExcelFrom", NP).GetValue(x)).Text = f;
+            ((TextBox)typeof(frmExportToExcel).GetField("txtExcelTo", NP).GetValue(x)).Text = f + ".xls";
+            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            Check(p.PathExcelFrom == f && p.PathExcelTo == f + ".xls", "paths stored");
+            Check(((Label)typeof(frmExportToExcel).GetField("labCurStatus", NP).GetValue(x)).Text.StartsWith("Error"), "activation error shown");
+            typeof(frmExportToExcel).GetMethod("cmdCancel_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            Check(!x.Visible, "cancel closes");
+            F.Close();
+        }
+
+        [Fact]
+        public void CalculationImbalanceRecentProjectAndExportWork()
+        {
+            AppDomain d = ModelTests.StartDomain();
+            try { d.DoCallBack(Run); }
+            finally { AppDomain.Unload(d); }
+        }
+
+        static void Run() { try { Jobs(); } catch (Exception e) { throw new Exception(e.ToString()); } }
     }
 }
