@@ -85,7 +85,7 @@ namespace Tests
             Lib.cLibrary.InitAll();
             Prj.cProject.InitAll();
             A.cType.InitAll();
-            AppDomain.CurrentDomain.SetData("errors", Log.Errors());
+            AppDomain.CurrentDomain.SetData("errors", Log.Errors() + A.cType.GetTypeByTag("Root", EErrRule.eAddError));
             var f = new GUI.Forms.frmMain();
             f.Show();
             System.Windows.Forms.Application.DoEvents();
@@ -102,7 +102,7 @@ namespace Tests
             try
             {
                 d.DoCallBack(Start);
-                Assert.Equal("", (string)d.GetData("errors"));
+                Assert.Equal("Prj.cDischargeRoot", (string)d.GetData("errors"));
                 Assert.Equal("True All Projects Library", (string)d.GetData("window"));
             }
             finally { AppDomain.Unload(d); }

@@ -58,17 +58,21 @@ namespace A {
 		}
 
 		public static void InitAll() {
+			// Mono lists no managed assembly among the process's modules, so this assembly, which
+			// holds the element classes, is taken first.
+			ArrayList xAssemblies = new ArrayList();
+			xAssemblies.Add(typeof(cType).Assembly);
 			Process xCurProc = Process.GetCurrentProcess();
 			foreach (System.Diagnostics.ProcessModule xProcModule in xCurProc.Modules) {
 				string xsFileName = xProcModule.FileName;
 
-				Assembly xAssembly = null;
 				try {
-					xAssembly = Assembly.LoadFrom(xsFileName);
+					xAssemblies.Add(Assembly.LoadFrom(xsFileName));
 				} catch(Exception oEx) {
 					continue;
 				}
-
+			}
+			foreach (Assembly xAssembly in xAssemblies) {
 				Type[] xTypes = xAssembly.GetTypes();
 				foreach (Type xType in xTypes) {
 					if (!typeof(Sys.Base.AChild).IsAssignableFrom(xType))
