@@ -27,6 +27,13 @@ namespace Tests
 
         static void Check(bool zbOk, string zsWhat) { if (!zbOk) throw new Exception(zsWhat + "\n" + Log.Errors()); }
 
+        static A.GUIAttribute RowOf(Type zoType, string zsCaption)
+        {
+            foreach (A.cNodeGUI n in A.cType.FindType(zoType).oNodeRootGUI.aAttrArr)
+                if (n.oAttrGUI.sName.StartsWith(zsCaption)) return n.oAttrGUI;
+            return null;
+        }
+
         static void Jobs()
         {
             Lib.cPipe oLibPipe = Model.oPipe;
@@ -68,15 +75,25 @@ namespace Tests
 
             // a row of the Configuration tab takes a typed value when the field is left
             Select(drain);
-            var row = (A.GUIAttribute)((A.cNodeGUI)A.cType.FindType(typeof(Prj.cRoofDrain)).oNodeRootGUI.aAttrArr[0]).oAttr;
-            foreach (A.cNodeGUI n in A.cType.FindType(typeof(Prj.cRoofDrain)).oNodeRootGUI.aAttrArr)
-                if (n.oAttrGUI.sName.StartsWith("Area")) row = n.oAttrGUI;
+            var row = RowOf(typeof(Prj.cRoofDrain), "Area");
             row.oControlValue.Text = "1500";
             typeof(Control).GetMethod("OnLeave", NP).Invoke(row.oControlValue, new object[] { EventArgs.Empty });
             Check(drain.rArea == 1500, "row edit");
             row.oControlValue.Text = "lots";
             typeof(Control).GetMethod("OnLeave", NP).Invoke(row.oControlValue, new object[] { EventArgs.Empty });
             Check(drain.rArea == 1500 && Log.Errors().Contains("lots"), "bad value reported");
+
+            // the library element row's "..." selects that element in the Library tab
+            Select(pipe);
+            RowOf(typeof(Prj.IPipe_Horizontal_GUI), "Library Element").oControlCmdDetails.PerformClick();
+            Check(Cur == oLibPipe && ((TabControl)Field("tabs_Left")).SelectedTab == Field("tabLibrary"), "library element details");
+            // the library reducer's K button recalculates K (0 for equal diameters)
+            var red = Model.oReducer;
+            red.m_rK = -1;
+            Select(red, "Library");
+            ((Button)RowOf(typeof(Lib.cReducer), "K").oControlValue).PerformClick();
+            Check(red.rK == 0, "reducer K");
+            ((TabControl)Field("tabs_Left")).SelectedTab = (TabPage)Field("tabProjects");
 
             Select(d); Call("mmnuPrjElemDelete_Click", null);
             Check(d.iIndex == -1 && p.oChild(0).ToString() == "Discharges", "delete discharge");
