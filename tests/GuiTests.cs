@@ -98,6 +98,14 @@ namespace Tests
             Select(d); Call("mmnuPrjElemDelete_Click", null);
             Check(d.iIndex == -1 && p.oChild(0).ToString() == "Discharges", "delete discharge");
 
+            // Errors tab: Clear All empties the list, a new error is listed at once, Refresh All lists it again
+            var lv = (ListView)Field("lvErrors");
+            Call("mnuitmErrList_ClearAll_Click", null);
+            Check(AError.oErrList.iErrorCount == 0 && lv.Items.Count == 0, "errors cleared");
+            g.AddError("one more problem");
+            Call("mnuitmErrList_RefreshAll_Click", null);
+            Check(lv.Items.Count == 1 && ((cLogItem)lv.Items[0].Tag).sMsg.Contains("one more problem"), "errors listed");
+
             int n0 = Lib.cRoofDrain.oRoot.iChildCount;
             Select(Lib.cRoofDrain.oRoot, "Library"); Call("mmnuLibNew_Click", null);
             Check(Lib.cRoofDrain.oRoot.iChildCount == n0 + 1 && Cur is Lib.cRoofDrain, "library new roof drain");
