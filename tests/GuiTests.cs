@@ -62,9 +62,9 @@ namespace Tests
 
             Select(pipe); Call("mnuPipeOrientation_X_Click", null);
             Check(pipe.eOrientation == Sys.Enums.EOrientation.eHorizontal, "orientation");
-            Select(drain); Call("toolBarMain_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)Field("toolBar_MoveUp")));
+            Select(drain); ToolBar("toolBar_MoveUp");
             Check(drain.iIndex == 0, "move up");
-            Call("toolBarMain_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)Field("toolBar_MoveUp")));
+            ToolBar("toolBar_MoveUp");
             Check(drain.iIndex == 0, "move up on the first child");
             Select(pipe); Call("mmnu_Prj_Delete_Node_Click", Field("mmnu_Prj_Delete_MoveChildrenUp"));
             Check(drain.oParent == j && pipe.iIndex == -1 && Cur == j, "delete, children up");
@@ -121,21 +121,10 @@ namespace Tests
         }
 
         static void Run() { try { Jobs(); } catch (Exception e) { throw new Exception(e.ToString()); } }
-    }
-}
 
-namespace Tests
-{
-    public class GuiCalculationTests
-    {
-        const BindingFlags NP = BindingFlags.NonPublic | BindingFlags.Instance;
-        static frmMain F;
-        static object Field(string n) { return typeof(frmMain).GetField(n, NP).GetValue(F); }
-        static void Check(bool zbOk, string zsWhat) { if (!zbOk) throw new Exception(zsWhat + "\n" + Log.Errors()); }
-        static void Click(string zsButton) { typeof(frmMain).GetMethod("toolBarMain_ButtonClick", NP).Invoke(F, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)Field(zsButton)) }); }
-        static void Select(AObj o) { typeof(frmMain).GetProperty("m_oBaseObj", NP).SetValue(F, o); }
+        static void ToolBar(string zsButton) { Call("toolBarMain_ButtonClick", null, new ToolBarButtonClickEventArgs((ToolBarButton)Field(zsButton))); }
 
-        static void Jobs()
+        static void CalcJobs()
         {
             Prj.cProject p = Model.Project();
             var all = p.BuildArrOfAllElements();
@@ -145,14 +134,14 @@ namespace Tests
 
             // Calculate: the wait dialog closes itself when the thread has ended
             Select(rd1);
-            Click("toolBar_Calculate");
+            ToolBar("toolBar_Calculate");
             Check(Math.Abs(rd1.rQ - 0.05 * 1000 / 3600) < 1e-12, "calculate");
             ((TabControl)Field("tabs_Right")).SelectedTab = (TabPage)Field("tabCalculation");
             Check(((Control)Field("tabCalculation")).Controls.Count > 0, "calculation tab");
 
             // Imbalance: the discharge's two roof drains and the total
             ((TabControl)Field("tabs_Right")).SelectedTab = (TabPage)Field("tabImbalance");
-            Click("toolBar_Refresh");
+            ToolBar("toolBar_Refresh");
             Check(((ListView)Field("lvImbalance")).Items.Count == 2, "imbalance list");
             string sTotal = null;
             try { sTotal = ((Prj.cDischarge)all[0]).rImbalace_GUI.ToString(); } catch (A.cExceptionColor e) { sTotal = e.sValue; }
@@ -185,10 +174,8 @@ namespace Tests
         public void CalculationImbalanceRecentProjectAndExportWork()
         {
             AppDomain d = ModelTests.StartDomain();
-            try { d.DoCallBack(Run); }
+            try { d.DoCallBack(CalcJobs); }
             finally { AppDomain.Unload(d); }
         }
-
-        static void Run() { try { Jobs(); } catch (Exception e) { throw new Exception(e.ToString()); } }
     }
 }
