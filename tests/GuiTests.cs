@@ -112,13 +112,15 @@ namespace Tests
             F.Close();
         }
 
-        [Fact]
-        public void EditingJobsWorkThroughTheMainWindow()
+        static void InDomain(CrossAppDomainDelegate zfJobs)
         {
             AppDomain d = ModelTests.StartDomain();
-            try { d.DoCallBack(Run); }
+            try { d.DoCallBack(zfJobs); }
             finally { AppDomain.Unload(d); }
         }
+
+        [Fact]
+        public void EditingJobsWorkThroughTheMainWindow() { InDomain(Run); }
 
         static void Run() { try { Jobs(); } catch (Exception e) { throw new Exception(e.ToString()); } }
 
@@ -171,11 +173,6 @@ namespace Tests
         }
 
         [Fact]
-        public void CalculationImbalanceRecentProjectAndExportWork()
-        {
-            AppDomain d = ModelTests.StartDomain();
-            try { d.DoCallBack(CalcJobs); }
-            finally { AppDomain.Unload(d); }
-        }
+        public void CalculationImbalanceRecentProjectAndExportWork() { InDomain(CalcJobs); }
     }
 }
