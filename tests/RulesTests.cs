@@ -71,6 +71,45 @@ namespace Tests
         }
 
         [Fact]
+        public void BranchHeightMovesTheLegOutletAndKeepsItsInlet()
+        {
+            ArrayList all = Model.Project().BuildArrOfAllElements();
+            var leg = (Prj.cPipe)all[5];
+            ((Prj.cRoofDrain)all[8]).rHeight_In_GUI = 11;
+            Assert.Equal(11, ((Prj.cJunction)all[4]).rHeight_Out);
+            Assert.Equal(12, leg.rHeight_In);
+            Assert.Equal(11, leg.rHeight_Out);
+        }
+
+        [Fact]
+        public void HorizontalPipeTurnedVerticalDropsByItsRun()
+        {
+            var pipe = (Prj.cPipe)Model.Project().BuildArrOfAllElements()[3];
+            pipe.eOrientation = EOrientation.eVertical;
+            Assert.Equal(30, pipe.rHeight_In);
+            Assert.Equal(10, pipe.rHeight_Out);
+            Assert.Equal(0, pipe.rDX);
+        }
+
+        [Fact]
+        public void TreeLabelsShowHeightAndSizeByTheirOwnSettings()
+        {
+            ArrayList all = Model.Project().BuildArrOfAllElements();
+            var el = (Prj.cElbow)all[2]; var red = (Prj.cReducer)all[7];
+            Prj.cRoot root = Prj.cProject.oRoot;
+            try
+            {
+                root.bIsDisplayHeightPrfx = true; root.bIsDisplayDiameterPrfx = false;
+                Assert.Equal("(H=10) " + el.sName, el.sDisplayName);
+                Assert.Equal("(H=10) " + red.sName, red.sDisplayName);
+                root.bIsDisplayHeightPrfx = false; root.bIsDisplayDiameterPrfx = true;
+                Assert.Equal("(6) " + el.sName, el.sDisplayName);
+                Assert.Equal("6x6 " + red.sName, red.sDisplayName);
+            }
+            finally { root.bIsDisplayHeightPrfx = true; root.bIsDisplayDiameterPrfx = true; }
+        }
+
+        [Fact]
         public void ImbalanceIsTheSpreadOfResidualHeadsAndMarksMinAndMax()
         {
             Prj.cProject p = Model.Project();

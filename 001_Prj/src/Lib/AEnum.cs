@@ -1000,8 +1000,8 @@ namespace Lib
         #endregion
         /// <summary>
         /// Valid roughness is greater than 0 and at most 100. NaN fails every comparison, so the
-        /// built-in NaN entries reach the final true. The error text shows the value times 12 with
-        /// four significant digits.
+        /// built-in NaN entries reach the final true. The error text shows the value with four
+        /// significant digits.
         /// </summary>
         protected bool xxCheckRoughness(EColorExceptioRule zeRule)
         {
@@ -1009,7 +1009,7 @@ namespace Lib
             {
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
-                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, (rRoughness * 12.0).ToString("G4"));
+                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rRoughness.ToString("G4"));
                     throw oEx;
                 }
                 else
@@ -1019,7 +1019,7 @@ namespace Lib
             {
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
-                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, (rRoughness * 12.0).ToString("G4"));
+                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rRoughness.ToString("G4"));
                     throw oEx;
                 }
                 else
@@ -1029,7 +1029,7 @@ namespace Lib
             {
                 if (zeRule == EColorExceptioRule.eRaise)
                 {
-                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, (rRoughness * 12.0).ToString("G4"));
+                    A.cExceptionColor oEx = new A.cExceptionColor(this, gColor.LightRed, rRoughness.ToString("G4"));
                     throw oEx;
                 }
                 else

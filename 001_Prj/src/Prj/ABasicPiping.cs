@@ -337,12 +337,11 @@ namespace Prj
 					}
 				}
                 // set leg across output to height of branch across input and propagate
-				if (oElem_Out != null)
+				if (oElem_In != null)
 				{
-					// The guard reads oElem_Out being non-null but then uses oElem_In.
 					if (oElem_In.oRange.rHeight_Out != zrHeight)
 					{
-						oElem_In.m_oRange.rHeight_In = zrHeight ;
+						oElem_In.m_oRange.rHeight_Out = zrHeight ;
 						oElem_In.xxPropagate_Height_UpStream(zrHeight);
 					}
 				}

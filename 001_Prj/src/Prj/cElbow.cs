@@ -40,8 +40,7 @@ namespace Prj
 			get
 			{
 				string sDiameter = (cProject.oRoot.bIsDisplayDiameterPrfx ? "(" + (rDiam_In*12).ToString("G4") + ") " : "");
-				// The elevation prefix uses the same diameter-prefix flag as the diameter does.
-				string sElevation = (cProject.oRoot.bIsDisplayDiameterPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
+				string sElevation = (cProject.oRoot.bIsDisplayHeightPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
 				string sDispl = sDiameter + sElevation + base.sName;
 				return sDispl;
 			}																																																															 

@@ -82,6 +82,7 @@ namespace Prj
 				{
 					// Going from horizontal to vertical turns the horizontal run into the vertical
 					// drop, and the run becomes 0.
+					m_eOrientation = value;
 					rHeight_Diff = rDX;
 					rDX = 0;
 				}

@@ -42,10 +42,9 @@ namespace Prj
 		{
 			get
 			{
-				// Elevation follows the diameter-prefix flag and size follows the height-prefix
-				// flag; the size is shown as out x in, in inches.
-				string sElevation = (cProject.oRoot.bIsDisplayDiameterPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
-				string sDiameter = (cProject.oRoot.bIsDisplayHeightPrfx ? (rDiam_Out * 12).ToString("G4") + "x" + (rDiam_In * 12).ToString("G4") + " " : "");
+				// The size is shown as out x in, in inches.
+				string sElevation = (cProject.oRoot.bIsDisplayHeightPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
+				string sDiameter = (cProject.oRoot.bIsDisplayDiameterPrfx ? (rDiam_Out * 12).ToString("G4") + "x" + (rDiam_In * 12).ToString("G4") + " " : "");
 				string sDispl = sDiameter + sElevation + base.sName;
 				return sDispl;
 			}																																																															 
