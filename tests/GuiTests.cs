@@ -152,9 +152,13 @@ namespace Tests
             // Load Recent Project: the path Load Project stored is loaded again and calculated
             string f = System.IO.Path.GetTempFileName();
             p.SaveAll(f);
-            Prj.cProject.LoadAll(f);
-            int n = Prj.cProject.oRoot.iChildCount;
-            typeof(frmMain).GetMethod("mnuitm_LoadRecentProject_Click", NP).Invoke(F, new object[] { null, EventArgs.Empty });
+            int n = 0;
+            Recent.Keep(() =>
+            {
+                Prj.cProject.LoadAll(f);
+                n = Prj.cProject.oRoot.iChildCount;
+                typeof(frmMain).GetMethod("mnuitm_LoadRecentProject_Click", NP).Invoke(F, new object[] { null, EventArgs.Empty });
+            });
             Check(Prj.cProject.oRoot.iChildCount == n + 1, "load recent");
             var q = ((Prj.cProject)Prj.cProject.oRoot.oLastChild).BuildArrOfAllElements();
             Check(Math.Abs(((Prj.cRoofDrain)q[8]).rQ - rd1.rQ * 2) < 1e-12, "recent project calculated");

@@ -59,6 +59,22 @@ namespace Tests
 
     }
 
+    // Loading a project records it as the user's recent project; the entry is put back as it was
+    // found.
+    public static class Recent
+    {
+        static Microsoft.Win32.RegistryKey Key() { return Microsoft.Win32.Registry.CurrentConfig.CreateSubKey(Prj.cProject.WINDOWS_REGISTRY_FOLDER); }
+
+        public static void Keep(Action zfLoad)
+        {
+            string sName = Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH;
+            object oRecent;
+            using (var k = Key()) oRecent = k.GetValue(sName);
+            try { zfLoad(); }
+            finally { using (var k = Key()) if (oRecent == null) k.DeleteValue(sName, false); else k.SetValue(sName, oRecent); }
+        }
+    }
+
     public static class Log
     {
         public static string Errors()
@@ -143,7 +159,8 @@ namespace Tests
             string f = Path.GetTempFileName();
             p.SaveAll(f);
             AError.oErrList.ClearAll();
-            Prj.cProject p2 = Prj.cProject.LoadAll(f);
+            Prj.cProject p2 = null;
+            Recent.Keep(() => p2 = Prj.cProject.LoadAll(f));
             Assert.Equal("", Log.Errors());
             ArrayList a = p.BuildArrOfAllElements(), b = p2.BuildArrOfAllElements();
             Assert.Equal(a.Count, b.Count);

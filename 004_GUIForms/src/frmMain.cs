@@ -867,6 +867,7 @@ namespace GUI.Forms
 			this.panProperties.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
 				| System.Windows.Forms.AnchorStyles.Left)
 				| System.Windows.Forms.AnchorStyles.Right)));
+			this.panProperties.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.panProperties.Location = new System.Drawing.Point(0, 7);
 			this.panProperties.Name = "panProperties";
 			this.panProperties.Size = new System.Drawing.Size(766, 237);
