@@ -63,15 +63,16 @@ namespace Tests
     // found.
     public static class Recent
     {
-        static Microsoft.Win32.RegistryKey Key() { return Microsoft.Win32.Registry.CurrentConfig.CreateSubKey(Prj.cProject.WINDOWS_REGISTRY_FOLDER); }
-
         public static void Keep(Action zfLoad)
         {
-            string sName = Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH;
-            object oRecent;
-            using (var k = Key()) oRecent = k.GetValue(sName);
+            string sFolder = Prj.cProject.WINDOWS_REGISTRY_FOLDER, sName = Prj.cProject.WINDOWS_REGISTRY_KEY_RECENT_PROJECT_PATH;
+            string sRecent = g.FromWindowsRegistry(sFolder, sName, null);
             try { zfLoad(); }
-            finally { using (var k = Key()) if (oRecent == null) k.DeleteValue(sName, false); else k.SetValue(sName, oRecent); }
+            finally
+            {
+                if (sRecent != null) g.ToWindowsRegistry(sFolder, sName, sRecent);
+                else using (var k = Microsoft.Win32.Registry.CurrentConfig.OpenSubKey(sFolder, true)) k?.DeleteValue(sName, false);
+            }
         }
     }
 
