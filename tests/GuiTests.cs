@@ -57,8 +57,11 @@ namespace Tests
             var j = (Prj.cJunction)pipe.oParent;
             Check(d.oFirstChild == j && j.oFirstChild == pipe, "insert");
             AChild branch = j.oBranch;
+            Select(pipe); Call("mitm_InsertBefore_Item_Click", new MenuItem("Elbow"));
+            var elbow = (Prj.cElbow)pipe.oParent;
+            Check(j.oFirstChild == elbow && j.oBranch == branch, "insert before a leg");
             Select(j); Call("mnuSwapLegAndBranch_Click", null);
-            Check(j.oFirstChild == branch && j.oBranch == pipe, "swap");
+            Check(j.oFirstChild == branch && j.oBranch == elbow, "swap");
 
             Select(pipe); Call("mnuPipeOrientation_X_Click", null);
             Check(pipe.eOrientation == Sys.Enums.EOrientation.eHorizontal, "orientation");
@@ -67,7 +70,7 @@ namespace Tests
             ToolBar("toolBar_MoveUp");
             Check(drain.iIndex == 0, "move up on the first child");
             Select(pipe); Call("mmnu_Prj_Delete_Node_Click", Field("mmnu_Prj_Delete_MoveChildrenUp"));
-            Check(drain.oParent == j && pipe.iIndex == -1 && Cur == j, "delete, children up");
+            Check(drain.oParent == elbow && pipe.iIndex == -1 && Cur == elbow, "delete, children up");
 
             var tree = (Sys.GUI.cTreeView)Field("m_oTrvProjects");
             Call("trvProjects_AfterLabelEdit", tree.oTrv, new NodeLabelEditEventArgs(tree.FindTreeNodeByObj(j), "Main tee"));

@@ -3260,6 +3260,7 @@ namespace GUI.Forms
                 oParent = (Prj.ABasicPiping)oMove.oParent;
 
                 oNewO = (Prj.ABasicPiping)((Sys.GUI.ICreateChild)oParent).CreateChild(oMi.Text);
+                oNewO.iIndex = oMove.iIndex;
 
                 if (oNewO.oElem_In != null) oNewO.oElem_In.RemoveMe(Sys.Enums.ENodeDeleteMode.eDelteAllChildren);
 
