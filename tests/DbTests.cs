@@ -15,7 +15,7 @@ namespace Tests
     // The SQL Server stand-in (stubs/SqlServer) on a port of its own, with a new database file.
     public class StandIn : IDisposable
     {
-        static readonly string s_sRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
+        internal static readonly string s_sRoot = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
         readonly Process m_oProcess;
         public readonly string sFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
         public readonly string sConnStr;

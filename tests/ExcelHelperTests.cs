@@ -38,6 +38,9 @@ namespace Tests
         public void BadCellTextIsLoggedAndRaised()
         {
             cCell cell = new cCell(4, 2, FakeCell.Of("abc"));
+            // the report's sheets log when their finalizer can't release them as COM objects
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             int before = cExcel.m_errLog.Count;
             Assert.Throws<ApplicationException>(() => cell.ToInt());
             Assert.Throws<ApplicationException>(() => cell.ToDouble());

@@ -166,14 +166,35 @@ namespace Tests
             var q = ((Prj.cProject)Prj.cProject.oRoot.oLastChild).BuildArrOfAllElements();
             Check(Math.Abs(((Prj.cRoofDrain)q[8]).rQ - rd1.rQ * 2) < 1e-12, "recent project calculated");
 
-            // Export dialog: paths stored on the project, the Excel activation's error shown
+            // Report to Excel, with a second discharge: the dialog refuses a missing template, then
+            // builds the report from the shipped one into a new file
+            var d2 = (Prj.cDischarge)((Prj.cDischargeRoot)p.oChild(0)).CreateChild("New Discharge");
+            d2.sName = "Outfall"; d2.rDiameter = 0.5; d2.rDiameterInnerGUI = 5.76;
+            var pv2 = (Prj.cPipe)Model.Add(d2, "Vertical"); pv2.sLibElemName = Model.oPipe.sDisplayName; pv2.rHeight_In_GUI = 10;
+            var rd3 = (Prj.cRoofDrain)Model.Add(pv2, "Roof Drain"); rd3.rArea = 500; rd3.sLibElemName = Model.oDrain.sDisplayName;
+            rd1.sName = "East"; ((Prj.cRoofDrain)all[8]).sName = "West"; rd3.sName = "North";
+            Select(rd3);
+            ToolBar("toolBar_Calculate");
             var x = new frmExportToExcel { CurProject = p };
             x.Show();
-            ((TextBox)typeof(frmExportToExcel).GetField("txtExcelFrom", NP).GetValue(x)).Text = f;
+            var from = (TextBox)typeof(frmExportToExcel).GetField("txtExcelFrom", NP).GetValue(x);
+            from.Text = f + ".none";
+            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            Check(from.BackColor == System.Drawing.Color.LightPink, "missing template refused");
+            from.Text = System.IO.Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls");
             ((TextBox)typeof(frmExportToExcel).GetField("txtExcelTo", NP).GetValue(x)).Text = f + ".xls";
             typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
-            Check(p.PathExcelFrom == f && p.PathExcelTo == f + ".xls", "paths stored");
-            Check(((Label)typeof(frmExportToExcel).GetField("labCurStatus", NP).GetValue(x)).Text.StartsWith("Error"), "activation error shown");
+            Check(p.PathExcelFrom == from.Text && p.PathExcelTo == f + ".xls", "paths stored");
+            var timer = (Timer)typeof(frmExportToExcel).GetField("timRun", NP).GetValue(x);
+            for (DateTime t = DateTime.Now; timer.Enabled && DateTime.Now < t.AddMinutes(1); System.Threading.Thread.Sleep(50)) Application.DoEvents();
+            Check(((Label)typeof(frmExportToExcel).GetField("labCurStatus", NP).GetValue(x)).Text == "Excel Report is done...", "report built");
+            NPOI.HSSF.UserModel.HSSFWorkbook book;
+            using (var o = System.IO.File.OpenRead(f + ".xls")) book = new NPOI.HSSF.UserModel.HSSFWorkbook(o);
+            Func<string, int, string> B = (zsSheet, zRow) => book.GetSheet(zsSheet)?.GetRow(zRow)?.GetCell(1)?.ToString();
+            Check(book.NumberOfSheets == 6 && B("Title", 1) == p.sName && B("Title", 12) == "Discharge" && B("Title", 13) == "Outfall" && B("Title", 14) == "", "title page");
+            Check(B("Discharge \"Discharge\"(1)", 8) == "East" && B("Discharge \"Discharge\"(1)", 9) == "West" && B("Discharge \"Outfall\"(1)", 8) == "North", "discharge pages");
+            Check(B("Drain \"North\"(1)", 11) == "Outfall" && B("Drain \"North\"(1)", 12) == "Pipe" && B("Drain \"North\"(1)", 13) == "North" && B("Drain \"North\"(1)", 14) == ""
+                && B("Drain \"East\"(1)", 17) == "East" && B("Drain \"West\"(1)", 17) == "West", "drain pages");
             typeof(frmExportToExcel).GetMethod("cmdCancel_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
             Check(!x.Visible, "cancel closes");
             F.Close();

@@ -181,15 +181,44 @@ namespace Tests
             File.Delete(f);
         }
 
+        static string Text(NPOI.SS.UserModel.ISheet s, int r, int c) { return s.GetRow(r)?.GetCell(c)?.ToString() ?? ""; }
+
+        // The shipped template with room for n rows in a sheet's table: the marks past them are cleared.
+        static void KeepMarks(NPOI.SS.UserModel.ISheet s, int n)
+        {
+            for (int r = 0; r <= s.LastRowNum; r++)
+                if (Text(s, r, 1) == "?" && n-- <= 0) s.GetRow(r).GetCell(1).SetCellValue("");
+        }
+
+        // A table that is full goes on to the next page of its sheet; the report needs a template.
         [Fact]
-        public void ReportRunsUpToTheExcelActivationAndReportsItsError()
+        public void ReportContinuesFullTablesOnNextPagesAndNeedsItsTemplate()
         {
             Prj.cProject p = Model.Project();
+            ArrayList all = p.BuildArrOfAllElements();
+            ((Prj.cRoofDrain)all[6]).sName = "East"; ((Prj.cRoofDrain)all[8]).sName = "West";
+            p.CalculateAll();
+            NPOI.HSSF.UserModel.HSSFWorkbook book;
+            using (var f = File.OpenRead(Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls")))
+                book = new NPOI.HSSF.UserModel.HSSFWorkbook(f);
+            KeepMarks(book.GetSheet("Discharge Template"), 1);
+            KeepMarks(book.GetSheet("Drain Template"), 2);
             p.PathExcelFrom = Path.GetTempFileName();
-            p.PathExcelTo = p.PathExcelFrom;
-            Assert.False(p.BuildExcelReportAsyn(null, null, false));
-            Assert.StartsWith("Error", Report.cExcelReport.CurStatus);
-            Assert.False(Report.cExcelReport.IsReportBuilding);
+            p.PathExcelTo = p.PathExcelFrom + ".xls";
+            using (var f = File.Create(p.PathExcelFrom)) book.Write(f);
+
+            Assert.True(p.BuildExcelReportAsyn(null, null, false));
+            while (Report.cExcelReport.IsReportBuilding) System.Threading.Thread.Sleep(50);
+            Assert.Equal("Excel Report is done...", Report.cExcelReport.CurStatus);
+            using (var f = File.OpenRead(p.PathExcelTo)) book = new NPOI.HSSF.UserModel.HSSFWorkbook(f);
+            var sheets = Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetAt(i)).ToArray();
+            Assert.Equal(new[] { "Title", "Discharge \"Discharge\"(1)", "Discharge \"Discharge\"(2)", "Drain \"East\"(1)", "Drain \"East\"(2)", "Drain \"East\"(3)",
+                "Drain \"East\"(4)", "Drain \"West\"(1)", "Drain \"West\"(2)", "Drain \"West\"(3)", "Drain \"West\"(4)" }, sheets.Select(s => s.SheetName));
+            Assert.Equal("East West", Text(sheets[1], 8, 1) + " " + Text(sheets[2], 8, 1));
+            // each drain's elements from the discharge up, two a page, the junction named by the side taken
+            Assert.Equal("Discharge,Pipe,Elbow,Pipe,(Leg) Junction,Pipe,East,", string.Join(",", sheets.Skip(3).Take(4).SelectMany(s => new[] { Text(s, 11, 1), Text(s, 12, 1) })));
+            Assert.Equal("Discharge,Pipe,Elbow,Pipe,(Branch) Junction,Reducer,West,", string.Join(",", sheets.Skip(7).SelectMany(s => new[] { Text(s, 11, 1), Text(s, 12, 1) })));
+
             p.PathExcelFrom = "/nonexistent/template.xls";
             Assert.False(p.BuildExcelReportAsyn(null, null, false));
             Assert.StartsWith("Cannot find template", Report.cExcelReport.CurStatus);

@@ -85,7 +85,9 @@ namespace BRASATEC.ExcelHelper
     private void xInit()
     {
       object oMissingObject  = Type.Missing;
-      Type   oComType        = Type.GetTypeFromProgID("Excel.Application");
+      Type   oComType;
+      // Where the ProgID can't be activated (Mono), Excel's stand-in over NPOI takes its place.
+      try { oComType = Type.GetTypeFromProgID("Excel.Application"); } catch (NotImplementedException) { oComType = typeof(ExcelApplication); }
       Process[] procListBefore, procListAfter;
       Hashtable htBefore;
       ArrayList alAfter;

@@ -1,6 +1,6 @@
-// Stand-in for the Excel 2000 interop types: declarations only, with just the members that the
-// Excel helper (002) and the report call. There is no implementation; Excel itself is reached only
-// through COM activation, which this machine can't do.
+// Stand-in for the Excel 2000 interop types: the declarations, with just the members that the
+// Excel helper (002) and the report call. ExcelOverNpoi.cs implements them where Excel can't be
+// reached through COM activation.
 namespace BRASATEC.Excel2000.Interop
 {
     public interface Application

@@ -380,7 +380,7 @@ namespace Report
             string sheetName = string.Format( "{0} \"{1}\"({2})", DISCHARGE_PREFIX, discharge.sName, sheetIndex);
             // Each outlet can span several pages named "Discharge \"name\"(n)", with n starting at
             // 1. An existing page with that name is reused.
-            sheet = workbook.FindByName( sheetName, EErrRule.eRaiseError);
+            sheet = workbook.FindByName( sheetName, EErrRule.eIgnore);
             if( null == sheet)
             {
                 if( null == sheetTemplate)
@@ -550,7 +550,7 @@ namespace Report
             if( IsSignalToStopON) 
                 return false;
 
-            sheet = workbook.FindByName( sheetName, EErrRule.eRaiseError);
+            sheet = workbook.FindByName( sheetName, EErrRule.eIgnore);
             if( null == sheet)
             {
                 if( null == sheetTemplate)
