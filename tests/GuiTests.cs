@@ -188,9 +188,8 @@ namespace Tests
             var timer = (Timer)typeof(frmExportToExcel).GetField("timRun", NP).GetValue(x);
             for (DateTime t = DateTime.Now; timer.Enabled && DateTime.Now < t.AddMinutes(1); System.Threading.Thread.Sleep(50)) Application.DoEvents();
             Check(((Label)typeof(frmExportToExcel).GetField("labCurStatus", NP).GetValue(x)).Text == "Excel Report is done...", "report built");
-            NPOI.HSSF.UserModel.HSSFWorkbook book;
-            using (var o = System.IO.File.OpenRead(f + ".xls")) book = new NPOI.HSSF.UserModel.HSSFWorkbook(o);
-            Func<string, int, string> B = (zsSheet, zRow) => book.GetSheet(zsSheet)?.GetRow(zRow)?.GetCell(1)?.ToString();
+            var book = ModelTests.Book(f + ".xls");
+            Func<string, int, string> B = (zsSheet, zRow) => ModelTests.Text(book.GetSheet(zsSheet), zRow, 1);
             Check(book.NumberOfSheets == 6 && B("Title", 1) == p.sName && B("Title", 12) == "Discharge" && B("Title", 13) == "Outfall" && B("Title", 14) == "", "title page");
             Check(B("Discharge \"Discharge\"(1)", 8) == "East" && B("Discharge \"Discharge\"(1)", 9) == "West" && B("Discharge \"Outfall\"(1)", 8) == "North", "discharge pages");
             Check(B("Drain \"North\"(1)", 11) == "Outfall" && B("Drain \"North\"(1)", 12) == "Pipe" && B("Drain \"North\"(1)", 13) == "North" && B("Drain \"North\"(1)", 14) == ""

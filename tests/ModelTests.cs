@@ -181,7 +181,9 @@ namespace Tests
             File.Delete(f);
         }
 
-        static string Text(NPOI.SS.UserModel.ISheet s, int r, int c) { return s.GetRow(r)?.GetCell(c)?.ToString() ?? ""; }
+        // A report as NPOI reads it, and the text of one of its cells (null where there is no cell).
+        internal static NPOI.HSSF.UserModel.HSSFWorkbook Book(string zsPath) { using (var f = File.OpenRead(zsPath)) return new NPOI.HSSF.UserModel.HSSFWorkbook(f); }
+        internal static string Text(NPOI.SS.UserModel.ISheet s, int r, int c) { return s.GetRow(r)?.GetCell(c)?.ToString(); }
 
         // The shipped template with room for n rows in a sheet's table: the marks past them are cleared.
         static void KeepMarks(NPOI.SS.UserModel.ISheet s, int n)
@@ -198,9 +200,7 @@ namespace Tests
             ArrayList all = p.BuildArrOfAllElements();
             ((Prj.cRoofDrain)all[6]).sName = "East"; ((Prj.cRoofDrain)all[8]).sName = "West";
             p.CalculateAll();
-            NPOI.HSSF.UserModel.HSSFWorkbook book;
-            using (var f = File.OpenRead(Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls")))
-                book = new NPOI.HSSF.UserModel.HSSFWorkbook(f);
+            var book = Book(Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls"));
             KeepMarks(book.GetSheet("Discharge Template"), 1);
             KeepMarks(book.GetSheet("Drain Template"), 2);
             p.PathExcelFrom = Path.GetTempFileName();
@@ -210,7 +210,7 @@ namespace Tests
             Assert.True(p.BuildExcelReportAsyn(null, null, false));
             while (Report.cExcelReport.IsReportBuilding) System.Threading.Thread.Sleep(50);
             Assert.Equal("Excel Report is done...", Report.cExcelReport.CurStatus);
-            using (var f = File.OpenRead(p.PathExcelTo)) book = new NPOI.HSSF.UserModel.HSSFWorkbook(f);
+            book = Book(p.PathExcelTo);
             var sheets = Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetAt(i)).ToArray();
             Assert.Equal(new[] { "Title", "Discharge \"Discharge\"(1)", "Discharge \"Discharge\"(2)", "Drain \"East\"(1)", "Drain \"East\"(2)", "Drain \"East\"(3)",
                 "Drain \"East\"(4)", "Drain \"West\"(1)", "Drain \"West\"(2)", "Drain \"West\"(3)", "Drain \"West\"(4)" }, sheets.Select(s => s.SheetName));

@@ -4,7 +4,6 @@
 // the members that no job reaches (Hidden, HorizontalAlignment, AutoFit, Font.Bold, setting a
 // colour, Hyperlinks) do nothing.
 using System;
-using System.Collections;
 using System.IO;
 using NPOI.HSSF.UserModel;
 using NPOI.HSSF.Util;
@@ -36,7 +35,6 @@ namespace BRASATEC.Excel2000.Interop
     public class ExcelWorkbooks : Workbooks
     {
         readonly ExcelApplication m_app;
-        readonly ArrayList m_open = new ArrayList();
 
         public ExcelWorkbooks(ExcelApplication app) { m_app = app; }
 
@@ -45,24 +43,19 @@ namespace BRASATEC.Excel2000.Interop
             object Editable, object Notify, object Converter, object AddToMru)
         {
             using (FileStream file = File.OpenRead(Filename))
-                return xOpen(new HSSFWorkbook(file), Filename);
+                return new ExcelWorkbook(m_app, new HSSFWorkbook(file), Filename);
         }
         public Workbook Add(object Template)
         {
             HSSFWorkbook book = new HSSFWorkbook();
             book.CreateSheet("Sheet1");
-            return xOpen(book, null);
+            return new ExcelWorkbook(m_app, book, null);
         }
-        /// <summary>Closes every open workbook without saving.</summary>
-        public void Close() { m_open.Clear(); }
-        internal void Remove(ExcelWorkbook book) { m_open.Remove(book); }
-
-        ExcelWorkbook xOpen(HSSFWorkbook book, string path)
-        {
-            ExcelWorkbook workbook = new ExcelWorkbook(m_app, book, path);
-            m_open.Add(workbook);
-            return workbook;
-        }
+        /// <summary>
+        /// Closes every workbook without saving: each is held in memory only by its callers, so
+        /// there is nothing to release.
+        /// </summary>
+        public void Close() { }
     }
 
     public class ExcelWorkbook : Workbook
@@ -99,7 +92,6 @@ namespace BRASATEC.Excel2000.Interop
                 m_path = path;
             if (true.Equals(xItem(SaveChanges)))
                 Save();
-            ((ExcelWorkbooks)m_app.Workbooks).Remove(this);
         }
 
         /// <summary>cWorkBook hands its arguments in one-item arrays.</summary>
@@ -166,9 +158,8 @@ namespace BRASATEC.Excel2000.Interop
             get
             {
                 int lastColumn = 0;
-                for (int row = 0; row <= m_sheet.LastRowNum; row++)
-                    if (m_sheet.GetRow(row) != null)
-                        lastColumn = Math.Max(lastColumn, m_sheet.GetRow(row).LastCellNum - 1);
+                foreach (IRow row in m_sheet)
+                    lastColumn = Math.Max(lastColumn, row.LastCellNum - 1);
                 return new ExcelRange(this, 0, 0, m_sheet.LastRowNum, lastColumn, 0);
             }
         }
@@ -183,8 +174,7 @@ namespace BRASATEC.Excel2000.Interop
         /// <summary>Puts what was copied last at the destination, or else at the selection.</summary>
         public void Paste(object Destination, object Link)
         {
-            ExcelRange at = (Destination as ExcelRange) ?? (ExcelRange)m_workbook.m_app.Selection;
-            m_workbook.m_app.m_copied.xPasteOn(this, at.m_row1, at.m_column1);
+            m_workbook.m_app.m_copied.xPasteOn((Destination as ExcelRange) ?? (ExcelRange)m_workbook.m_app.Selection);
         }
         public void Delete() { m_workbook.m_book.RemoveSheetAt(xIndex); }
     }
@@ -229,7 +219,7 @@ namespace BRASATEC.Excel2000.Interop
         /// </summary>
         public object Value2
         {
-            get { return xValue(xCell(xSheet, m_row1, m_column1, false)); }
+            get { return xValue(xCell(false)); }
             set
             {
                 double number;
@@ -295,21 +285,21 @@ namespace BRASATEC.Excel2000.Interop
         {
             ExcelRange to = Destination as ExcelRange;
             if (to != null)
-                xPasteOn(to.m_sheet, to.m_row1, to.m_column1);
+                xPasteOn(to);
             else
                 m_sheet.m_workbook.m_app.m_copied = this;
             return true;
         }
         public object AutoFit() { return null; }
 
-        /// <summary>Values and styles, with the top left cell at (row, column) of the sheet.</summary>
-        internal void xPasteOn(ExcelWorksheet sheet, int row, int column)
+        /// <summary>Values and styles, with the top left cell at the first cell of at.</summary>
+        internal void xPasteOn(ExcelRange at)
         {
             for (int r = m_row1; r <= m_row2; r++)
                 for (int c = m_column1; c <= m_column2; c++)
                 {
                     ICell from = xCell(xSheet, r, c, false);
-                    ICell to = xCell(sheet.m_sheet, row + r - m_row1, column + c - m_column1, from != null);
+                    ICell to = xCell(at.xSheet, at.m_row1 + r - m_row1, at.m_column1 + c - m_column1, from != null);
                     if (to == null)
                         continue;
                     if (from == null)
