@@ -203,14 +203,13 @@ namespace Tests
             var book = Book(Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls"));
             KeepMarks(book.GetSheet("Discharge Template"), 1);
             KeepMarks(book.GetSheet("Drain Template"), 2);
-            p.PathExcelFrom = Path.GetTempFileName();
-            p.PathExcelTo = p.PathExcelFrom + ".xls";
-            using (var f = File.Create(p.PathExcelFrom)) book.Write(f);
+            string sFrom = Path.GetTempFileName(), sTo = sFrom + ".xls";
+            using (var f = File.Create(sFrom)) book.Write(f);
 
-            Assert.True(p.BuildExcelReportAsyn(null, null, false));
+            Assert.True(p.BuildExcelReportAsyn(sFrom, sTo, false));
             while (Report.cExcelReport.IsReportBuilding) System.Threading.Thread.Sleep(50);
             Assert.Equal("Excel Report is done...", Report.cExcelReport.CurStatus);
-            book = Book(p.PathExcelTo);
+            book = Book(sTo);
             var sheets = Enumerable.Range(0, book.NumberOfSheets).Select(i => book.GetSheetAt(i)).ToArray();
             Assert.Equal(new[] { "Title", "Discharge \"Discharge\"(1)", "Discharge \"Discharge\"(2)", "Drain \"East\"(1)", "Drain \"East\"(2)", "Drain \"East\"(3)",
                 "Drain \"East\"(4)", "Drain \"West\"(1)", "Drain \"West\"(2)", "Drain \"West\"(3)", "Drain \"West\"(4)" }, sheets.Select(s => s.SheetName));
@@ -219,8 +218,7 @@ namespace Tests
             Assert.Equal("Discharge,Pipe,Elbow,Pipe,(Leg) Junction,Pipe,East,", string.Join(",", sheets.Skip(3).Take(4).SelectMany(s => new[] { Text(s, 11, 1), Text(s, 12, 1) })));
             Assert.Equal("Discharge,Pipe,Elbow,Pipe,(Branch) Junction,Reducer,West,", string.Join(",", sheets.Skip(7).SelectMany(s => new[] { Text(s, 11, 1), Text(s, 12, 1) })));
 
-            p.PathExcelFrom = "/nonexistent/template.xls";
-            Assert.False(p.BuildExcelReportAsyn(null, null, false));
+            Assert.False(p.BuildExcelReportAsyn("/nonexistent/template.xls", sTo, false));
             Assert.StartsWith("Cannot find template", Report.cExcelReport.CurStatus);
         }
     }

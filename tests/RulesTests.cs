@@ -66,6 +66,9 @@ namespace Tests
             Assert.IsType<Prj.cPipe>(j.oElem_In);
             Assert.Equal(j.rQleg_In + j.rQbranch_In, j.rQleg_Out, 12);
             Assert.True(j.rKleg > 0 && j.rKbranch > 0);
+            // equal leg and branch: a branch share above 0.4 takes the neighbourhood factor 0.55
+            double r = j.rQbranch_In / j.rQleg_Out, t1 = r * r;
+            Assert.Equal(0.55 * (1 + t1 - 2 * (1 - r) * (1 - r) - 2 * Math.Cos(Math.PI / 4) * r * r) / t1, j.rKbranch, 9);
             var jNew = (Prj.cJunction)j.CreateChild("Junction");
             Assert.Equal("(Branch) Empty", jNew.oBranch.sName);
         }
@@ -134,6 +137,54 @@ namespace Tests
             Lib.cNominalSize s2 = Lib.cNominalSize.FindOrCreateNew(0.71);
             Assert.Equal(n + 1, Lib.cNominalSize.oRoot.iChildCount);
             Assert.Same(Lib.cMaterial.FindOrCreateNew("PVC"), Lib.cMaterial.FindOrCreateNew("PVC"));
+            // a name the library lacks is created once, then found again
+            Assert.Same(Lib.cReducer.FindOrCreateNewByDisplName("R9"), Lib.cReducer.FindOrCreateNewByDisplName("R9"));
+            Assert.Same(Lib.cJunction.FindOrCreateNewByDisplName("J9"), Lib.cJunction.FindOrCreateNewByDisplName("J9"));
+            Assert.Same(Lib.cPipe.FindOrCreateNewByDisplName("P9"), Lib.cPipe.FindOrCreateNewByDisplName("P9"));
+        }
+
+        [Fact]
+        public void LibraryTablesTakeRepeatedAndFreedValues()
+        {
+            // an angle already held is logged once and replaced by a placeholder; a changed angle frees its old value
+            var a1 = new Lib.cNominalAngle(12.5);
+            AError.oErrList.ClearAll();
+            var a2 = new Lib.cNominalAngle(12.5);
+            var a3 = new Lib.cNominalAngle(12.5, EDBPersistance.eFalse);
+            Assert.Equal(2, AError.oErrList.iErrorCount);
+            Assert.True(a2.rAngle < 0 && a3.rAngle < 0 && a2.rAngle != a3.rAngle);
+            a1.rAngle = 13.5;
+            Assert.Equal(12.5, new Lib.cNominalAngle(12.5).rAngle);
+            Assert.Equal(2, AError.oErrList.iErrorCount);
+
+            // New Zip Code twice; the root with no zip code chosen refuses its PK in colour
+            var zips = (Sys.GUI.ICreateChild)Lib.cZipCode.oRoot;
+            Assert.NotSame(zips.CreateChild(null), zips.CreateChild(null));
+            Assert.Throws<A.cExceptionColor>(() => Lib.cZipCode.oRoot.iItemPK);
+
+            // a junction's wall thickness is its own; missing inner diameters are reported by name
+            var j = new Lib.cJunction("J0") { rDiam_Leg = 0.5, rDiam_Branch = 0.5, rAngle = 45 };
+            j.rWallThickness_Branch = 0.01;
+            Assert.Equal(0, j.rWallThickness_Leg);
+            Assert.Equal(0, Model.oJunction.rWallThickness_Branch);
+            Assert.False(j.CheckAll(EErrRule.eIgnore));
+            Assert.Contains("Leg Inner Diameter", j.sErrorLog);
+            Assert.Contains("Branch Inner Diameter", j.sErrorLog);
+        }
+
+        [Fact]
+        public void BranchMustMatchTheJunctionsBranchAndMissingLibraryElementsAreReported()
+        {
+            ArrayList all = Model.Project().BuildArrOfAllElements();
+            var j = (Prj.cJunction)all[4]; var red = (Prj.cReducer)all[7]; var rd = (Prj.cRoofDrain)all[8];
+            j.sLibElemName = new Lib.cJunction("J64") { rDiam_Leg = 0.5, rDiam_Branch = 0.5, rDiam_Leg_Inner = 0.48, rDiam_Branch_Inner = 0.4, rAngle = 45 }.sDisplayName;
+            Assert.False(red.CheckAll(EErrRule.eAddError));
+            Assert.Contains("Downstream Junction Branch", red.sErrorLog);
+
+            rd.oLibElem = null;
+            Assert.Equal(0, rd.rDiameterGUI);
+            Assert.False(rd.CheckAll(EErrRule.eAddError));
+            Assert.Contains("m_oLibElem == null", rd.sErrorLog);
         }
     }
 }

@@ -389,7 +389,7 @@ namespace Lib
             {
                 // When the requested angle is already owned, an error is logged and the angle is
                 // replaced with a negative placeholder from getUniqueAngle.
-                if (i == 0 && !s_htAngle.Contains(zrValue))
+                if (!s_htAngle.Contains(zrValue))
                 {
                     break;
                 }
@@ -407,7 +407,7 @@ namespace Lib
             this.sName = zrValue.ToString();
             for (int i = 0; i < 1000; i++)
             {
-                if (i == 0 && !s_htAngle.Contains(zrValue))
+                if (!s_htAngle.Contains(zrValue))
                 {
                     break;
                 }
@@ -479,6 +479,9 @@ namespace Lib
                 // This hands the angle to this item even if another item held it.
                 if (s_htAngle.Contains(oValue2.rValue))
                     s_htAngle.Remove(oValue2.rValue);
+                // The angle this item held before is freed for new items.
+                if (base.oValue != null && s_htAngle[((Sys.U.cAngle)base.oValue).rValue] == this)
+                    s_htAngle.Remove(((Sys.U.cAngle)base.oValue).rValue);
                 base.oValue = value;
                 s_htAngle.Add(oValue2.rValue, this);
             }

@@ -159,14 +159,14 @@ namespace Lib
 		[GUIAttribute ("Zip Code PK")]
 		public int iItemPK
 		{
-			// Unlike the other properties this skips the null check, so reading or writing it with
-			// no current zip code throws a null reference error.
 			get 
 			{
+				xxCheckCurZipCodeFoNull ();
 				return m_oCurZipCode.iPK ;
 			}
 			set
 			{
+				xxCheckCurZipCodeFoNull ();
 				m_oCurZipCode.iPK = value ;
 			}
 		}
@@ -182,9 +182,9 @@ namespace Lib
 		public AChild CreateChild(string zsMenuName)
 		{
 			AChild hoChild = null ;
-			// The new child registers under the fixed name, so creating a second one before
-			// renaming the first makes the table add fail on the duplicate key.
-			hoChild = new cZipCode(S_NEW_ITEM_NAME);
+			// The new child takes the fixed name through sZipCode, which leaves the table to the
+			// first one holding it, so a second one can be made before the first is renamed.
+			hoChild = new cZipCode() { sZipCode = S_NEW_ITEM_NAME };
 			return hoChild;
 		}
 		#endregion

@@ -58,10 +58,10 @@ namespace Lib
 		//------------------
 		static public cJunction FindOrCreateNewByDisplName(string zsDisplayName)
 		{
-			// Compares against the computed display name, but a miss creates an element whose
-			// sName is that display string.
+			// Compares against the computed display name, and against the name of an element an
+			// earlier miss created, since a miss creates an element whose sName is that string.
 			foreach(cJunction oEl in oRoot)
-				if (oEl.sDisplayName == zsDisplayName) return oEl;
+				if (oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
 			return new cJunction(zsDisplayName);
 		}
 		//------------------------------------------------------
@@ -101,8 +101,8 @@ namespace Lib
 			return cJunction.oNull;
 		}
 		//----------
-		private cSize m_rWallThicknessBranch=cNominalSize.oNull.oSize;
-		private cSize m_rWallThicknessLeg=cNominalSize.oNull.oSize;
+		private cSize m_rWallThicknessBranch=new cSize(cNominalSize.oNull.oSize.rValue);
+		private cSize m_rWallThicknessLeg=new cSize(cNominalSize.oNull.oSize.rValue);
 		private cSize m_rLen_Leg_In =new cSize(0.0);
 		private cSize m_rLen_Leg_Out = new cSize(0.0);
 		private cSize m_rLen_Branch= new cSize(0.0);
@@ -528,8 +528,8 @@ namespace Lib
 				// Every check runs with eIgnore, so all faults are logged in one pass and none
 				// throw.
 				bool bRes=base.CheckAll(zeErrRule);
-				if(!xxCheckDiameter("Leg Inner Diameter (inches)",EColorExceptioRule.eIgnore,rDiam_Leg * 12)) bRes = false;
-				if(!xxCheckDiameter("Branch Inner Diameter (inches)",EColorExceptioRule.eIgnore,rDiam_Leg * 12)) bRes = false;
+				if(!xxCheckDiameter("Leg Inner Diameter (inches)",EColorExceptioRule.eIgnore,rDiam_Leg_Inner * 12)) bRes = false;
+				if(!xxCheckDiameter("Branch Inner Diameter (inches)",EColorExceptioRule.eIgnore,rDiam_Branch_Inner * 12)) bRes = false;
 				if(!xxCheckDiameter("Diameter of Leg (inches)",EColorExceptioRule.eIgnore,rDiam_Leg*12)) bRes = false;
 				if(!xxCheckAngle("Angle of Branch",EColorExceptioRule.eIgnore,rAngle)) bRes = false;
 				if (!xxCheckBranchDiameter(EColorExceptioRule.eIgnore)) bRes = false;
@@ -612,7 +612,7 @@ namespace Lib
 				double rTerm1=Math.Pow(rFlowR*rCSA,2);
 				double rTerm2=2* Math.Pow((1-rFlowR),2);
 				double rTerm3=Math.Cos(rAngle * Math.PI / 180.0) * rCSA*rFlowR*rFlowR;
-				double K=  (1+rTerm1 - rTerm2 - (2*rTerm3)) / rTerm1 ;
+				double K=  rNeighborhoodTerm * (1+rTerm1 - rTerm2 - (2*rTerm3)) / rTerm1 ;
 				// Large values are only logged; K is still returned.
 				if(Math.Abs(K)>3)
 				Sys.g.AddError(" Unusual value of K :"+K.ToString("G4")+" Branch calculation for Junction: "+oJunction.sName +" Junction Info: "

@@ -128,7 +128,8 @@ namespace Lib {
     //--------------------------------------------------------------------------------------------
     public static cRoofDrain FindOrCreateNewByDisplName(string zsDisplayName) {
       foreach(cRoofDrain oEl in oRoot) {
-        if(oEl.sDisplayName == zsDisplayName) return oEl;
+        // An element an earlier miss created has the looked-up text as its name.
+        if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
       cRoofDrain oEl2 = new cRoofDrain(zsDisplayName);
@@ -355,7 +356,8 @@ namespace Lib {
     //--------------------------------------------------------------------------------------------
     public static cPipe FindOrCreateNewByDisplName(string zsDisplayName) {
       foreach(cPipe oEl in oRoot) {
-        if(oEl.sDisplayName == zsDisplayName) return oEl;
+        // An element an earlier miss created has the looked-up text as its name.
+        if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
       cPipe oEl2 = new cPipe(zsDisplayName);
@@ -617,7 +619,8 @@ namespace Lib {
     //--------------------------------------------------------------------------------------------
     public static cElbow FindOrCreateNewByDisplName(string zsDisplayName) {
       foreach(cElbow oEl in oRoot) {
-        if(oEl.sDisplayName == zsDisplayName) return oEl;
+        // An element an earlier miss created has the looked-up text as its name.
+        if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
       cElbow oEl2 = new cElbow(zsDisplayName);
@@ -757,22 +760,20 @@ namespace Lib {
     [A.DBAttribute("Length_In")]
     public double rLenIn {
       get {
-        // The stored value is scaled by 12 on the way out and divided by 12 on the way in. For
-        // example, a stored 0.5 reads as 6.
-        return m_rLen_In.rValue * 12.0;
+        return m_rLen_In.rValue;
       }
       set {
-        m_rLen_In.rValue = value / 12.0;
+        m_rLen_In.rValue = value;
       }
     }
     [A.GUIAttribute("Length Out (ft)")]
     [A.DBAttribute("Length_Out")]
     public double rLenOut {
       get {
-        return m_rLen_Out.rValue * 12.0;
+        return m_rLen_Out.rValue;
       }
       set {
-        m_rLen_Out.rValue = value / 12.0;
+        m_rLen_Out.rValue = value;
       }
     }
     //---------------------------------------------------------------------------------------------

@@ -59,7 +59,8 @@ namespace Lib
         {
             foreach (cReducer eEl in oRoot)
             {
-                if (eEl.sDisplayName == zsDisplayName ) return eEl;
+                // An element an earlier miss created has the looked-up text as its name.
+                if (eEl.sDisplayName == zsDisplayName || eEl.sName == zsDisplayName) return eEl;
             }
 
             // Didn't find the object - will create a new one.

@@ -243,13 +243,13 @@ namespace MathEngine
                     retVal = 0.359130224399685*P;
                     break;
                 case 4://MMVAC
-                    retVal = 0.359130224399685*(760 - P);
+                    retVal = 760 - 0.359130224399685*P;
                     break;
                 case 5://INHG VAC
                     retVal = Vabs - P * Vabs / 2116.224;
                     break;
                 case 6://FT H2O
-                    retVal = P * 12 / Dw;
+                    retVal = (P - 2116.224) * 12 / Dw;
                     break;
                 case 7://IN H2O
                     retVal = P/70.73;
@@ -377,9 +377,9 @@ namespace MathEngine
             double Ktot         //total K value of a pipe
             )
         {
-            // Abs(V) makes reverse flow give the same Re. Viscosity is the shared static field, so
-            // it must be set before this call.
-            double Re = Math.Abs(V) * ID / Viscosity;
+            // Abs(V) makes reverse flow give the same Re. The kinematic viscosity in ft2/s is the
+            // shared static field AViscosity, so it must be set before this call.
+            double Re = Math.Abs(V) * ID / AViscosity;
             // Velocity head V^2/2g. The result is head loss (K + f*L/ID) * V^2/2g, in the units of
             // V^2/g.
             double P = Math.Pow(V, 2) / (2 * 32.158);
@@ -422,15 +422,15 @@ namespace MathEngine
             }
             else
             {
-                if (1 / Rcsa <= 0.35)
+                if (Rcsa <= 0.35)
                 {
                     retVal=1.0;
                 }
-                else if (1 / Rcsa > 0.35 && Rflow <= 0.4)
+                else if (Rcsa > 0.35 && Rflow <= 0.4)
                 {
                     retVal = 0.9 * (1 - Rflow);
                 }
-                else if (1 / Rcsa > 0.35 && Rflow > 0.4)
+                else if (Rcsa > 0.35 && Rflow > 0.4)
                 {
                     retVal = 0.55;
                 }
@@ -448,15 +448,15 @@ namespace MathEngine
         {
             double retVal=double.NaN;
             // Th is the total included angle in degrees, and B is the diameter ratio. Up to 45
-            // degrees the loss grows with sin(Th); above that it is the sudden-expansion value 1 -
-            // B^2.
+            // degrees the loss grows with sin(Th/2); above that it is the sudden-expansion value
+            // (1 - B^2)^2.
             if (Th <= 45)
             {
-                retVal = 2.6 * Math.Sin(Pi * Th / 180) * (1 - B * B);
+                retVal = 2.6 * Math.Sin(Pi * Th / 360) * (1 - B * B) * (1 - B * B);
             }
             else
             {
-                retVal = 1 - B * B;
+                retVal = (1 - B * B) * (1 - B * B);
             }
 	        return retVal;
         }
@@ -464,7 +464,7 @@ namespace MathEngine
         public static double Kinc2(double B, double Th)//incr. ratio : D/d  , angle 
         {
             // Dividing by B^4 refers K to the velocity in the other pipe. Example: B = 0.5, Th =
-            // 30 gives 2.6*0.5*0.75 = 0.975 from Kinc1, then 0.975/0.0625 = 15.6.
+            // 30 gives 2.6*0.2588*0.5625 = 0.379 from Kinc1, then 0.379/0.0625 = 6.06.
             double retVal = Kinc1(B, Th) / Math.Pow(B, 4);
             return retVal;
         }
@@ -472,11 +472,11 @@ namespace MathEngine
         public static double Kred1(double B, double Th)
         {
             // Same angle split as Kinc1, but for contractions. Above 45 degrees the loss grows
-            // with sqrt(sin Th).
+            // with sqrt(sin Th/2).
             if (Th <= 45)
-                return 0.8 * Math.Sin(Pi * Th / 180) * (1 - B * B);
+                return 0.8 * Math.Sin(Pi * Th / 360) * (1 - B * B);
             else
-                return .5 * Math.Sqrt(Math.Sin(Pi * Th / 180)) * (1 - B * B);
+                return .5 * Math.Sqrt(Math.Sin(Pi * Th / 360)) * (1 - B * B);
         }
 
         public static double Kred2(double B, double Th)

@@ -570,7 +570,7 @@ namespace Prj
 		{
 			get 
 			{
-				xxCheckVelocity_In(EColorExceptioRule.eRaise);
+				xxCheckVelocity_Out(EColorExceptioRule.eRaise);
 				return gMathEngine.CalculateVelocity(rQ,rDiam_Out_Inner); 
 			}
 		}
@@ -1383,12 +1383,12 @@ namespace Prj
 							if ( oJunct.oBranch == this)
 							{
 
-								if ( oJunct.oBranch.rDiam_In_Inner != rDiam_Out_Inner ) 
+								if ( oJunct.oLibJunction.rDiam_Branch_Inner != rDiam_Out_Inner ) 
 								{
 									loErr = g.Error(zeErrRule, 
 										"Down stream diameter problem : \r\n"
 										+"\t Downstream Junction Branch \"" + oJunct.sName + "\"  has In-diameter : "
-										+  (oJunct.oBranch.rDiam_In_Inner * 12).ToString("G4") + "\r\n"
+										+  (oJunct.oLibJunction.rDiam_Branch_Inner * 12).ToString("G4") + "\r\n"
 										+ "\t Upstream Element  \"" + this.sName + "\"  has out-diameter: "
 										+   (rDiam_Out_Inner * 12  ).ToString("G4") + "\r\n"
 										 );									

@@ -360,11 +360,10 @@ namespace Prj
 		{
 			get
 			{
-				// A NaN velocity or diameter gives a NaN Reynolds number. This assumes oLibPipe is
-				// not null; no null check is made here.
+				// A NaN velocity or diameter, or no catalog part, gives a NaN Reynolds number.
 				if (Double.IsNaN(rV_In))
 				{ return Double.NaN; }
-				if (Double.IsNaN(oLibPipe.rDiameter))
+				if (oLibPipe == null || Double.IsNaN(oLibPipe.rDiameter))
 				{ return Double.NaN; }
 				cProject oProject = this.oProject;
 				if (oProject == null)

@@ -164,11 +164,11 @@ namespace Prj
         {
             get
             {
+                if ( oLibRoofDrain == null) return 0;
                 if( !  U.CheckDiameter ( EErrRule.eIgnore , oLibRoofDrain.rDiameterGUI ) )
                     throw new cExceptionColor ( this , gColor.LightRed , oLibRoofDrain.rDiameterGUI.ToString("G4") );
 
-                if ( oLibRoofDrain == null) return 0;
-                else return oLibRoofDrain.rDiameterGUI;
+                return oLibRoofDrain.rDiameterGUI;
             }
         }
         public override string sMaterial
@@ -254,8 +254,9 @@ namespace Prj
         }
         private bool xxCheckMaxFlowRate ( EErrRule zeErrRule )
         {
-            // Compares the displayed flow in cfs with the library element's rated maximum.
-            if ( rQ_GUI > oLibRoofDrain.rMaxflowRate ) return false;
+            // Compares the displayed flow in cfs with the library element's rated maximum. A
+            // missing library element is reported by the base check.
+            if ( oLibRoofDrain != null && rQ_GUI > oLibRoofDrain.rMaxflowRate ) return false;
             return true;
         }
         public override bool CheckAll ( EErrRule zeErrRule )

@@ -1347,9 +1347,9 @@ namespace Prj
         //--------------------------------------------
         public bool BuildExcelReportAsyn( string pathExcelFrom, string pathExcelTo, bool isExcelVisible)
         {
-            // The path arguments are ignored; the stored project paths are used instead, and
-            // errors are raised.
-            return Report.cExcelReport.BuildExcelReport(this, m_pathExcelFrom, m_pathExcelTo, isExcelVisible, EErrRule.eRaiseError);
+            // The report is built from the given template into the given path, and errors are
+            // raised.
+            return Report.cExcelReport.BuildExcelReport(this, pathExcelFrom, pathExcelTo, isExcelVisible, EErrRule.eRaiseError);
         }
         //--------------------------------------------
         #endregion
