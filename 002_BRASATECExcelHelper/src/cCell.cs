@@ -47,8 +47,8 @@ namespace BRASATEC.ExcelHelper {
 			m_cellText = m_text;
 
 			// ARGB,ABGR
-			m_foreColor = xxConvertColorFromOle(cellCom.Interior.Color);		
-			m_backColor = xxConvertColorFromOle(cellCom.Font.Color);		
+			m_foreColor = xxConvertColorFromOle(cellCom.Font.Color);		
+			m_backColor = xxConvertColorFromOle(cellCom.Interior.Color);		
 		}
 
 		
@@ -60,8 +60,8 @@ namespace BRASATEC.ExcelHelper {
 			m_cellText = m_text;
 
 			// ARGB,ABGR
-			m_foreColor = xxConvertColorFromOle(cellCom.Interior.Color);		
-			m_backColor = xxConvertColorFromOle(cellCom.Font.Color);		
+			m_foreColor = xxConvertColorFromOle(cellCom.Font.Color);		
+			m_backColor = xxConvertColorFromOle(cellCom.Interior.Color);		
 		}
 
 		public cCell Parent {
@@ -185,7 +185,7 @@ namespace BRASATEC.ExcelHelper {
 				
 
 			} catch {
-				cExcel.ExcelRaiseError(this, "Cannot parse cell. The Cell text must be empty or have valid Date/Time");
+				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be empty or have valid Date/Time");
 				return tmDefault;
 			}
 
@@ -204,7 +204,7 @@ namespace BRASATEC.ExcelHelper {
 				
 
 			} catch {
-				cExcel.ExcelRaiseError(this, "Cannot parse cell. The Cell text must be valid Date/Time");
+				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be valid Date/Time");
 
 				return DateTime.MinValue;
 			}
@@ -216,7 +216,7 @@ namespace BRASATEC.ExcelHelper {
 				int a = Int32.Parse(m_text);
 				return a;
 			} catch {
-				cExcel.ExcelRaiseError(this, "Cannot parse cell. The Cell text must be number(integer)");
+				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be number(integer)");
 				// int.MaxValue marks a failed parse, so a cell that really holds 2147483647 cannot
 				// be told apart from bad text.
 				return int.MaxValue;
@@ -231,7 +231,7 @@ namespace BRASATEC.ExcelHelper {
 				double a = Double.Parse(m_text);
 				return a;
 			} catch {
-				cExcel.ExcelRaiseError(this, "Cannot parse cell. The Cell text must be real number(float)");
+				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be real number(float)");
 				// The NaN result must be tested with double.IsNaN, because NaN never compares
 				// equal to itself.
 				return double.NaN;

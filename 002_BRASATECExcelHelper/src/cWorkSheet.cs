@@ -114,7 +114,7 @@ namespace BRASATEC.ExcelHelper
 	    {
 		    for (int col = 0; col < colCount; col++)
 		    {
-          Excel.Range r = Cell(row+1, col+1);
+          Excel.Range r = Cell(row, col);
           r.Value2 = "";
 		    }
 	    }
