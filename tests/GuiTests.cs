@@ -108,6 +108,13 @@ namespace Tests
             g.AddError("one more problem");
             Call("mnuitmErrList_RefreshAll_Click", null);
             Check(lv.Items.Count == 1 && ((cLogItem)lv.Items[0].Tag).sMsg.Contains("one more problem"), "errors listed");
+            // an error raised on another thread, as the calculation's are, is listed by the window's thread
+            Func<bool> fListed = () => { foreach (ListViewItem it in lv.Items) if (((cLogItem)it.Tag).sMsg.Contains("from the calculation")) return true; return false; };
+            var th = new System.Threading.Thread(() => g.AddError("from the calculation"));
+            th.Start(); th.Join();
+            Check(!fListed(), "error not listed by the other thread");
+            Application.DoEvents();
+            Check(fListed(), "error listed by the window's thread");
 
             int n0 = Lib.cRoofDrain.oRoot.iChildCount;
             Select(Lib.cRoofDrain.oRoot, "Library"); Call("mmnuLibNew_Click", null);
@@ -181,6 +188,10 @@ namespace Tests
             from.Text = f + ".none";
             typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
             Check(from.BackColor == System.Drawing.Color.LightPink, "missing template refused");
+            // a template that can't be opened: the build doesn't start and the inputs come back
+            from.Text = f;
+            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            Check(from.Enabled && ((Button)typeof(frmExportToExcel).GetField("cmdExportNow", NP).GetValue(x)).Enabled, "inputs back after a failed start");
             from.Text = System.IO.Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls");
             ((TextBox)typeof(frmExportToExcel).GetField("txtExcelTo", NP).GetValue(x)).Text = f + ".xls";
             typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });

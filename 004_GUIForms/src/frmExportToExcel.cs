@@ -266,7 +266,7 @@ namespace GUI.Forms
                 txtExcelFrom.Text = PathExcelFrom;
                 txtExcelTo.Text = PathExcelTo;
                 bool isBuilding = cExcelReport.IsReportBuilding;
-                xxPopulateEnableStatus();
+                xxPopulateEnableStatus(isBuilding);
             }
             catch (Exception ex)
             {
@@ -403,11 +403,11 @@ namespace GUI.Forms
                 labCurStatus.Text = cExcelReport.CurStatus; labCurStatus.Refresh();
 
                 // The build is started asynchronously and this call returns at once. A false
-                // result means it never started. In that case the controls stay disabled until the
-                // timer runs, and the timer is not started here.
+                // result means it never started, and the inputs are enabled again at once.
                 boolIsFileOk = CurProject.BuildExcelReportAsyn(sPathExcelFrom, sPathExcelTo, isReportBuidingVisible);
                 if (boolIsFileOk == false)
                 {
+                    xxPopulateEnableStatus(false);
                     labCurStatus.BackColor = gColor.LightRed;
                     labCurStatus.Text = cExcelReport.CurStatus; 
                     return ;
@@ -423,6 +423,9 @@ namespace GUI.Forms
             }
             catch (Exception ex)
             {
+                // Inputs come back at once unless a build did start; then the timer brings them.
+                xxPopulateEnableStatus(cExcelReport.IsReportBuilding);
+                timRun.Enabled = cExcelReport.IsReportBuilding;
                 labCurStatus.BackColor = gColor.LightRed;
                 labCurStatus.Text = "Error...";
                 gGUI.DoHandleErr(ex.Message);

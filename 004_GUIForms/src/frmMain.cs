@@ -1886,10 +1886,10 @@ namespace GUI.Forms
 					txtTotalImbalanced.BackColor = cx.oColor;
 					txtTotalImbalanced.Text = cx.sValue;
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
 					txtTotalImbalanced.BackColor = Sys.GUI.gColor.GrayRed;
-					txtTotalImbalanced.Text = oCurDischarge.rImbalace_GUI.ToString("G4");							
+					txtTotalImbalanced.Text = ex.Message;							
 				}
 			}
 		}
@@ -1932,6 +1932,7 @@ namespace GUI.Forms
 			if (oDis == null)
 			{
 				Sys.g.AddErrorF("Cannot find discharge for element{0}", oPrj.sName);
+				return;
 			}
 
 			ArrayList oRoofDrain;
@@ -2166,7 +2167,13 @@ namespace GUI.Forms
 		private void OnError_Handler(Sys.IError zoError, Sys.cLogItem zLogItem)
 		{
 			// Called for every error raised anywhere. It flags the Errors tab and appends the one
-			// new entry, without rebuilding the whole list.
+			// new entry, without rebuilding the whole list; an error from another thread, such as
+			// the calculation's, is handed to the window's thread first.
+			if (InvokeRequired)
+			{
+				BeginInvoke(new Sys.Delegates.OnError(OnError_Handler), zoError, zLogItem);
+				return;
+			}
 			tabErrors.ImageIndex = 1;
 			xxxAddErrorToLv(zLogItem);
 		}
