@@ -71,7 +71,7 @@ namespace Tests
             finally
             {
                 if (sRecent != null) g.ToWindowsRegistry(sFolder, sName, sRecent);
-                else using (var k = Microsoft.Win32.Registry.CurrentConfig.OpenSubKey(sFolder, true)) k?.DeleteValue(sName, false);
+                else using (var k = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(sFolder, true)) k?.DeleteValue(sName, false);
             }
         }
     }
@@ -157,6 +157,7 @@ namespace Tests
         public void SavedProjectLoadsBackTheSameTree()
         {
             Prj.cProject p = Model.Project();
+            p.rRainIntensity = 0.0123456789;
             string f = Path.GetTempFileName();
             p.SaveAll(f);
             AError.oErrList.ClearAll();

@@ -122,6 +122,11 @@ namespace Tests
             Assert.Equal(Math.Abs(rd1.rResidualHead - rd2.rResidualHead), d.rImbalance, 9);
             Assert.Equal(rd1.rResidualHead > rd2.rResidualHead ? "max" : "min", rd1.sMinMaxMarker);
             Assert.Equal(rd1.rResidualHead > rd2.rResidualHead ? "min" : "max", rd2.sMinMaxMarker);
+            // the plain list view lists them as well, a column a field
+            var lv = new System.Windows.Forms.ListView();
+            A.GUIAttribute.PopulateListViewColumnWide(lv, new[] { rd1, rd2 }, typeof(Prj.IImbalaceGUI));
+            Assert.Equal(2, lv.Items.Count);
+            Assert.Equal(lv.Columns.Count, lv.Items[0].SubItems.Count);
         }
 
         [Fact]

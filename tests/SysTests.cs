@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Xml;
 using A;
 using Sys;
@@ -92,6 +94,36 @@ namespace Tests
         }
 
         [Fact]
+        public void KeyHeldByAnotherObjectGivesTheNextFreeKey()
+        {
+            cTestNode a, b, c;
+            Tree(out a, out b, out c);
+            var th = new System.Threading.Thread(() => b.iPK = a.iPK) { IsBackground = true };
+            th.Start();
+            Assert.True(th.Join(5000), "taking a held key never ends");
+            Assert.NotEqual(a.iPK, b.iPK);
+            Assert.Same(a, AObj.FindObjByPK(a.iPK));
+            Assert.Same(b, AObj.FindObjByPK(b.iPK));
+        }
+
+        // A node without a key is kept by reference; other objects are not matched to it. A view
+        // with no root draws nothing.
+        [Fact]
+        public void TreeViewFindsEachObjectsOwnNode()
+        {
+            cTestNode a, b, c;
+            cTestNode root = Tree(out a, out b, out c);
+            a.iPK = 0;
+            var t = new Sys.GUI.cTreeView(new System.Windows.Forms.TreeView(), root, null);
+            t.DrawAll();
+            Assert.Same(a, t.FindTreeNodeByObj(a).Tag);
+            Assert.Equal(b.iPK, t.FindTreeNodeByObj(b).Tag);
+            var empty = new Sys.GUI.cTreeView(new System.Windows.Forms.TreeView(), null, null);
+            empty.DrawAll();
+            Assert.Empty(empty.oTrv.Nodes);
+        }
+
+        [Fact]
         public void ErrorsAreListedAndRaiseOnError()
         {
             string seen = null;
@@ -113,6 +145,111 @@ namespace Tests
                 Assert.Equal(0, AError.oErrList.iErrorCount);
             }
             finally { AError.s_OnError -= handler; }
+        }
+    }
+
+    public class SysStoreTests
+    {
+        [Fact]
+        public void VariantStoresTakesEmptyTextAndWritesNulls()
+        {
+            var v = new cVariant((object)null);
+            Assert.Null(v.sValueType);
+            v.oValue = 5;
+            Assert.Equal(5, v.oValue);
+            var n = new cVariant(7);
+            n.sValue = "";
+            Assert.Null(n.oValue);
+            Assert.Equal(typeof(int), n.oType);
+            Assert.Equal(";a;<null>", new cVariant((object)new object[] { "a", null }).sValue);
+        }
+
+        [Fact]
+        public void FixedPositionsReuseFreedKeysOnce()
+        {
+            var arr = new cFixPosArr(4);
+            arr.Add("x"); arr.Add("y");
+            arr.Remove(0);
+            Assert.True(arr.SetItem(0, "z"));
+            Assert.Equal(2, arr.iCount);
+            Assert.Equal(2, arr.Add("w").iKey);
+            Assert.Equal("z", arr[0]);
+            arr.SetItem(5, "v");
+            Assert.Null(arr[4]);
+            Assert.Equal(4, arr.iCount);
+        }
+
+        [Fact]
+        public void QueueClearsWhenEmptyAndStopsAtItsFirstItem()
+        {
+            var q = new cQueue(8, 8);
+            q.Clear();
+            for (int i = 0; i < 6; i++) q.Enqueue(i);
+            for (int i = 0; i < 4; i++) q.Dequeue();
+            for (int i = 6; i < 9; i++) q.Enqueue(i);
+            Assert.Equal(4, q.GetFirstItem().oValue);
+            Assert.Equal(-1, q.xGetPrevIndex(q.iFirst));
+        }
+
+        // A log saves to the path it is given; a failed save leaves its items for the next one.
+        [Fact]
+        public void LogSavesToItsPathAndKeepsWhatAFailedSaveMissed()
+        {
+            var log = new cLog("L", 10, true, true);
+            string f = Path.GetTempFileName();
+            log.Enqueue("one");
+            Assert.True(log.SaveAsTabFile(f, true));
+            Assert.Contains("one", File.ReadAllText(f));
+            log.Enqueue("two");
+            Assert.False(log.SaveAsXmlFile(Path.Combine(f + ".none", "x.xml"), true));
+            Assert.True(log.SaveAsXmlFile(f, true));
+            Assert.Contains("two", File.ReadAllText(f));
+            Assert.DoesNotContain("one", File.ReadAllText(f));
+            File.Delete(f);
+
+            var off = new cLog("Off", 10, false, false);
+            Assert.Equal(0, off.iCount);
+            Assert.Equal(0, off.iPageCount);
+            Assert.Empty(off.GetGUIArray(true));
+        }
+
+        // Errors go to the error file when asked, whichever constructor made them; a file that
+        // fills within a second goes on in the same file.
+        [Fact]
+        public void ErrorFileKeepsEveryEntry()
+        {
+            string sDir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()) + "/";
+            Directory.CreateDirectory(sDir);
+            var io = new cIO(sDir, 1);
+            io.SaveStrInFile("first"); io.SaveStrInFile("second"); io.SaveStrInFile("third");
+            io.SaveAll();
+            string sAll = string.Concat(Directory.GetFiles(sDir).Select(File.ReadAllText));
+            Assert.Contains("first", sAll);
+            Assert.Contains("third", sAll);
+
+            AError.oCurIO.sPath = sDir + "err";
+            g.bNeedToLogErrorInFile = true;
+            try { g.AddError("described only"); }
+            finally { g.bNeedToLogErrorInFile = false; }
+            AError.oCurIO.SaveAll();
+            Assert.Contains("described only", File.ReadAllText(AError.oCurIO.sFileName));
+            Directory.Delete(sDir, true);
+        }
+
+        [Fact]
+        public void DurationsNumbersAndDatesFormatInFull()
+        {
+            Assert.Equal("1:40:0.00", gU.TimeSpanToHrMmSc(new TimeSpan(0, 1, 40, 0, 5)));
+            Assert.Equal(" 1h:40m:0s", gU.TimeSpanToHrMmScWithName(new TimeSpan(1, 40, 0)));
+            Assert.Equal("123456789.125", gU.DobleToStr(123456789.125, 3));
+            var t = new DateTime(2024, 1, 2, 15, 4, 5);
+            Assert.Equal("01-02-24 15-04-05.00", gU.DateTimeToStr_MM_DD_YY_HH_MM_SS_FF(t));
+            var old = System.Threading.Thread.CurrentThread.CurrentCulture;
+            var ci = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+            ci.DateTimeFormat.DateSeparator = "-"; ci.DateTimeFormat.TimeSeparator = ".";
+            System.Threading.Thread.CurrentThread.CurrentCulture = ci;
+            try { Assert.Equal("'2024/01/02 15:04:05.000'", gU.DateTimeToDBStr(t)); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = old; }
         }
     }
 }

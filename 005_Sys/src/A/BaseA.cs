@@ -289,9 +289,9 @@ namespace A
 		public object SetValue_From_DBRow(Object zoObj, DataRow woDataRow, Sys.Enums.EErrRule zeErrRule)
 		{
 			// The column is looked up by this attribute's name, so the name must match a column in
-			// the row's table.
+			// the row's table. A database null is left for SetValue to replace by the default.
 			Object oWorkObj = woDataRow[sDbColumn];
-			Object oRetObj = Convert.ChangeType(oWorkObj, oValueType);
+			Object oRetObj = Convert.IsDBNull(oWorkObj) ? oWorkObj : Convert.ChangeType(oWorkObj, oValueType);
 			SetValue(zoObj,oRetObj);
 			return oRetObj;
 		}
@@ -370,7 +370,9 @@ namespace A
             string sValue = " ";
             try
             {
-                sValue = GetValueStr(o);
+                // A double is written in full, so it reads back as the same number.
+                Object oVal = GetValue(o);
+                sValue = (oVal is System.Double) ? ((double)oVal).ToString("R") : GetValueStr(o);
             }
             catch (cExceptionColor e)
             {

@@ -130,16 +130,16 @@ namespace A {
             ArrayList guiHelper = xGetHelperArr(zoObjType);
             lv.Clear();
             lv.Columns.Add("#", 10, HorizontalAlignment.Center);
-            foreach(GUIAttribute zAttr in guiHelper) {
-                lv.Columns.Add(zAttr.sName, 60, HorizontalAlignment.Center);
+            foreach(cNodeGUI zNode in guiHelper) {
+                lv.Columns.Add(zNode.oAttr.sName, 60, HorizontalAlignment.Center);
             }
             int i = 0;
             // Row numbers restart at 1 on every call because the view is cleared first.
             foreach(object o in objArr) {
                 i++;
                 ListViewItem item = lv.Items.Add(i.ToString());
-                foreach(GUIAttribute zAttr in guiHelper) {
-                    string s = zAttr.GetValueStr(o);
+                foreach(cNodeGUI zNode in guiHelper) {
+                    string s = zNode.oAttr.GetValueStr(o);
                     item.SubItems.Add(s);
                 }
             }
@@ -851,7 +851,7 @@ namespace A {
         }
         void Caption_DragEnter(object sender, DragEventArgs e) {
             Label zCaption = (Label) sender;
-            e.Effect = DragDropEffects.Move;
+            e.Effect = e.Data.GetDataPresent(typeof(Label)) ? DragDropEffects.Move : DragDropEffects.None;
         }
         void Caption_DragDrop(object sender, DragEventArgs e) {
             object zoObj = m_oControlValue.Tag;

@@ -57,8 +57,10 @@ public class AError : IError
 		// Level 2 drops the newest frames from the recorded stack, so the trace begins nearer the
 		// caller than this constructor.
 		m_sStack = g.GetCallStack(2);
-		// This constructor never writes to the file, even when file logging is on; the other
-		// constructors do.
+		if (g.bNeedToLogErrorInFile)
+		{
+			SaveInFile();
+		}
 		this.AddMsgToWindowsEventLog();
 		// Adding to the list comes last because the list formats the full text, stack included, at
 		// the moment of adding.

@@ -32,7 +32,8 @@ namespace Sys
 
         static public string DateTimeToDBStr ( System.DateTime time_value )
         {            
-            string sRetVal = time_value.ToString ( "yyyy/MM/dd HH:mm:ss.fff" );
+            // Fixed "/" and ":" separators, whatever the culture, so the database reads it alike.
+            string sRetVal = time_value.ToString ( "yyyy/MM/dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture );
             
             // Wrapped in single quotes for a database literal; the text holds no quotes, so no
             // escaping is needed.
@@ -374,14 +375,14 @@ namespace Sys
         
         static  public  string TimeSpanToHrMmSc ( System.TimeSpan  ztmsDur )
         {
-            string sMsec = ztmsDur.Milliseconds.ToString ();
+            string sMsec = ztmsDur.Milliseconds.ToString ("000");
 
-            // Keeps the first two digits of the millisecond text, not hundredths: 5 ms gives "5"
-            // and 50 ms gives "50". Minutes and seconds are not zero padded.
+            // Keeps the first two digits of the three-digit millisecond text, the hundredths: 5 ms
+            // gives "00" and 50 ms gives "05". Minutes and seconds are not zero padded.
             if ( sMsec.Length > 2 ) sMsec = sMsec.Substring ( 0, 2 );
  
-            // F0 rounds TotalHours, so 1 h 40 min shows as "2:40:..." and not "1:40".
-            string sStop =    DobleToStrPres0( ztmsDur.TotalHours) 
+            // Whole hours, so 1 h 40 min shows as "1:40:...".
+            string sStop =    DobleToStrPres0( Math.Truncate(ztmsDur.TotalHours)) 
                             + ":" + ztmsDur.Minutes.ToString () 
                             + ":" + ztmsDur.Seconds.ToString () 
                             + "." + sMsec;
@@ -396,7 +397,7 @@ namespace Sys
             if ( sMsec.Length > 2 ) sMsec = sMsec.Substring ( 0, 2 );
  
             // Starts with a space and leaves out milliseconds, even though sMsec is computed.
-            string sStop = " " + DobleToStrPres0( ztmsDur.TotalHours) + "h:" 
+            string sStop = " " + DobleToStrPres0( Math.Truncate(ztmsDur.TotalHours)) + "h:" 
                                 + ztmsDur.Minutes.ToString () + "m:"
                                 + ztmsDur.Seconds.ToString () + "s" 
                             ;
@@ -415,9 +416,9 @@ namespace Sys
             return  sVal;
         }
 
-        static public string DateTimeToStr_MM_DD_YY_HH_MM_SS_FF   ( DateTime ztmValue )  //"MM-dd-yy hh-mm-ss.ff"
+        static public string DateTimeToStr_MM_DD_YY_HH_MM_SS_FF   ( DateTime ztmValue )  //"MM-dd-yy HH-mm-ss.ff"
         {
-            string sVal = ztmValue.ToString ( "MM-dd-yy hh-mm-ss.ff" );
+            string sVal = ztmValue.ToString ( "MM-dd-yy HH-mm-ss.ff" );
             return  sVal;
         }
         
@@ -426,50 +427,48 @@ namespace Sys
         {
             // Despite the name, this gives a two-digit year and no fraction, only the trailing
             // dot.
-            string sVal = ztmValue.ToString( "yy/MM/dd hh:mm:ss.");
+            string sVal = ztmValue.ToString( "yy/MM/dd HH:mm:ss.");
             return  sVal;
         }
         
         static public string DobleToStr ( double zwValue, int ziPresizion )
         {
-            // The narrowing to float keeps only about 7 significant digits, so large values or
-            // high precisions show float rounding.
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString("F"+ ziPresizion.ToString() );
             return sVal;
         }
        
         static public string DobleToStrPres0 ( double zwValue)
         {
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString( "F0" );
             return sVal;
         }
         
         static public string DobleToStrPres1 ( double zwValue)
         {
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString( "F1" );
             return sVal;
         }
         
         static public string DobleToStrPres2 ( double zwValue)
         {
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString( "F2" );
             return sVal;
         }
         
         static public string DobleToStrPres3 ( double zwValue)
         {
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString( "F3" );
             return sVal;
         }      
         
         static public string DobleToStrPres4 ( double zwValue)
         {
-            float val = Convert.ToSingle(zwValue);
+            double val = zwValue;
             string sVal = val.ToString( "F4" );
             return sVal;
         }

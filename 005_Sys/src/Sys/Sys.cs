@@ -99,7 +99,8 @@ namespace Sys
         // all items are PURGED!
         public void Clear()
         {
-            int i = m_iBeg;
+            // An empty queue has no item to walk.
+            int i = (m_iBeg == m_iEnd) ? -1 : m_iBeg;
             while(i>=0)
             {
                 object o = m_oBuff[i];
@@ -199,8 +200,8 @@ namespace Sys
             lock(this)
             {
                 iNextIndex = xxGetPrevIndex(ziIndex);
-                if(iNextIndex==m_iEnd)
-                    return -1; //  "message : Reached End of Queue"
+                if(ziIndex==m_iBeg)
+                    return -1; //  "message : Reached Beginning of Queue"
                 if(xxbIsInRange(iNextIndex))    //  if is within traversed area
                     return iNextIndex;
                 return -1; //  "message : Operation beyond borders."? no message
@@ -475,7 +476,7 @@ namespace Sys
         /// Enqueue trims it down to the new size.
         /// </summary>
         public int iMaxLogSize {get{return m_iMaxLogSize;} set{m_iMaxLogSize=value; if(m_iMaxLogSize>1){if(m_oBuff==null) m_oBuff=new Queue(m_iMaxLogSize);} else{if(m_oBuff!=null){m_oBuff.Clear();m_oBuff=null;}}}   }
-        public int iCount      {get{return m_oBuff.Count;} }
+        public int iCount      {get{return m_oBuff == null ? 0 : m_oBuff.Count;} }
         public Queue oRawBuff{ get{lock(this) return m_oBuff;} }
         public System.Collections.IEnumerator GetEnumerator()
         { // enumerator for queues i.e. stacks  
@@ -680,9 +681,10 @@ namespace Sys
 
         public bool SaveAsXmlFile(string zsPath, bool zbNeedSaveOnlyNewItems)
         {
-            string sPath = "";
+            string sPath = zsPath;
+            long iLastSaveSeqNum = m_iLastSaveSeqNum;
             DateTime tmFinUp = g.tmNow();
-            if(!gU.bIsStrEmpty(zsPath))
+            if(gU.bIsStrEmpty(zsPath))
                 sPath = sDEFAULT_XML_PATH+m_sName+"  "+m_tmStart.ToString("MM-dd-yy HH-mm-ss") + " - " + tmFinUp.ToString("MM-dd-yy HH-mm-ss") + ".xml";
             if(m_oBuff==null)
                 return false;
@@ -700,6 +702,8 @@ namespace Sys
             }
             catch(Exception e)
             {
+                // The save mark goes back, so the items are in the next "only new" file.
+                m_iLastSaveSeqNum = iLastSaveSeqNum;
                 g.AddError("\tCannot Save Log " + m_sName + " As XML File\n\t Path :" + sPath + "\n\t Reason" + e.Message+"\n");
                 return false;
             }
@@ -707,9 +711,10 @@ namespace Sys
 
         public bool SaveAsTabFile(string zsPath, bool zbNeedSaveOnlyNewItems)
         {
-            string sPath = "";
+            string sPath = zsPath;
+            long iLastSaveSeqNum = m_iLastSaveSeqNum;
             DateTime tmFinUp = g.tmNow();
-            if(!gU.bIsStrEmpty(zsPath))
+            if(gU.bIsStrEmpty(zsPath))
                 sPath = sDEFAULT_XML_PATH+m_sName+".txt  "+m_tmStart.ToString("MM-dd-yy HH-mm-ss") + " - " + tmFinUp.ToString("MM-dd-yy HH-mm-ss") + ".txt";
             if(m_oBuff==null)
                 return false;
@@ -728,6 +733,8 @@ namespace Sys
             }
             catch(Exception e)
             {
+                // The save mark goes back, so the items are in the next "only new" file.
+                m_iLastSaveSeqNum = iLastSaveSeqNum;
                 g.AddError("\tCannot Save Log " + m_sName + " As XML File\n\t Path :" + sPath + "\n\t Reason" + e.Message+"\n");
                 return false;
             }
@@ -740,7 +747,7 @@ namespace Sys
             lock(this) 
             {
                 // Returns every item oldest first and ignores the paging settings.
-                if(zbNeedAllItems)return m_oBuff.ToArray();
+                if(zbNeedAllItems)return m_oBuff == null ? new object[0] : m_oBuff.ToArray();
                 int iS     = iGUIStartIndex;  //
                 int iE     = iGUILastIndex;   // + iSmallUpDownDelta;
                 int iCnt   = 0;

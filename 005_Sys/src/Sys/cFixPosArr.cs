@@ -58,8 +58,7 @@ namespace Sys
         //
         public cObjItem oRawItem ( int ziIndex  )
         {
-            // Returns the slot even when deleted or null; a null slot, left by SetItem, throws
-            // NullReferenceException in oItem.
+            // Returns the slot even when deleted or null; a null slot is left by SetItem.
             return ( cObjItem ) m_oBuff [ ziIndex ] ;
         }
 
@@ -69,7 +68,7 @@ namespace Sys
         {
             cObjItem oItem = (cObjItem) m_oBuff [ ziIndex ] ;
             
-            if ( oItem.bIsDeleted ) return null;            
+            if ( oItem == null || oItem.bIsDeleted ) return null;            
             
             return oItem.oValue;
         }
@@ -155,6 +154,7 @@ namespace Sys
                 cObjItem oItem = new cObjItem ( zoValue );
                 oItem.iKey = ziKey;
                 m_oBuff [ ziKey] = oItem;
+                m_iCount++;
                 return true;
             }
 
@@ -164,12 +164,20 @@ namespace Sys
                 cObjItem oItem = new cObjItem ( zoValue );
                 oItem.iKey = ziKey;
                 m_oBuff [ ziKey] = oItem;
+                m_iCount++;
                 return true;
             }
 
-            // A deleted slot is replaced without unlinking it from the free list, and m_iCount is
-            // not changed by any branch, so a later Add can hand this key out again.
+            // A deleted slot is taken out of the free list before it is replaced, so a later Add
+            // cannot hand this key out again.
             if( oExsItem.bIsDeleted)  {                
+                if ( m_iFirstDeletedKey == ziKey ) m_iFirstDeletedKey = (int)oExsItem.oValue;
+                else {
+                    cObjItem oPrev = (cObjItem) m_oBuff [ m_iFirstDeletedKey ];
+                    while ( (int)oPrev.oValue != ziKey ) oPrev = (cObjItem) m_oBuff [ (int)oPrev.oValue ];
+                    oPrev.oValue = oExsItem.oValue;
+                }
+                m_iCount++;
                 cObjItem oItem = new cObjItem ( zoValue );
                 oItem.iKey = ziKey;
                 m_oBuff [ ziKey] = oItem;

@@ -15,15 +15,16 @@ namespace Sys
 
 
     /// <summary>
-    /// Setting the path opens a new file at once; the name is the path plus a timestamp, e.g.
-    /// "C:\\log2024-..." with no separator added.
+    /// Setting the path closes the current file and opens a new one at once; the name is the path
+    /// plus a timestamp, e.g. "C:\\log2024-..." with no separator added.
     /// </summary>
     public string sPath
     { get { return m_sPath; } set
       { 
         m_sPath = value;
         m_sFileName = m_sPath + DateTime.Now.ToString("yyyy-MMMM-dd HH.mm.ss") + ".txt";   
-        m_oCurStream = File.CreateText(m_sFileName);
+        if (m_oCurStream != null) m_oCurStream.Close();
+        m_oCurStream = File.AppendText(m_sFileName);
         m_iLineCountInFile = 0;
       }
     }
@@ -42,16 +43,16 @@ namespace Sys
         if (m_oCurStream == null)
         {
           m_sFileName = m_sPath + DateTime.Now.ToString("yyyy-MMMM-dd HH.mm.ss") + ".txt";
-          m_oCurStream = File.CreateText(m_sFileName);
+          m_oCurStream = File.AppendText(m_sFileName);
           m_iLineCountInFile = 0;
         }
         m_iLineCountInFile++;
         if( m_iLineCountInFile > m_iMaxLineCountInFile )
         { m_oCurStream.Flush();
           m_oCurStream.Close();
-          // Two rollovers within the same second produce the same name and overwrite the file.
+          // Two rollovers within the same second produce the same name, so the file is appended to.
           m_sFileName = m_sPath + DateTime.Now.ToString("yyyy-MMMM-dd HH.mm.ss") + ".txt";
-          m_oCurStream = File.CreateText(m_sFileName);
+          m_oCurStream = File.AppendText(m_sFileName);
           m_iLineCountInFile = 0;
         }
         m_oCurStream.WriteLine( "" );

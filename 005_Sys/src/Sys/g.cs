@@ -149,11 +149,11 @@ public class g
     static public void ToWindowsRegistry(string folderKey, string valueKey, string valueText)
     {
         Microsoft.Win32.RegistryKey subKey;
-        // The registry key is opened for writing, and created when it does not exist.
-        subKey = Microsoft.Win32.Registry.CurrentConfig.OpenSubKey(folderKey, true);
+        // The user's own registry key is opened for writing, and created when it does not exist.
+        subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(folderKey, true);
         if (subKey == null)
         {
-            subKey = Microsoft.Win32.Registry.CurrentConfig.CreateSubKey(folderKey);
+            subKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(folderKey);
         }
         subKey.SetValue(valueKey, valueText);
         subKey.Close();
@@ -162,7 +162,7 @@ public class g
     {
         string sRes = valueTextDefault;
         Microsoft.Win32.RegistryKey subKey;
-        subKey = Microsoft.Win32.Registry.CurrentConfig.OpenSubKey(folderKey, true);
+        subKey = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(folderKey, false);
         if (subKey != null)
         {
             object oValue = subKey.GetValue(valueKey);
@@ -182,9 +182,9 @@ public class g
 		public const int LOWEST_PERSIST_PRIOR = 100;
 		public const int NO_PERSISTING = 101;
 		/// <summary>
-		/// The parse depends on the current culture's date format.
+		/// January 1 of year 1, a date no real record has.
 		/// </summary>
-		public static DateTime tmNULL = System.DateTime.Parse("1/1/1");
+		public static DateTime tmNULL = new System.DateTime(1, 1, 1);
 
 		public const string sGUI_IFORM_DETAILS = "GUI_IFORM_DETAILS";	// ключик в value() свойства сериализации класса для формы, нужной для отображения объекта в виде таблицы 
 		public const string sANY_COMP_IS_ACCEPTED = "*";

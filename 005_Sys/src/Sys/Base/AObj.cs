@@ -32,13 +32,13 @@ namespace Sys.Base
         /// Maps each Type to its own cMemLeakTracker. It is filled only when g.bIsDebug is set, so
         /// per-type counts exist only in debug runs.
         /// </summary>
-        public static System.Collections.Hashtable ohtMemoryLeakTracker = new System.Collections.Hashtable(100);
+        public static System.Collections.Hashtable ohtMemoryLeakTracker = System.Collections.Hashtable.Synchronized(new System.Collections.Hashtable(100));
         /// <summary>
         /// Maps a PK to a WeakReference of its object. Because the references are weak, the cache
         /// never keeps an object alive. Entries are removed by the finalizer or when the key
         /// changes.
         /// </summary>
-        private static Hashtable s_gCache = new Hashtable(10000);
+        private static Hashtable s_gCache = Hashtable.Synchronized(new Hashtable(10000));
         /// <summary>
         /// Keys below zero mark objects that are never saved to the database. Key 0 is reserved for
         /// the null object, and positive keys are persisted.
@@ -376,9 +376,9 @@ namespace Sys.Base
                     while (s_gCache.Contains(value))
                     {
                         AObj cx = AObj.FindObjByPK(value);
-                        Sys.g.AddError("PK : " + value + " is already in used in object :" + cx.GetInfo() + "\r\n This Object Info :" + this.GetInfo() + "\r\n");
-                        if (value >= 0) m_iPK = s_iLast_POSITIVE_PK++;
-                        else m_iPK = s_iLast_NEGATIVE_PK--;
+                        Sys.g.AddError("PK : " + value + " is already in used in object :" + gU.GetInfo(cx) + "\r\n This Object Info :" + this.GetInfo() + "\r\n");
+                        if (value >= 0) value = s_iLast_POSITIVE_PK++;
+                        else value = s_iLast_NEGATIVE_PK--;
                     }
 
                     if (s_gCache.Contains(m_iPK))
@@ -648,7 +648,7 @@ namespace Sys.Base
                     Type oTypeChild = cType.GetTypeByTag(sTag, EErrRule.eRaiseError);
 
                     AObj wChild = null;
-                    if (typeof(AChild).IsAssignableFrom(oType))
+                    if (typeof(AChild).IsAssignableFrom(oTypeChild))
                     {
                         try
                         {

@@ -200,7 +200,7 @@ namespace Sys.Base
                               "' to Type '" + this.oType.ToString() + "'\n");
           }
         }
-        // A fully empty container ignores non-null values on this path.
+        // A fully empty container ignores null and takes any other value.
         if (this.m_oValue == null)
         {
           if (value == null) return;
@@ -214,9 +214,9 @@ namespace Sys.Base
               this.m_oValue = this.m_oValue.GetType();
               return;
             }
-          this.xxCheckValue(value);
-          this.m_oValue = value;
         }
+        this.xxCheckValue(value);
+        this.m_oValue = value;
       }
     }
 
@@ -303,7 +303,7 @@ namespace Sys.Base
           string s = "";
           System.Array o = (System.Array)this.m_oValue;
           foreach (object oo in o)
-          { s += ";" + oo.ToString(); }
+          { s += ";" + gU.ObjToStr(oo); }
           return s;
         }
 
@@ -380,7 +380,8 @@ namespace Sys.Base
           {
             oRval = this.oValueType;
           }
-          this.oValue = oRval;
+          // Stored as is: through oValue a held type would convert the old value and keep it.
+          this.m_oValue = oRval;
           return;
         }
 
@@ -469,7 +470,7 @@ namespace Sys.Base
     /// return string identifier of type
     /// </summary>
     public string sValueType
-    { get { return this.oValueType.Name; } }
+    { get { return this.oValueType == null ? null : this.oValueType.Name; } }
 
 
 

@@ -16,7 +16,7 @@ namespace Sys.GUI
     public static System.Drawing.Color SystemText
     { get { return System.Drawing.SystemColors.Window; } }
     public static System.Drawing.Color SystemTextReadOnly
-    { get { return System.Drawing.SystemColors.ControlText; } }
+    { get { return System.Drawing.SystemColors.Control; } }
   }
 
   public class gGUI

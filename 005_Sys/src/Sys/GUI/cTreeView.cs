@@ -157,8 +157,8 @@ namespace Sys.GUI {
         //---------------------------------------
 
         public virtual void DrawNode(System.Windows.Forms.TreeNode oTreeNode, AObj zoObj) {
-            // An invisible object is skipped, and so is everything under it.
-            if (!zoObj.bIsVisible) return;
+            // An invisible object is skipped, and so is everything under it; so is a missing root.
+            if (zoObj == null || !zoObj.bIsVisible) return;
             this.xxDrawNodeCommon(oTreeNode, zoObj);
             return;
         }
@@ -189,7 +189,8 @@ namespace Sys.GUI {
                     return zoTrvNode;
             }
             if (zoTrvNode.Tag is AObj) {
-                return zoTrvNode;	//-- Only for smart node
+                if (zoTrvNode.Tag == (object)zoNodeSmpl)
+                    return zoTrvNode;	//-- Only for smart node
             }
 
             // The search is depth-first and returns the first match in display order.

@@ -175,11 +175,14 @@ namespace Sys.SQL
                 
             myCommand.Connection = myConnection;
             myConnection.Open();
-            // The insert is run twice, once by ExecuteNonQuery and again by ExecuteReader, so a
-            // second failure or duplicate row is possible.
-            myCommand.ExecuteNonQuery();
-            myCommand.ExecuteReader();
-            myCommand.Connection.Close();
+            try
+            {
+                myCommand.ExecuteNonQuery();
+            }
+            finally
+            {
+                myCommand.Connection.Close();
+            }
         } 
 #endregion
 
