@@ -87,7 +87,13 @@ namespace Tests
         [Fact]
         public void HorizontalPipeTurnedVerticalDropsByItsRun()
         {
-            var pipe = (Prj.cPipe)Model.Project().BuildArrOfAllElements()[3];
+            ArrayList all = Model.Project().BuildArrOfAllElements();
+            var pipe = (Prj.cPipe)all[3];
+            // raising a horizontal pipe raises the elements at both its ends
+            pipe.rHeight_Diff_GUI = 5;
+            Assert.Equal(15, ((Prj.cJunction)all[4]).rHeight_Out);
+            Assert.Equal(15, ((Prj.cElbow)all[2]).rHeight_In);
+            pipe.rHeight_Diff_GUI = -5;
             pipe.eOrientation = EOrientation.eVertical;
             Assert.Equal(30, pipe.rHeight_In);
             Assert.Equal(10, pipe.rHeight_Out);
