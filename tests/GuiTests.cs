@@ -185,16 +185,17 @@ namespace Tests
             var x = new frmExportToExcel { CurProject = p };
             x.Show();
             var from = (TextBox)typeof(frmExportToExcel).GetField("txtExcelFrom", NP).GetValue(x);
+            Action fExportNow = () => typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
             from.Text = f + ".none";
-            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            fExportNow();
             Check(from.BackColor == System.Drawing.Color.LightPink, "missing template refused");
             // a template that can't be opened: the build doesn't start and the inputs come back
             from.Text = f;
-            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            fExportNow();
             Check(from.Enabled && ((Button)typeof(frmExportToExcel).GetField("cmdExportNow", NP).GetValue(x)).Enabled, "inputs back after a failed start");
             from.Text = System.IO.Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls");
             ((TextBox)typeof(frmExportToExcel).GetField("txtExcelTo", NP).GetValue(x)).Text = f + ".xls";
-            typeof(frmExportToExcel).GetMethod("cmdExportNow_Click", NP).Invoke(x, new object[] { null, EventArgs.Empty });
+            fExportNow();
             Check(p.PathExcelFrom == from.Text && p.PathExcelTo == f + ".xls", "paths stored");
             var timer = (Timer)typeof(frmExportToExcel).GetField("timRun", NP).GetValue(x);
             for (DateTime t = DateTime.Now; timer.Enabled && DateTime.Now < t.AddMinutes(1); System.Threading.Thread.Sleep(50)) Application.DoEvents();

@@ -424,8 +424,9 @@ namespace GUI.Forms
             catch (Exception ex)
             {
                 // Inputs come back at once unless a build did start; then the timer brings them.
-                xxPopulateEnableStatus(cExcelReport.IsReportBuilding);
-                timRun.Enabled = cExcelReport.IsReportBuilding;
+                bool isBuilding = cExcelReport.IsReportBuilding;
+                xxPopulateEnableStatus(isBuilding);
+                timRun.Enabled = isBuilding;
                 labCurStatus.BackColor = gColor.LightRed;
                 labCurStatus.Text = "Error...";
                 gGUI.DoHandleErr(ex.Message);

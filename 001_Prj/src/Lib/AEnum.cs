@@ -480,8 +480,8 @@ namespace Lib
                 if (s_htAngle.Contains(oValue2.rValue))
                     s_htAngle.Remove(oValue2.rValue);
                 // The angle this item held before is freed for new items.
-                if (base.oValue != null && s_htAngle[((Sys.U.cAngle)base.oValue).rValue] == this)
-                    s_htAngle.Remove(((Sys.U.cAngle)base.oValue).rValue);
+                if (base.oValue != null && s_htAngle[rAngle] == this)
+                    s_htAngle.Remove(rAngle);
                 base.oValue = value;
                 s_htAngle.Add(oValue2.rValue, this);
             }

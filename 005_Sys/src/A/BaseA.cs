@@ -202,7 +202,13 @@ namespace A
         }
         public string GetValueStr(Object o)
         {
-            Object oVal = GetValue(o);
+            return ValueToStr(GetValue(o));
+        }
+        /// <summary>
+        /// The display text of a member's value, as GetValueStr gives it.
+        /// </summary>
+        public static string ValueToStr(Object oVal)
+        {
             // Dates and time spans go through the shared formatters, so the text round-trips the
             // same way everywhere.
             if (oVal is System.DateTime) { return gU.DateTimeToStr((System.DateTime)oVal); }
@@ -372,7 +378,7 @@ namespace A
             {
                 // A double is written in full, so it reads back as the same number.
                 Object oVal = GetValue(o);
-                sValue = (oVal is System.Double) ? ((double)oVal).ToString("R") : GetValueStr(o);
+                sValue = (oVal is System.Double) ? ((double)oVal).ToString("R") : ValueToStr(oVal);
             }
             catch (cExceptionColor e)
             {

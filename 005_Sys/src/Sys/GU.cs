@@ -433,43 +433,37 @@ namespace Sys
         
         static public string DobleToStr ( double zwValue, int ziPresizion )
         {
-            double val = zwValue;
-            string sVal = val.ToString("F"+ ziPresizion.ToString() );
+            string sVal = zwValue.ToString("F"+ ziPresizion.ToString() );
             return sVal;
         }
        
         static public string DobleToStrPres0 ( double zwValue)
         {
-            double val = zwValue;
-            string sVal = val.ToString( "F0" );
+            string sVal = zwValue.ToString( "F0" );
             return sVal;
         }
         
         static public string DobleToStrPres1 ( double zwValue)
         {
-            double val = zwValue;
-            string sVal = val.ToString( "F1" );
+            string sVal = zwValue.ToString( "F1" );
             return sVal;
         }
         
         static public string DobleToStrPres2 ( double zwValue)
         {
-            double val = zwValue;
-            string sVal = val.ToString( "F2" );
+            string sVal = zwValue.ToString( "F2" );
             return sVal;
         }
         
         static public string DobleToStrPres3 ( double zwValue)
         {
-            double val = zwValue;
-            string sVal = val.ToString( "F3" );
+            string sVal = zwValue.ToString( "F3" );
             return sVal;
         }      
         
         static public string DobleToStrPres4 ( double zwValue)
         {
-            double val = zwValue;
-            string sVal = val.ToString( "F4" );
+            string sVal = zwValue.ToString( "F4" );
             return sVal;
         }
     }
