@@ -119,17 +119,29 @@ namespace Tests
             Assert.Throws<Exception>(() => db.ExecNonQuery("delete from Dim_State", true));
         }
 
+        // As the program does, the library is loaded before a new material is made, so its key
+        // follows the rows already there.
+        static void InsertAndUpdate()
+        {
+            Lib.cLibrary.InitAll();
+            var db = new SqlDb(ESql.eSql, (string)AppDomain.CurrentDomain.GetData("conn"));
+            Lib.cLibrary.LoadFromDB(db, EErrRule.eAddError);
+            var m = new Lib.cMaterial("Steel, O'Neil's", 0.00015);
+            m.ToDB(db, EErrRule.eRaiseError);
+            m.rRoughness = 0.0002;
+            m.ToDB(db, EErrRule.eRaiseError);
+            AppDomain.CurrentDomain.SetData("loaded", m.iPK.ToString());
+            AppDomain.CurrentDomain.SetData("errors", Log.Errors());
+        }
+
         [Fact]
         public void RowsAreInsertedOnceThenUpdatedByKey()
         {
             using (var s = new StandIn())
             {
                 SqlDb db = s.Db();
-                var m = new Lib.cMaterial("Steel, O'Neil's", 0.00015);
-                m.ToDB(db, EErrRule.eRaiseError);
-                m.rRoughness = 0.0002;
-                m.ToDB(db, EErrRule.eRaiseError);
-                DataTable t = db.ExeSqlDbDataTable("Select * from Dim_Material Where PK=" + m.iPK, true);
+                string sPK = Run(InsertAndUpdate, s);
+                DataTable t = db.ExeSqlDbDataTable("Select * from Dim_Material Where PK=" + sPK, true);
                 Assert.Equal(1, t.Rows.Count);
                 Assert.Equal("Steel, O'Neil's", t.Rows[0]["Name"]);
                 Assert.Equal(0.0002, Convert.ToDouble(t.Rows[0]["Roughness"]));
