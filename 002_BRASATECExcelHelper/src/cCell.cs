@@ -27,8 +27,7 @@ namespace BRASATEC.ExcelHelper {
 			// makes Int32.Parse throw out of the constructor.
 			string strColorOle = (colorOle == null) ? "0" : colorOle.ToString();
 			int  colorInt = Int32.Parse(strColorOle);
-			Color color = System.Drawing.ColorTranslator.FromOle(colorInt);
-			return color;
+			return System.Drawing.ColorTranslator.FromOle(colorInt);
 		}
 		#endregion
 
@@ -74,8 +73,7 @@ namespace BRASATEC.ExcelHelper {
 				if (m_childrenCells == null)
 					return 0;
 				
-				int count = m_childrenCells.Count;
-				return count;
+				return m_childrenCells.Count;
 			}
 		}
 		
@@ -180,8 +178,7 @@ namespace BRASATEC.ExcelHelper {
 				// subtracting 2 puts day 1 on 12/31/1899, one day earlier. Example: text "3" gives
 				// 1/2/1900. Only whole numbers parse, so a serial carrying a time fraction such as
 				// "3.5" falls into the catch.
-				DateTime dt = DATE_1_1_1900 + TimeSpan.FromDays(totalDays - 2);
-				return dt;
+				return DATE_1_1_1900 + TimeSpan.FromDays(totalDays - 2);
 				
 
 			} catch {
@@ -199,8 +196,7 @@ namespace BRASATEC.ExcelHelper {
 				// Null or empty text is not special-cased here: it throws, is reported as an error
 				// and yields DateTime.MinValue.
 				int  totalDays = Int32.Parse(m_text);
-				DateTime dt = DATE_1_1_1900 + TimeSpan.FromDays(totalDays - 2);
-				return dt;
+				return DATE_1_1_1900 + TimeSpan.FromDays(totalDays - 2);
 				
 
 			} catch {
@@ -213,8 +209,7 @@ namespace BRASATEC.ExcelHelper {
 		/// <summary>Read as Int.   int.MaxValue is default </summary>
 		public int ToInt() {
 			try {
-				int a = Int32.Parse(m_text);
-				return a;
+				return Int32.Parse(m_text);
 			} catch {
 				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be number(integer)");
 				// int.MaxValue marks a failed parse, so a cell that really holds 2147483647 cannot
@@ -228,8 +223,7 @@ namespace BRASATEC.ExcelHelper {
 			try {
 				// Parsing follows the current culture, so the decimal separator depends on the
 				// machine's regional settings.
-				double a = Double.Parse(m_text);
-				return a;
+				return Double.Parse(m_text);
 			} catch {
 				cExcel.ExcelAddError(this, "Cannot parse cell. The Cell text must be real number(float)");
 				// The NaN result must be tested with double.IsNaN, because NaN never compares

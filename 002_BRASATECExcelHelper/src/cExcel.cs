@@ -21,12 +21,12 @@ namespace BRASATEC.ExcelHelper
   /// </summary>
   public class cExcel
   {
-    public class braneRel
+    public class cExcelError
     {
       internal cCell m_cell;
       internal string m_errMsg;
 
-      public braneRel(cCell cell, string errMsg)
+      public cExcelError(cCell cell, string errMsg)
       {
         m_cell   = cell;
         m_errMsg = errMsg;          
@@ -50,13 +50,13 @@ namespace BRASATEC.ExcelHelper
     /// </summary>
     public static void ExcelRaiseError(cCell cell, string s)
     {
-      braneRel oErr = new braneRel(cell, s);
+      cExcelError oErr = new cExcelError(cell, s);
       m_errLog.Add(oErr);
       throw new ApplicationException(s);
     }
     public static void ExcelRaiseError(cCell cell, string s, Exception e)
     {
-      braneRel oErr = new braneRel(cell, s);
+      cExcelError oErr = new cExcelError(cell, s);
       m_errLog.Add(oErr);
       throw new ApplicationException(s, e);
     }
@@ -66,13 +66,13 @@ namespace BRASATEC.ExcelHelper
     /// </summary>
     public static void ExcelAddError(cCell cell, string s)
     {
-      braneRel oErr = new braneRel(cell, s);
+      cExcelError oErr = new cExcelError(cell, s);
       m_errLog.Add(oErr);
       Console.WriteLine("*** ERRROR ****" +  DateTime.Now.ToString() + "\r\n" + s + "\r\n");   
     }
     public static void ExcelAddError(cCell cell, string s, Exception e)
     {
-      braneRel oErr = new braneRel(cell, s);
+      cExcelError oErr = new cExcelError(cell, s);
       m_errLog.Add(oErr);
       Console.WriteLine("*** ERRROR ****"
         + DateTime.Now.ToString()
@@ -84,7 +84,6 @@ namespace BRASATEC.ExcelHelper
 
     private void xInit()
     {
-      object oMissingObject  = Type.Missing;
       Type   oComType;
       // Where the ProgID can't be activated (Mono), Excel's stand-in over NPOI takes its place.
       try { oComType = Type.GetTypeFromProgID("Excel.Application"); } catch (NotImplementedException) { oComType = typeof(ExcelApplication); }
@@ -157,8 +156,6 @@ namespace BRASATEC.ExcelHelper
     }
     public cExcel()
     {
-      object oMissingObject = Type.Missing;
-
       try
       {
         xInit();
@@ -172,8 +169,6 @@ namespace BRASATEC.ExcelHelper
 
     public cExcel(bool isVisible)
     {
-      object oMissingObject = Type.Missing;
-
       try
       {
         xInit();

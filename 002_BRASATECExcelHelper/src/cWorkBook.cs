@@ -43,8 +43,7 @@ namespace BRASATEC.ExcelHelper
       {
         if (iSheetCount <= 0)  return null;
         Worksheet oCOM = (Worksheet)m_com.Sheets[1];
-        cWorkSheet oSheet = new cWorkSheet(oCOM);
-        return oSheet;
+        return new cWorkSheet(oCOM);
       }
     }
     public cWorkSheet oWorkSheetLast
@@ -53,8 +52,7 @@ namespace BRASATEC.ExcelHelper
       {
         if (iSheetCount <= 0) return null;
         Worksheet oCOM = (Worksheet)m_com.Sheets[iSheetCount];
-        cWorkSheet oSheet = new cWorkSheet(oCOM);
-        return oSheet;
+        return new cWorkSheet(oCOM);
       }
     }   
     #endregion
@@ -115,8 +113,6 @@ namespace BRASATEC.ExcelHelper
     {
       object oMissing = Type.Missing;
 
-      int cSheetCount = m_com.Sheets.Count;
-
 	    // Nominate where to add new WorkSheet to create it as a LAST as explained
       // http://msdn.microsoft.com/library/default.asp?url=/library/en-us/vsto10/html/vsobjWorksheetsObjectAddMethod.asp
       Excel2000.Interop.Worksheet oLastSheetCOM = this.oWorkSheetLast.Com;
@@ -129,15 +125,13 @@ namespace BRASATEC.ExcelHelper
       // sheet has already been added.
       oSheet.Name             = zsName;
       
-      oLastSheetCOM = null;
       return oSheet;
     }
 
     public cWorkSheet oWorkSheetItem(int iIndex)
     {
       Excel2000.Interop.Worksheet oCOM = (Excel2000.Interop.Worksheet)m_com.Sheets[iIndex];      
-      cWorkSheet oSheet = new cWorkSheet(oCOM);
-      return oSheet;
+      return new cWorkSheet(oCOM);
     }
 
     public void Save() 
@@ -184,8 +178,7 @@ namespace BRASATEC.ExcelHelper
       if (ws != null)
         return ws;
 
-      ws = this.Add(name);
-      return ws;
+      return this.Add(name);
     }
 
     /// Try to find WorkSheet line by line (name to name) in Spreadsheet ...throw exception if cannot find worksheet
@@ -199,15 +192,15 @@ namespace BRASATEC.ExcelHelper
 
       for (int i = 1; i <= c; i++)
       {
-        ws = (cWorkSheet)this.oWorkSheetItem(i);
+        ws = this.oWorkSheetItem(i);
         if (ws.Name == name) 
         {          
           return ws;
         }
       }
 
-      // With ReturnNull this returns null. With RaiseException it throws before the return is
-      // reached.
+      // With eIgnore or eAddError this returns null. With eRaiseError it throws before the return
+      // is reached.
       g.ProcessErrorF(errRule, "Cannot find the Excel work sheet by name \"{0}\"... Work-book name :\"{1}\"", name, this.Name);  
       return null;
     }

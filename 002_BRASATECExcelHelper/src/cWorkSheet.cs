@@ -30,7 +30,7 @@ namespace BRASATEC.ExcelHelper
     }
     public string Name
     {
-      get { return (string)m_com.Name; }
+      get { return m_com.Name; }
       set { m_com.Name = value; }
     }
     /// <summary>
@@ -171,21 +171,18 @@ namespace BRASATEC.ExcelHelper
       // Copy Column WIndows as well
       for (int col = colFrom; col <= colCount; col++)
       {
-        Excel.Range r3 = this.Column((int)col);      
-        Excel.Range r4 = (Range)workSheetTo.Column((int)col);
-        // Going through ToString handles a Variant that may come back boxed. The w1 and h1 values
-        // are read but never used.
+        Excel.Range r3 = this.Column(col);      
+        Excel.Range r4 = workSheetTo.Column(col);
+        // Going through ToString handles a Variant that may come back boxed.
         double w = Convert.ToDouble(r3.ColumnWidth.ToString() );
-        double w1 = Convert.ToDouble(r4.ColumnWidth.ToString() );
         r4.ColumnWidth = w; 
       }
       // Copy Height Rows as well
       for (int row = rowFrom; row <= rowCount; row++)
       {
-        Excel.Range r5 = this.Row((int)row);      
-        Excel.Range r6 = (Range)workSheetTo.Row((int)row);
+        Excel.Range r5 = this.Row(row);      
+        Excel.Range r6 = workSheetTo.Row(row);
         double h = Convert.ToDouble(r5.RowHeight.ToString() );
-        double h1 = Convert.ToDouble(r6.RowHeight.ToString());
         r6.RowHeight = h; 
       }
   
@@ -220,8 +217,7 @@ namespace BRASATEC.ExcelHelper
         Excel.Range oCell = Cell(row, col);
         Object o = oCell.Value2;
         // An empty cell gives "" and never null.
-        string s = o == null ? "" : o.ToString();
-        return s;
+        return o == null ? "" : o.ToString();
       }
       catch (Exception oException) 
       { 
@@ -308,7 +304,6 @@ namespace BRASATEC.ExcelHelper
     public void SetHyperlinks(BRASATEC.Excel2000.Interop.Range cell, cWorkSheet workSheet, int rowRef, int colRef)
     {
       byte[] bArr;                    
-      byte[] aABytes;
       string col;
       String reference;
       string text;
@@ -316,7 +311,6 @@ namespace BRASATEC.ExcelHelper
       // Turns a 1-based column into a single letter: 1 gives A and 26 gives Z. Columns above 26
       // give characters that are not letters. The row is used as given, with no 0-based shift.
       bArr = new Byte[]  {(byte)(65 + colRef - 1), };
-      aABytes = Encoding.ASCII.GetBytes("A");
       col = new String(Encoding.ASCII.GetChars(bArr));
       reference = workSheet.Name  + "!" + col + rowRef;
       // A blank cell gets a space so it has text for the link to display.
@@ -346,31 +340,25 @@ namespace BRASATEC.ExcelHelper
     {
 
       byte[] bArr;
-      byte[] aABytes;
       string alpha;
       
       // Here col is 1-based and gives a single letter only for 1 to 26: col 3, row 5 gives "C5".
       // This differs from Cell, which is 0-based.
       bArr = new Byte[]  {(byte)(65 + col - 1), };
-      aABytes = Encoding.ASCII.GetBytes("A");
       alpha = new String(Encoding.ASCII.GetChars(bArr));
-      string r = alpha + row;
-      return r;
+      return alpha + row;
     }
     public string CellNameValue(int row, int col)
     {
       byte[] bArr;
-      byte[] aABytes;
       string alpha;
       
       bArr = new Byte[]  {(byte)(65 + col - 1), };
-      aABytes = Encoding.ASCII.GetBytes("A");
       alpha = new String(Encoding.ASCII.GetChars(bArr));
       // Cell is 0-based while the letter above is 1-based, so the value read comes from the next
       // row and column along from the name shown.
       Excel.Range c = Cell(row, col);
-      string r = alpha + row.ToString() + " \"" + c.Value2 + "\"";
-      return r;
+      return alpha + row.ToString() + " \"" + c.Value2 + "\"";
     }
     #endregion
   }
