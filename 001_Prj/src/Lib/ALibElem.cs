@@ -167,7 +167,7 @@ namespace Lib
             }
             catch (System.Exception ex)
             {
-                Sys.braneRel oErr = Sys.g.AddError("Cannot calculate Friction for Pipe : "
+                Sys.cError oErr = Sys.g.AddError("Cannot calculate Friction for Pipe : "
                     + zoBasicEl.GetInfo() + "\r\n Raw Reason:", ex);
                 this.m_sErrorLog += oErr.sErrInfo(false);
                 rRet = this.m_rK;

@@ -1291,7 +1291,7 @@ namespace Prj
                 if (this is cEmptyElem)
 					return true;
 				// check if  has  range element exist
-				braneRel loErr;
+				cError loErr;
 				if (this.oElem_In == null)
 				{
 					if (!(this is cRoofDrain))
@@ -1445,9 +1445,9 @@ namespace Prj
 				{
 					g.AddError("*** INTERNAL ERROR ***");
 				}
-				if ( braneRel.oLastError != null )
+				if ( cError.oLastError != null )
 				{
-					xxAdddErrorToLog(braneRel.oLastError);
+					xxAdddErrorToLog(cError.oLastError);
 				}
 				else
 				{
@@ -1548,9 +1548,9 @@ namespace Prj
                 this.m_eCnfgStatus = EStatus.eError;
                 this.m_eCalStatus =  EStatus.eError;
 
-                if ( braneRel.oLastError != null )
+                if ( cError.oLastError != null )
 				{
-					xxAdddErrorToLog(braneRel.oLastError);
+					xxAdddErrorToLog(cError.oLastError);
 				}
 				else
 				{

@@ -290,14 +290,14 @@ namespace Prj
 			bool bRes = base.CheckAll(zeErrRule);
 			if (oElem_In == null)
 			{
-				braneRel oErr = Sys.g.Error(zeErrRule, " No Up Stream Element for Discharge " + GetInfo());
+				cError oErr = Sys.g.Error(zeErrRule, " No Up Stream Element for Discharge " + GetInfo());
 				xxAdddErrorToLog(oErr);
 				eCnfgStatus = EStatus.eError;
 				bRes = false;
 			}
 			if (!Sys.U.U.CheckDiameter(zeErrRule, rDiameter))
 			{
-				braneRel oErr = Sys.g.Error(zeErrRule, " Bad Diameter: " + rDiameter.ToString());
+				cError oErr = Sys.g.Error(zeErrRule, " Bad Diameter: " + rDiameter.ToString());
 				xxAdddErrorToLog(oErr);
 				eCnfgStatus = EStatus.eError;
 				bRes = false;

@@ -269,7 +269,7 @@ namespace Prj
             bool bMaxFlowRateOK = xxCheckMaxFlowRate ( zeErrRule );
             if ( ! bMaxFlowRateOK )
             {
-                braneRel		zoErr = g.Error ( zeErrRule , " MaxFlowrate : " +  oLibRoofDrain.rMaxflowRate + 
+                cError		zoErr = g.Error ( zeErrRule , " MaxFlowrate : " +  oLibRoofDrain.rMaxflowRate + 
                     " was exceeded:" + rQ_GUI.ToString("G4") + " (cfs).  \r\n cRoofDrain :" +
                     GetInfo()   );
                 xxAdddErrorToLog ( zoErr );
@@ -278,7 +278,7 @@ namespace Prj
             }
             if ( ! U.CheckDiameter ( zeErrRule , m_rDiameter ) )
             {
-                braneRel		zoErr = g.Error ( zeErrRule , " Bad Diameter: " + m_rDiameter.ToString() +"\r\n cRoofDrain :" +
+                cError		zoErr = g.Error ( zeErrRule , " Bad Diameter: " + m_rDiameter.ToString() +"\r\n cRoofDrain :" +
                     GetInfo() );
                 xxAdddErrorToLog ( zoErr );
                 eCnfgStatus = EStatus.eError;
@@ -286,7 +286,7 @@ namespace Prj
             }
             if ( oElem_In != null )
             {
-                braneRel		zoErr = g.Error ( zeErrRule , " No Up Stream Element excpected for Roof Drain " +
+                cError		zoErr = g.Error ( zeErrRule , " No Up Stream Element excpected for Roof Drain " +
                     GetInfo() );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );
@@ -294,7 +294,7 @@ namespace Prj
             }
             if ( oElem_Out == null )
             {
-                braneRel		zoErr = g.Error ( zeErrRule , " No Down Stream Element for Roof Drain : " +
+                cError		zoErr = g.Error ( zeErrRule , " No Down Stream Element for Roof Drain : " +
                     GetInfo()   );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );
@@ -302,7 +302,7 @@ namespace Prj
             }
             if( ! xxCheckArea ( zeErrRule ) )
             {
-                braneRel		zoErr = g.Error ( zeErrRule , " Bad Area value :" + m_rArea.ToString() + "\r\n Info: " + 
+                cError		zoErr = g.Error ( zeErrRule , " Bad Area value :" + m_rArea.ToString() + "\r\n Info: " + 
                                             GetInfo() );
                 bIsGood = false;
                 xxAdddErrorToLog ( zoErr );

@@ -259,10 +259,10 @@ public class g
 		return sERR_MARK_BEGIN + sErrDesc + sERR_MARK_END;
 	}
 	/// <summary>
-	/// Building the braneRel has already logged it, so every raise is recorded in the list before it
+	/// Building the cError has already logged it, so every raise is recorded in the list before it
 	/// is thrown.
 	/// </summary>
-	static void xxRaiseError(braneRel oErr)
+	static void xxRaiseError(cError oErr)
     {
 		if (gU.bIsStrEmpty(oErr.sStack))
 	    {
@@ -275,108 +275,108 @@ public class g
     }
 	static public void RaiseError(string zsErrDesc, Exception zoE)
 	{
-		braneRel oErr = new braneRel(zoE, xxAddErrorMarkers(zsErrDesc));
+		cError oErr = new cError(zoE, xxAddErrorMarkers(zsErrDesc));
 		xxRaiseError(oErr);
 	}
 
 	static public void RaiseError(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(xxAddErrorMarkers(sErrDesc));
+		cError oErr = new cError(xxAddErrorMarkers(sErrDesc));
 		xxRaiseError(oErr);
 	}
 
 	static public void RaiseError(Exception oE)
 	{
-		braneRel oErr = new braneRel(xxAddErrorMarkers(oE.Message), oE.Source);
+		cError oErr = new cError(xxAddErrorMarkers(oE.Message), oE.Source);
 		xxRaiseError(oErr);
 	}
 
 	static public void ThrowError(string zsErrDesc, Exception zoE)
 	{
-		braneRel oErr = new braneRel(zoE, xxAddErrorMarkers(zsErrDesc));
+		cError oErr = new cError(zoE, xxAddErrorMarkers(zsErrDesc));
 		xxRaiseError(oErr);
 	}
 
 	static public void ThrowError(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(xxAddErrorMarkers(sErrDesc));
+		cError oErr = new cError(xxAddErrorMarkers(sErrDesc));
 		xxRaiseError(oErr);
 	}
 
 	static public void ThrowError(Exception oE)
 	{
-		braneRel oErr = new braneRel(xxAddErrorMarkers(oE.Message), oE.Source);
+		cError oErr = new cError(xxAddErrorMarkers(oE.Message), oE.Source);
 		xxRaiseError(oErr);
 	}
 
 	/// <summary>
 	/// Nothing is thrown here; the error is logged and the record is returned to the caller.
 	/// </summary>
-	static public braneRel AddError(string zsTitle, Exception oE)
+	static public cError AddError(string zsTitle, Exception oE)
 	{
-		braneRel oErr = new braneRel(zsTitle + oE.Message, oE.Source);
+		cError oErr = new cError(zsTitle + oE.Message, oE.Source);
 		return oErr;
 	}
 
 
-	static public braneRel AddError(string sErrDesc)
+	static public cError AddError(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(sErrDesc);
+		cError oErr = new cError(sErrDesc);
 		return oErr;
 	}
 
-	static public braneRel AddError(Exception oE)
+	static public cError AddError(Exception oE)
 	{
-		braneRel oErr = new braneRel(oE);
+		cError oErr = new cError(oE);
 		return oErr;
 	}
-    static public braneRel AddErrorF(string format, Exception e,params object[] args)
+    static public cError AddErrorF(string format, Exception e,params object[] args)
     {
         // The exception message is appended to the format before formatting, so braces in that
         // message are read as format items.
-        braneRel oErr = new braneRel(string.Format(format + e.Message,args) , e.Source);
+        cError oErr = new cError(string.Format(format + e.Message,args) , e.Source);
         return oErr;
     }
-    static public braneRel AddErrorF(string format, params object[] args)
+    static public cError AddErrorF(string format, params object[] args)
     {
-        braneRel oErr = new braneRel(string.Format(format,args));
+        cError oErr = new cError(string.Format(format,args));
         return oErr;
     }
    
-	static public braneRel Error(string sErrDesc)
+	static public cError Error(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(sErrDesc);
+		cError oErr = new cError(sErrDesc);
 		return oErr;
 	}
 
-	static public braneRel Error(Exception oE)
+	static public cError Error(Exception oE)
 	{
-		braneRel oErr = new braneRel(oE);
+		cError oErr = new cError(oE);
 		return oErr;
 	}
 
 	/// <summary>
 	/// Warnings are built the same way as errors; nothing marks them as a lower level.
 	/// </summary>
-	static public braneRel Warning(string sErrDesc)
+	static public cError Warning(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(sErrDesc);
+		cError oErr = new cError(sErrDesc);
 		return oErr;
 	}
-	static public braneRel Warning(string sErrDesc, string sSource)
+	static public cError Warning(string sErrDesc, string sSource)
 	{
-		braneRel oErr = new braneRel(sErrDesc, sSource);
+		cError oErr = new cError(sErrDesc, sSource);
 		return oErr;
 	}
 	static public void InternalError(string sErrDesc)
 	{
-		braneRel oErr = new braneRel(sErrDesc);
+		cError oErr = new cError(sErrDesc);
 		xxRaiseError(oErr);
 	}
 	static public void InternalError(Exception e,string sErrDesc)
 	{
 		
-		braneRel oErr = new braneRel(" *** INTERNAL ERROR ***** "+"\r\n"+sErrDesc+"\n\tReason:"+e.Message+"\tCall Stack : \n"+e.StackTrace);
+		cError oErr = new cError(" *** INTERNAL ERROR ***** "+"\r\n"+sErrDesc+"\n\tReason:"+e.Message+"\tCall Stack : \n"+e.StackTrace);
 		xxRaiseError(oErr);
 	}
 
@@ -384,7 +384,7 @@ public class g
     /// Only eAddError returns a record; eRaiseError throws, and eIgnore and any unknown rule return
     /// null.
     /// </summary>
-    static public braneRel ErrorF(Sys.Enums.EErrRule errRule, string format,params object[] args)
+    static public cError ErrorF(Sys.Enums.EErrRule errRule, string format,params object[] args)
     {
 	    switch (errRule)
 	    {
@@ -400,7 +400,7 @@ public class g
 	    }
     }
 
-	static public braneRel Error(Sys.Enums.EErrRule errRule, string desc, Exception e)
+	static public cError Error(Sys.Enums.EErrRule errRule, string desc, Exception e)
 	{
 		switch (errRule)
 		{
@@ -414,7 +414,7 @@ public class g
 			return null;
 		}
 	}
-	static public braneRel Error(Sys.Enums.EErrRule zeErrRule, string zsDesc)
+	static public cError Error(Sys.Enums.EErrRule zeErrRule, string zsDesc)
 	{
 		switch (zeErrRule)
 		{
@@ -428,7 +428,7 @@ public class g
 			return null;
 		}
 	}
-	static public braneRel Error(Sys.Enums.EErrRule zeErrRule, Exception zoE)
+	static public cError Error(Sys.Enums.EErrRule zeErrRule, Exception zoE)
 	{
 		switch (zeErrRule)
 		{
