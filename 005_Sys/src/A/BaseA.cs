@@ -251,8 +251,7 @@ namespace A
         {
             Object[] Arr_Attr = zRawType.GetCustomAttributes(typeof(DBTableAttribute), false);
             if (Arr_Attr.Length == 0) return null;
-            DBTableAttribute oAttr = (DBTableAttribute)Arr_Attr[0];
-            return oAttr;
+            return (DBTableAttribute)Arr_Attr[0];
         }
         public DBTableAttribute(string zsTableName): base(zsTableName)
         {
@@ -271,8 +270,7 @@ namespace A
 		{
 			Object[] Arr_Attr = zRawType.GetCustomAttributes( typeof(DBAttribute),false);
 			if( Arr_Attr.Length == 0 ) return null;
-            DBAttribute oAttr = (DBAttribute)Arr_Attr[0];
-            return oAttr;
+            return (DBAttribute)Arr_Attr[0];
 		}
         public DBAttribute(string zsName): base(zsName)
         {
@@ -312,8 +310,7 @@ namespace A
         {
             Object[] Arr_Attr = zRawType.GetCustomAttributes(typeof(XmlAttribute), false);
             if (Arr_Attr.Length == 0) return null;
-            XmlAttribute oAttr = (XmlAttribute)Arr_Attr[0];
-            return oAttr;
+            return (XmlAttribute)Arr_Attr[0];
         }
         public XmlAttribute(string zsName) : base(zsName)
         {
@@ -413,8 +410,7 @@ namespace A
         {
             Object[] Arr_Attr = zRawType.GetCustomAttributes(typeof(XmlTagAttribute), false);
             if (Arr_Attr.Length == 0) return null;
-            XmlTagAttribute oAttr = (XmlTagAttribute)Arr_Attr[0];
-            return oAttr;
+            return (XmlTagAttribute)Arr_Attr[0];
         }
         public XmlTagAttribute(string zsName) : base(zsName)
         {

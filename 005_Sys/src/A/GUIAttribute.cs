@@ -24,8 +24,7 @@ namespace A {
         public static event OnEvent m_OnPopulateComboBox;
 
         static public AAttrRoot FindByTypeRoot(Type zoObjType) {
-            AAttrRoot zRoot = cType.FindAttrRootByType(zoObjType, typeof(GUIAttribute));
-            return zRoot;
+            return cType.FindAttrRootByType(zoObjType, typeof(GUIAttribute));
         }
         /// <summary>
         /// Returns null when no cType can be found or created for the type; callers treat that as
@@ -356,8 +355,7 @@ namespace A {
             Object[] att = zRawType.GetCustomAttributes(typeof(GUIAttribute), false);
             if (att.Length == 0)
                 return null;
-            GUIAttribute zAttr = (GUIAttribute) att[0];
-            return zAttr;
+            return (GUIAttribute) att[0];
         }
 
         /// <summary>
@@ -718,8 +716,7 @@ namespace A {
         /// The object argument is not used; the ending is always the unit name in brackets.
         /// </summary>
         public string GetLabEnd(object o) {
-            string zsLabEnd = "(" + Sys.U.gCulture.sUnitName(m_eUnit) + ")";
-            return zsLabEnd;
+            return "(" + Sys.U.gCulture.sUnitName(m_eUnit) + ")";
         }
 
         public EControl eControl {
@@ -850,7 +847,6 @@ namespace A {
             zCaption.DoDragDrop(zCaption, DragDropEffects.All);
         }
         void Caption_DragEnter(object sender, DragEventArgs e) {
-            Label zCaption = (Label) sender;
             e.Effect = e.Data.GetDataPresent(typeof(Label)) ? DragDropEffects.Move : DragDropEffects.None;
         }
         void Caption_DragDrop(object sender, DragEventArgs e) {

@@ -58,14 +58,12 @@ namespace A {
 
 
 		public string GenSelectSql() {
-			string xsSQL = "Select * from " + sTableName;
-			return xsSQL;
+			return "Select * from " + sTableName;
 		}
 
 		public DataTable ExecSelectSQL(SqlDb zoSqlDb) {
 			string xsSQL = GenSelectSql();
-			DataTable xDataTable = zoSqlDb.ExeSqlDbDataTable(xsSQL,true);
-			return xDataTable;
+			return zoSqlDb.ExeSqlDbDataTable(xsSQL,true);
 		}
 		private string xxGenSelectSQLToCheckRecByPK(cNodeColumnDB zNodeColumnDB_PK , AObj zObj)
 		{
@@ -81,8 +79,7 @@ namespace A {
 			oSQLIns.Append(xsDbColumn);
 			oSQLIns.Append("=");
 			oSQLIns.Append(xsPK);
-			string xsSQL = oSQLIns.ToString();
-			return xsSQL;
+			return oSQLIns.ToString();
 		}
 
 
@@ -110,8 +107,7 @@ namespace A {
 			}
 			oSQLIns.Append(")");
 
-			string xsSQL =oSQLIns.ToString();
-			return xsSQL;
+			return oSQLIns.ToString();
 
 		}
 
@@ -140,8 +136,7 @@ namespace A {
 			oSQL.Append(zNodeColumnDB_PK.sDbColumn);
 			oSQL.Append(" = ");
 			oSQL.Append(zObj.iPK.ToString());
-			string xsSQL =oSQL.ToString();
-			return xsSQL;
+			return oSQL.ToString();
 		}
 
 		public void InsertOrUpdate(SqlDb zoSqlDb, AObj zObj) {

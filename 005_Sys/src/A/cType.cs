@@ -19,8 +19,7 @@ namespace A {
 		public static AAttrRoot FindAttrRootByType(Type zoType, Type zoAttrType) {
 			if (!s_oRoot.htItemsByType.Contains(zoType)) return null;
 			cType xInfoEx = (cType)s_oRoot.htItemsByType[zoType];
-			AAttrRoot xAttrRoot = xInfoEx.FindAttrRoot(zoAttrType);
-			return xAttrRoot;
+			return xInfoEx.FindAttrRoot(zoAttrType);
 		}
 
 
@@ -54,7 +53,7 @@ namespace A {
 
 
 		public static void LoadType(Type zoType) {
-			cType xType = FindOrCreateNew(zoType);
+			FindOrCreateNew(zoType);
 		}
 
 		public static void InitAll() {
@@ -68,7 +67,7 @@ namespace A {
 
 				try {
 					xAssemblies.Add(Assembly.LoadFrom(xsFileName));
-				} catch(Exception oEx) {
+				} catch(Exception) {
 					continue;
 				}
 			}
@@ -90,8 +89,7 @@ namespace A {
 				return null;
 			}
 			cType xcType = (cType) s_htTypeByTag[zsTag];
-			Type xType = xcType.oObjType;
-			return xType;
+			return xcType.oObjType;
 		}
 
 		public static cType GetTypeXByTag(string zsTag, EErrRule zeErrRule) {
@@ -99,8 +97,7 @@ namespace A {
 				g.Error(zeErrRule, "Cannot find Type By Tag :\"" + zsTag + "\"");
 				return null;
 			}
-			cType xcType = (cType) s_htTypeByTag[zsTag];
-			return xcType;
+			return (cType) s_htTypeByTag[zsTag];
 		}
 
 
@@ -197,7 +194,7 @@ namespace A {
 				if (xLoopAttrNames.Length == 0) continue;
 
 				XmlAttribute xAttrXml = (XmlAttribute) xLoopAttrNames[0];
-				cNodeAttrXml xNodeAttrXml = new cNodeAttrXml(xnTagXml, xAttrXml);
+				new cNodeAttrXml(xnTagXml, xAttrXml);
 				xAttrXml.m_oFieldInfo = xFieldInfo;
 			}
 
@@ -208,7 +205,7 @@ namespace A {
 				if (xParamNamesAttr.Length == 0) continue;
 
 				XmlAttribute xAttrXml = (XmlAttribute) xParamNamesAttr[0];
-				cNodeAttrXml xNodeAttrXml = new cNodeAttrXml(xnTagXml, xAttrXml);
+				new cNodeAttrXml(xnTagXml, xAttrXml);
 				xAttrXml.m_oPropInfo = xPropInfo;
 			}
 			if (xAttrArr.Count > 0) {
@@ -234,7 +231,7 @@ namespace A {
 				if (xLoopAttrNames.Length == 0) continue;
 
 				DBAttribute xAttrDB = (DBAttribute)xLoopAttrNames[0];
-				cNodeColumnDB xNodeDBColumn = new cNodeColumnDB(xnTableDB, xAttrDB);
+				new cNodeColumnDB(xnTableDB, xAttrDB);
 				xAttrDB.m_oFieldInfo = xFieldInfo;
 			}
 
@@ -245,7 +242,7 @@ namespace A {
 				if (xParamNamesAttr.Length == 0) continue;
 
 				DBAttribute xAttrDB = (DBAttribute)xParamNamesAttr[0];
-				cNodeColumnDB xNodeDBColumn = new cNodeColumnDB(xnTableDB, xAttrDB);
+				new cNodeColumnDB(xnTableDB, xAttrDB);
 				xAttrDB.m_oPropInfo = xPropInfo;
 			}
 		}
@@ -259,17 +256,17 @@ namespace A {
 				if (xLoopAttrNames.Length == 0) continue;
 
 				GUIAttribute xAttrGui = (GUIAttribute)xLoopAttrNames[0];
-				cNodeGUI xNodeGUI = new cNodeGUI(xnRootGUI, xAttrGui);
+				new cNodeGUI(xnRootGUI, xAttrGui);
 				xAttrGui.m_oFieldInfo = xFieldInfo;
 			}
 
-			PropertyInfo[] xPropInfos = (PropertyInfo[])xType.GetProperties();
+			PropertyInfo[] xPropInfos = xType.GetProperties();
 			foreach (PropertyInfo xPropInfo in xPropInfos) {
 				Object[] xParamNamesAttr = xPropInfo.GetCustomAttributes(typeof(GUIAttribute), false);
 				if (xParamNamesAttr.Length == 0) continue;
 
 				GUIAttribute xAttrGui = (GUIAttribute)xParamNamesAttr[0];
-				cNodeGUI xNodeGUI = new cNodeGUI(xnRootGUI, xAttrGui);
+				new cNodeGUI(xnRootGUI, xAttrGui);
 				xAttrGui.m_oPropInfo = xPropInfo;
 			}
 			if (alAttrs.Count > 0) {

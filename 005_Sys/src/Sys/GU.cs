@@ -18,16 +18,14 @@ namespace Sys
 
             if ( bIsStrEmpty (zsVal)) return null; 
             
-            object oRetVal = System.Convert.ChangeType( zsVal, zoType );
-            return oRetVal;
+            return System.Convert.ChangeType( zsVal, zoType );
         }
 
         static public string DateTimeToStr ( System.DateTime time_value )
         {            
             // The "/" and ":" in the format are culture separators, so the output can differ
             // between machines with different culture settings.
-            string sRetVal = time_value.ToString ( "yyyy/MM/dd HH:mm:ss.fff" );
-            return sRetVal;
+            return time_value.ToString ( "yyyy/MM/dd HH:mm:ss.fff" );
         }
 
         static public string DateTimeToDBStr ( System.DateTime time_value )
@@ -52,16 +50,14 @@ namespace Sys
         {                    
             // The cast truncates toward zero, so 1.9 ms becomes "1" and -1.9 ms becomes "-1".
             long lVal = (long)dur.TotalMilliseconds;
-            string sRetVal = (lVal).ToString ();            
-            return sRetVal;
+            return (lVal).ToString ();
         }  
 
         static public string TimeSpanToStr( TimeSpan  dur)
         {
             // Seconds as a double, for example 1500 ms gives "1.5" in the current culture.
             double dSec = dur.TotalMilliseconds/1000.0;
-            string sRetVal = dSec.ToString();
-            return sRetVal;            
+            return dSec.ToString();
         }
         
         
@@ -84,8 +80,7 @@ namespace Sys
             // it is returned as the literal text.
             if ( zsValue == "<null>") return null; 
            
-            object oRetVal = System.Convert.ChangeType ( zsValue, zoType );
-            return  oRetVal;
+            return System.Convert.ChangeType ( zsValue, zoType );
         }
 
         static public string ObjToName ( Sys.Base.IObj obj )
@@ -392,11 +387,7 @@ namespace Sys
 
         static  public  string TimeSpanToHrMmScWithName ( System.TimeSpan  ztmsDur )
         {
-            string sMsec = ztmsDur.Milliseconds.ToString ();
-
-            if ( sMsec.Length > 2 ) sMsec = sMsec.Substring ( 0, 2 );
- 
-            // Starts with a space and leaves out milliseconds, even though sMsec is computed.
+            // Starts with a space and leaves out milliseconds.
             string sStop = " " + DobleToStrPres0( Math.Truncate(ztmsDur.TotalHours)) + "h:" 
                                 + ztmsDur.Minutes.ToString () + "m:"
                                 + ztmsDur.Seconds.ToString () + "s" 
@@ -412,14 +403,12 @@ namespace Sys
         static public string DateTimeToStr_YY_MM_DD_HH_MM_SS_FF   ( DateTime ztmValue)  //"06/04/15 06:24:45.32AM"
         {
             // hh is a 12-hour clock, so the tt AM/PM marker is what tells morning from evening.
-            string sVal = ztmValue.ToString( "yy/MM/dd hh:mm:ss.fftt");
-            return  sVal;
+            return ztmValue.ToString( "yy/MM/dd hh:mm:ss.fftt");
         }
 
         static public string DateTimeToStr_MM_DD_YY_HH_MM_SS_FF   ( DateTime ztmValue )  //"MM-dd-yy HH-mm-ss.ff"
         {
-            string sVal = ztmValue.ToString ( "MM-dd-yy HH-mm-ss.ff" );
-            return  sVal;
+            return ztmValue.ToString ( "MM-dd-yy HH-mm-ss.ff" );
         }
         
         
@@ -427,44 +416,37 @@ namespace Sys
         {
             // Despite the name, this gives a two-digit year and no fraction, only the trailing
             // dot.
-            string sVal = ztmValue.ToString( "yy/MM/dd HH:mm:ss.");
-            return  sVal;
+            return ztmValue.ToString( "yy/MM/dd HH:mm:ss.");
         }
         
         static public string DobleToStr ( double zwValue, int ziPresizion )
         {
-            string sVal = zwValue.ToString("F"+ ziPresizion.ToString() );
-            return sVal;
+            return zwValue.ToString("F"+ ziPresizion.ToString() );
         }
        
         static public string DobleToStrPres0 ( double zwValue)
         {
-            string sVal = zwValue.ToString( "F0" );
-            return sVal;
+            return zwValue.ToString( "F0" );
         }
         
         static public string DobleToStrPres1 ( double zwValue)
         {
-            string sVal = zwValue.ToString( "F1" );
-            return sVal;
+            return zwValue.ToString( "F1" );
         }
         
         static public string DobleToStrPres2 ( double zwValue)
         {
-            string sVal = zwValue.ToString( "F2" );
-            return sVal;
+            return zwValue.ToString( "F2" );
         }
         
         static public string DobleToStrPres3 ( double zwValue)
         {
-            string sVal = zwValue.ToString( "F3" );
-            return sVal;
+            return zwValue.ToString( "F3" );
         }      
         
         static public string DobleToStrPres4 ( double zwValue)
         {
-            string sVal = zwValue.ToString( "F4" );
-            return sVal;
+            return zwValue.ToString( "F4" );
         }
     }
 }

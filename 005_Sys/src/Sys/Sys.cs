@@ -216,8 +216,7 @@ namespace Sys
         {
             if(bIsEmpty)
                 return null;
-            cQueueItem oC = (cQueueItem)m_oBuff[m_iBeg]; 
-            return oC;
+            return (cQueueItem)m_oBuff[m_iBeg];
         }
         /// <summary>
         /// all are IndexItem-S
@@ -227,8 +226,7 @@ namespace Sys
             if(bIsEmpty)
                 return null;
             int iIdx = xxGetPrevIndex(m_iEnd);
-            cQueueItem oC = (cQueueItem)m_oBuff[iIdx]; 
-            return oC;
+            return (cQueueItem)m_oBuff[iIdx];
         }
         /// <summary>
         /// all are IndexItem-S
@@ -259,8 +257,7 @@ namespace Sys
                     if(!xxResize())
                     {
                         Dequeue();
-                        int i = Enqueue(zoValue);
-                        return i;            
+                        return Enqueue(zoValue);
                     }
                 cQueueItem oItm = null;
                 int iRes = m_iEnd;
@@ -331,8 +328,7 @@ namespace Sys
                 if(m_iBeg==m_iEnd)
                     return null;
                 cQueueItem oItm = (cQueueItem)m_oBuff[m_iBeg];
-                object oValue = oItm.m_oValue;
-                return oValue;
+                return oItm.m_oValue;
             }
         }
         
@@ -357,8 +353,7 @@ namespace Sys
         {
             lock(this)
             {
-                cQueueItem oItm=(cQueueItem)m_oBuff[ziIndex];
-                return oItm;
+                return (cQueueItem)m_oBuff[ziIndex];
             }
         }
 
@@ -371,8 +366,7 @@ namespace Sys
                 int iIndex = xGetNextIndex(zoCurItem.m_iIndex);
                 if(iIndex==-1)
                     return null;
-                cQueueItem oItm = (cQueueItem)m_oBuff[iIndex];
-                return oItm;
+                return (cQueueItem)m_oBuff[iIndex];
             }
         }
         public cQueueItem oPrevRawItem(cQueueItem zoCurItem)
@@ -382,8 +376,7 @@ namespace Sys
                 int iIndex = xGetPrevIndex(zoCurItem.m_iIndex);
                 if(iIndex==-1)
                     return null;
-                cQueueItem oItm = (cQueueItem)m_oBuff[iIndex];
-                return oItm;
+                return (cQueueItem)m_oBuff[iIndex];
             }
         }
     }

@@ -48,8 +48,7 @@ public class g
 	}
 	static public bool bHasInterface(Type zoTypeFrom, Type zoTypeTo)
 	{
-		bool b = zoTypeTo.IsAssignableFrom(zoTypeFrom);
-		return b;
+		return zoTypeTo.IsAssignableFrom(zoTypeFrom);
 
 	}
 
@@ -57,13 +56,11 @@ public class g
     {
         if (zoFrom == null) return false;
         Type oTypeFrom = zoFrom.GetType();
-        bool b = zoTypeTo.IsAssignableFrom(oTypeFrom);
-        return b;
+        return zoTypeTo.IsAssignableFrom(oTypeFrom);
     }
     static public bool CanConvert(Type zoTypeFrom, Type zoTypeTo)
     {
-        bool b = zoTypeTo.IsAssignableFrom(zoTypeFrom);
-        return b;
+        return zoTypeTo.IsAssignableFrom(zoTypeFrom);
     }
     static System.Boolean xFunFilter(System.Type zoType, object zoTypeTo)
     {
@@ -314,45 +311,38 @@ public class g
 	/// </summary>
 	static public cError AddError(string zsTitle, Exception oE)
 	{
-		cError oErr = new cError(zsTitle + oE.Message, oE.Source);
-		return oErr;
+		return new cError(zsTitle + oE.Message, oE.Source);
 	}
 
 
 	static public cError AddError(string sErrDesc)
 	{
-		cError oErr = new cError(sErrDesc);
-		return oErr;
+		return new cError(sErrDesc);
 	}
 
 	static public cError AddError(Exception oE)
 	{
-		cError oErr = new cError(oE);
-		return oErr;
+		return new cError(oE);
 	}
     static public cError AddErrorF(string format, Exception e,params object[] args)
     {
         // The exception message is appended to the format before formatting, so braces in that
         // message are read as format items.
-        cError oErr = new cError(string.Format(format + e.Message,args) , e.Source);
-        return oErr;
+        return new cError(string.Format(format + e.Message,args) , e.Source);
     }
     static public cError AddErrorF(string format, params object[] args)
     {
-        cError oErr = new cError(string.Format(format,args));
-        return oErr;
+        return new cError(string.Format(format,args));
     }
    
 	static public cError Error(string sErrDesc)
 	{
-		cError oErr = new cError(sErrDesc);
-		return oErr;
+		return new cError(sErrDesc);
 	}
 
 	static public cError Error(Exception oE)
 	{
-		cError oErr = new cError(oE);
-		return oErr;
+		return new cError(oE);
 	}
 
 	/// <summary>
@@ -360,13 +350,11 @@ public class g
 	/// </summary>
 	static public cError Warning(string sErrDesc)
 	{
-		cError oErr = new cError(sErrDesc);
-		return oErr;
+		return new cError(sErrDesc);
 	}
 	static public cError Warning(string sErrDesc, string sSource)
 	{
-		cError oErr = new cError(sErrDesc, sSource);
-		return oErr;
+		return new cError(sErrDesc, sSource);
 	}
 	static public void InternalError(string sErrDesc)
 	{

@@ -132,10 +132,7 @@ namespace Sys.Base
             {
               
                 if (m_oParent == null) return -1;
-                int wiRetVal = m_oParent.m_oChildren.IndexOf(this);
-
-
-                return wiRetVal;
+                return m_oParent.m_oChildren.IndexOf(this);
             }
             // The child is removed before being reinserted, so value is a position in the list
             // without this child. In a list of 3, moving the first child to index 2 makes it last.
@@ -221,8 +218,7 @@ namespace Sys.Base
             int wCurentIndexInParent = this.iIndex;
             if (wCurentIndexInParent < 0) return null;
             if (wCurentIndexInParent == wPar.iChildCount - 1) return null;
-            AChild oSibl = (AChild)wPar.m_oChildren[wCurentIndexInParent + 1];
-            return oSibl;
+            return (AChild)wPar.m_oChildren[wCurentIndexInParent + 1];
 
         }
         public AChild oPrevSibling()
@@ -231,9 +227,7 @@ namespace Sys.Base
             int wCurentIndexInParent = this.iIndex;
             if (wCurentIndexInParent < 0) return null;
             if (wCurentIndexInParent == 0) return null;
-            AChild oSibl = (AChild)wPar.m_oChildren[wCurentIndexInParent - 1];
-
-            return oSibl;
+            return (AChild)wPar.m_oChildren[wCurentIndexInParent - 1];
         }
 
 

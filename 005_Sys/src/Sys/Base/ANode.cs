@@ -106,9 +106,7 @@ namespace Sys.Base
 
         public override bool CheckAll(EErrRule zeErrRule)
         {
-            bool bR = base.CheckAll(zeErrRule);
-
-            return bR;
+            return base.CheckAll(zeErrRule);
         }
 
         /// <summary>

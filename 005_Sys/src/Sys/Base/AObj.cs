@@ -266,8 +266,6 @@ namespace Sys.Base
         protected internal AObj()
         {
             xxMemoryLeakTracerAddObj();
-            WeakReference oLink = new WeakReference(this);
-
             // Objects built without a key get the next positive key, so they count as persisted in
             // the database. The iPK setter also registers the object in the global cache.
             iPK = s_iLast_POSITIVE_PK++;
@@ -301,8 +299,6 @@ namespace Sys.Base
                 s_iLast_POSITIVE_PK = ziPK + 1;
             if (s_iLast_NEGATIVE_PK >= ziPK)
                 s_iLast_NEGATIVE_PK = ziPK - 1;
-
-            WeakReference oLink = new WeakReference(this);
 
             iPK = ziPK;
 
@@ -544,8 +540,7 @@ namespace Sys.Base
         public virtual cType GetTypeX()
         {
             Type wType = GetType();
-            cType wTypeX = cType.FindOrCreateNew(wType);
-            return wTypeX;
+            return cType.FindOrCreateNew(wType);
         }
 
         public virtual bool CheckAll(EErrRule eErrRule)

@@ -324,7 +324,7 @@ namespace Sys.Base
           // Array text starts with its own separator character, e.g. ";1;2" splits into "", "1",
           // "2", giving a 2-element array; the empty first piece is skipped by starting at index
           // 1.
-          string s = (string)value;
+          string s = value;
           // Empty or "<null>" text resets the container to the array type with no value.
           if (s == "" || s == null) { this.m_oValue = this.oValueType; return; }
           if (s == "<null>" || s == null) { this.m_oValue = this.oValueType; return; }
@@ -394,7 +394,7 @@ namespace Sys.Base
           // is the one-letter unit prefix used.
           if (this.oValueType == typeof(System.TimeSpan))
           {
-            string sTxt = (string)value;
+            string sTxt = value;
             try
             {
               System.TimeSpan q = TimeSpan.Parse(sTxt);

@@ -189,7 +189,7 @@ namespace Sys.GUI {
                     return zoTrvNode;
             }
             if (zoTrvNode.Tag is AObj) {
-                if (zoTrvNode.Tag == (object)zoNodeSmpl)
+                if (zoTrvNode.Tag == zoNodeSmpl)
                     return zoTrvNode;	//-- Only for smart node
             }
 
@@ -233,8 +233,7 @@ namespace Sys.GUI {
             if (loNode.Tag == null)
                 return null;
             if (loNode.Tag != null) {
-                AObj loRestoObj = cTreeView.GetNodeByTreeNode(loNode);
-                return loRestoObj;
+                return cTreeView.GetNodeByTreeNode(loNode);
             } else
                 return null;
 

@@ -493,9 +493,7 @@ namespace Sys.SQL
                 }
 
                 oCmd = new SqlCommand(zsSQLStmt, m_oConn);
-                int iRowsAffected = oCmd.ExecuteNonQuery();
-
-                return iRowsAffected;
+                return oCmd.ExecuteNonQuery();
             }
             catch (System.Exception e)
             {
@@ -546,9 +544,7 @@ namespace Sys.SQL
                 }
 
                 oCmd = new System.Data.OleDb.OleDbCommand(zsSQLStmt, m_oConn_OleDb);
-                int iRowsAffected = oCmd.ExecuteNonQuery();
-
-                return iRowsAffected;
+                return oCmd.ExecuteNonQuery();
             }
             catch (System.Exception e)
             {
@@ -695,8 +691,7 @@ namespace Sys.SQL
 
 		public SqlDataReader ExeSqlDbReader(string zsSQLStmt)
 		{
-			SqlDataReader oDataReader = xExeSqlDbReader(zsSQLStmt);
-			return oDataReader;
+			return xExeSqlDbReader(zsSQLStmt);
 		}
 
 
@@ -715,9 +710,7 @@ namespace Sys.SQL
 				// SequentialAccess means columns must be read in ordinal order, and large values
 				// are streamed. The reader is opened on the shared m_oConn and does not own it, so
 				// the connection stays open after the reader is closed.
-				SqlDataReader oDataReader = myCommand.ExecuteReader(CommandBehavior.SequentialAccess);
-			
-				return oDataReader;
+				return myCommand.ExecuteReader(CommandBehavior.SequentialAccess);
 			}
 			catch (System.Exception e)
 			{

@@ -383,8 +383,7 @@ namespace Sys.Xml
             try
             {
 
-                XmlNodeList oXmlNodeList = oXmlNode.SelectNodes(sPath);
-                return oXmlNodeList;
+                return oXmlNode.SelectNodes(sPath);
             }
             catch (Exception oException)
             {
