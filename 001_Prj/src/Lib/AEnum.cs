@@ -69,8 +69,7 @@ namespace Lib
             foreach (cNominalSize oBox in oRoot)
                 if (Math.Abs(oBox.rValue - zsSize) < 0.00001)
                     return oBox;
-            cNominalSize oNew = new cNominalSize(zsSize);
-            return oNew;
+            return new cNominalSize(zsSize);
         }
         /// <summary>
         /// The root is assigned before FindOrCreateNew runs. That call reads oRoot, and it would
@@ -296,13 +295,11 @@ namespace Lib
         /// </summary>
         public cNominalSize oNextSize()
         {
-            cNominalSize oSize = (cNominalSize)this.oNextSibling();
-            return oSize;
+            return (cNominalSize)this.oNextSibling();
         }
         public cNominalSize oPrevSize()
         {
-            cNominalSize oSize = (cNominalSize)this.oPrevSibling();
-            return oSize;
+            return (cNominalSize)this.oPrevSibling();
         }
 
     }
@@ -351,8 +348,7 @@ namespace Lib
             foreach (cNominalAngle oBox in oRoot)
                 if (Math.Abs(oBox.rAngle - zrAngle) < 0.00001)
                     return oBox;
-            cNominalAngle oNew = new cNominalAngle(zrAngle);
-            return oNew;
+            return new cNominalAngle(zrAngle);
         }
         public static void InitAll()
         {
@@ -568,8 +564,7 @@ namespace Lib
         /// </summary>
         public override bool CheckAll(Sys.Enums.EErrRule zeErrRule)
         {
-            bool oRet = base.CheckAll(zeErrRule);
-            return oRet;
+            return base.CheckAll(zeErrRule);
         }
     }
     #region cStateUSA
@@ -619,8 +614,7 @@ namespace Lib
             foreach (cStateUSA oBox in oRoot)
                 if (oBox.sName == zsName)
                     return oBox;
-            cStateUSA oNew = new cStateUSA(zsName);
-            return oNew;
+            return new cStateUSA(zsName);
         }
 
         /// <summary>
@@ -832,8 +826,7 @@ namespace Lib
             foreach(cMaterial oBox in oRoot)
                 if (oBox.sName == zsName)
                     return oBox;
-            cMaterial oNew = new cMaterial(zsName);
-            return oNew;
+            return new cMaterial(zsName);
         }
         /// <summary>
         /// Unlike FindOrCreateNew, a miss returns the oNull material instead of null or a new

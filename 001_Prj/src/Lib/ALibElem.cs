@@ -200,8 +200,7 @@ namespace Lib
         }
         protected bool xxCheckAngle(EColorExceptioRule zeRule, double rVal)
         {
-            bool oRet = xxCheckAngle("Angle", zeRule, rVal);
-            return oRet;
+            return xxCheckAngle("Angle", zeRule, rVal);
         }
         /// <summary>
         /// Diameter must be greater than 0 and at most 100. The error text uses four significant
@@ -226,8 +225,7 @@ namespace Lib
 
         protected bool xxCheckDiameter(EColorExceptioRule zeRule, double rVal)
         {
-            bool oRet = xxCheckDiameter("Diameter", zeRule, rVal);
-            return oRet;
+            return xxCheckDiameter("Diameter", zeRule, rVal);
         }
 
         /// <summary>
@@ -253,8 +251,7 @@ namespace Lib
         }
         protected bool xxCheckWallThickness(EColorExceptioRule zeRule, double rInner, double rOuter)
         {
-            bool oRet = xxCheckWallThickness("Wall Thickness", zeRule, rInner,rOuter);
-            return oRet;
+            return xxCheckWallThickness("Wall Thickness", zeRule, rInner,rOuter);
         }
         /// <summary>
         /// K must be within 0 to 100 inclusive.
@@ -367,9 +364,7 @@ namespace Lib
         /// </summary>
         public Sys.Base.AChild CreateChild(string zsMenuName)
         {
-            Sys.Base.AChild oAChild = null;
-            oAChild = new Lib.cElbow(S_NEW_ITEM_NAME);
-            return oAChild;
+            return new Lib.cElbow(S_NEW_ITEM_NAME);
         }
 
     }
@@ -392,9 +387,7 @@ namespace Lib
         /// </summary>
         public Sys.Base.AChild CreateChild(string zsMenuName)
         {
-            Sys.Base.AChild oAChild = null;
-            oAChild = new cJunction(S_NEW_ITEM_NAME);
-            return oAChild;
+            return new cJunction(S_NEW_ITEM_NAME);
         }
 
     }

@@ -29,9 +29,7 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
-			hoChild = new cWaterDensity();
-			return hoChild;
+			return new cWaterDensity();
 		}
 		#endregion
 	}
@@ -69,8 +67,7 @@ namespace Lib
 			{
 				if (Math.Abs(o.rTemperature - zrTemperature) < 0.01 ) return o ;
 			}
-			cWaterDensity  oReturn = new cWaterDensity(zrTemperature);
-			return oReturn ;
+			return new cWaterDensity(zrTemperature);
 		}
 
 		public cWaterDensity () : base (oRoot)  
@@ -134,8 +131,7 @@ namespace Lib
 		#region  CheckAll
 		public override bool CheckAll (EErrRule zeErrRule)
 		{ 
-			bool bReturn = base.CheckAll (zeErrRule) ;
-			return bReturn;
+			return base.CheckAll (zeErrRule) ;
 		}
 		#endregion		
 	}

@@ -29,9 +29,7 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
-			hoChild = new cWaterViscosity();
-			return hoChild;
+			return new cWaterViscosity();
 		}
 		#endregion
 	}
@@ -69,8 +67,7 @@ namespace Lib
 			{
 				if (Math.Abs(o.rTemperature - zrTemperature) < 0.01 ) return o ;
 			}
-			cWaterViscosity  oReturn = new cWaterViscosity(zrTemperature);
-			return oReturn ;
+			return new cWaterViscosity(zrTemperature);
 		}
 
 		public cWaterViscosity () : base (oRoot)  
@@ -135,8 +132,7 @@ namespace Lib
 		#region  CheckAll
 		public override bool CheckAll (EErrRule zeErrRule)
 		{ 
-			bool bReturn = base.CheckAll (zeErrRule) ;
-			return bReturn;
+			return base.CheckAll (zeErrRule) ;
 		}
 		#endregion		
 	}

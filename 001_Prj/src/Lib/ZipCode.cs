@@ -181,11 +181,9 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
 			// The new child takes the fixed name through sZipCode, which leaves the table to the
 			// first one holding it, so a second one can be made before the first is renamed.
-			hoChild = new cZipCode() { sZipCode = S_NEW_ITEM_NAME };
-			return hoChild;
+			return new cZipCode() { sZipCode = S_NEW_ITEM_NAME };
 		}
 		#endregion
 	}
@@ -227,8 +225,7 @@ namespace Lib
 			}
 			else
 			{
-				cZipCode hoZipCode = new cZipCode(zsZicCode);
-				return hoZipCode;
+				return new cZipCode(zsZicCode);
 			}
 		}
 		

@@ -138,8 +138,7 @@ namespace Lib
 		#region  CheckAll
 		public override bool CheckAll (EErrRule zeErrRule)
 		{ 
-			bool bReturn = base.CheckAll (zeErrRule) ;
-			return bReturn;
+			return base.CheckAll (zeErrRule) ;
 		}
 		#endregion
 	

@@ -304,8 +304,7 @@ namespace Lib
 		public double rInnerDiamLeg_DB 
 		{
 			get { 
-				double oValue = gMathEngine.FeetToInches(m_rDiam_Leg_Inner.rValue);
-				return oValue;
+				return gMathEngine.FeetToInches(m_rDiam_Leg_Inner.rValue);
 			}
 			set { 
 				double oValue1= value;
@@ -347,8 +346,7 @@ namespace Lib
 		public double rInnerDiamBranch_DB 
 		{
 			get { 
-				double oValue=gMathEngine.FeetToInches(m_rDiam_Branch_Inner.rValue);
-				return oValue;
+				return gMathEngine.FeetToInches(m_rDiam_Branch_Inner.rValue);
 			}
 			set { 
 				double oValue1= value;

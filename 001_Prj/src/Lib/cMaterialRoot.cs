@@ -30,10 +30,8 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
 			// Every new material gets the same default name until renamed.
-			hoChild = new cMaterial(S_NEW_ITEM_NAME);
-			return hoChild;
+			return new cMaterial(S_NEW_ITEM_NAME);
 		}
 		#endregion
 	}

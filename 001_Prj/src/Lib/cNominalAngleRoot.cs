@@ -30,11 +30,9 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
 			// Every new angle gets the same default name, so several children can share it until
 			// renamed.
-			hoChild = new cNominalAngle(S_NEW_ITEM_NAME);
-			return hoChild;
+			return new cNominalAngle(S_NEW_ITEM_NAME);
 		}
 		#endregion
 	}

@@ -30,11 +30,9 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
 			// A new size always starts with -1 as its only constructor argument, whatever menu
 			// name is passed.
-			hoChild = new cNominalSize(-1);
-			return hoChild;
+			return new cNominalSize(-1);
 		}
 		#endregion
 	}

@@ -29,9 +29,7 @@ namespace Lib {
     /// The menu name is ignored, because this root only creates pipes.
     /// </summary>
     public AChild CreateChild(string zsMenuName) {
-      AChild oLibObj = null;
-      oLibObj = new cPipe(S_NEW_ITEM_NAME);
-      return oLibObj;
+      return new cPipe(S_NEW_ITEM_NAME);
     }
     #endregion
   }//cPipeRoot
@@ -57,9 +55,7 @@ namespace Lib {
     /// The menu name is ignored, because this root only creates roof drains.
     /// </summary>
     public AChild CreateChild(string zsMenuName) {
-      AChild oLibObj = null;
-      oLibObj = new cRoofDrain(S_NEW_ITEM_NAME);
-      return oLibObj;
+      return new cRoofDrain(S_NEW_ITEM_NAME);
     }
     #endregion
   }//cRoofDrainRoot
@@ -85,9 +81,7 @@ namespace Lib {
     /// The menu name is ignored, because this root only creates reducers.
     /// </summary>
     public AChild CreateChild(string zsMenuName) {
-      AChild oLibObj = null;
-      oLibObj = new cReducer(S_NEW_ITEM_NAME);
-      return oLibObj;
+      return new cReducer(S_NEW_ITEM_NAME);
     }
     #endregion
   }//cReducerRoot
@@ -122,8 +116,7 @@ namespace Lib {
         if(oEl.sName == zsName) return oEl;
       }//foreach
       //Not Found create new
-      cRoofDrain oEl2 = new cRoofDrain(zsName);
-      return oEl2;
+      return new cRoofDrain(zsName);
     }
     //--------------------------------------------------------------------------------------------
     public static cRoofDrain FindOrCreateNewByDisplName(string zsDisplayName) {
@@ -132,8 +125,7 @@ namespace Lib {
         if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
-      cRoofDrain oEl2 = new cRoofDrain(zsDisplayName);
-      return oEl2;
+      return new cRoofDrain(zsDisplayName);
     }
     //--------------------------------------------------------------------------------------------
     public static void InitAll() {
@@ -175,8 +167,7 @@ namespace Lib {
       get {
         // Diameter is stored in feet and shown in inches, so 0.5 ft gives "6" in front of the
         // name. G4 keeps at most four significant digits.
-        string sName = (rDiameter * 12.0).ToString("G4") + base.sName;
-        return sName;
+        return (rDiameter * 12.0).ToString("G4") + base.sName;
       }
     }
     //---------------------------------------------------------------------------------------------
@@ -187,8 +178,7 @@ namespace Lib {
       get {
         // The database column holds inches while the field holds feet. For example, 0.5 ft is
         // stored as 6.
-        double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
-        return rBack;
+        return gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
       }
       set {
         double rDiamInch = value;
@@ -350,8 +340,7 @@ namespace Lib {
         if(oEl.sName == zsName) return oEl;
       }//foreach
       //Not Found create new
-      cPipe oEl2 = new cPipe(zsName);
-      return oEl2;
+      return new cPipe(zsName);
     }
     //--------------------------------------------------------------------------------------------
     public static cPipe FindOrCreateNewByDisplName(string zsDisplayName) {
@@ -360,8 +349,7 @@ namespace Lib {
         if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
-      cPipe oEl2 = new cPipe(zsDisplayName);
-      return oEl2;
+      return new cPipe(zsDisplayName);
     }
     //--------------------------------------------------------------------------------------------
     public static void InitAll() {
@@ -406,8 +394,7 @@ namespace Lib {
     public override string sDisplayName {
       get {
         // With 0.5 ft the display name is "(6)  " followed by the name.
-        string sName = "(" + (rDiameter * 12.0).ToString("G4") + ")  " + base.sName;
-        return sName;
+        return "(" + (rDiameter * 12.0).ToString("G4") + ")  " + base.sName;
       }
     }
 
@@ -469,8 +456,7 @@ namespace Lib {
     [A.DBAttribute("Diameter_Inner")]
     public double rInnerDiam_DB {
       get {
-        double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
-        return rBack;
+        return gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
       }
       set {
         double rDiamInch = value;
@@ -543,8 +529,7 @@ namespace Lib {
           double rRe = MathEngine.gEngine.Calculate_Re(rSpeed, rPipeDiameter, rVis);
           double rFactor = MathEngine.gEngine.Calculate_FrictionFactor(rRe, rPipeDiameter, rRoughness);
           // The result is f·L/D. For example, f = 0.02 with L = 100 ft and D = 0.5 ft gives 4.
-          double rFrictionFactor = rFactor * rLength / rPipeDiameter;
-          return rFrictionFactor;
+          return rFactor * rLength / rPipeDiameter;
         }
         // NaN signals that no friction value could be computed, for either a configuration or a
         // flow error.
@@ -560,13 +545,11 @@ namespace Lib {
     public cPipe oNextSize() {
       // The next size is simply the next sibling under the root. The cast assumes every sibling is
       // a cPipe.
-      cPipe oPipe = (cPipe)base.oNextSibling();
-      return oPipe;
+      return (cPipe)base.oNextSibling();
     }
     //----------------------------------------------------------------------------------------------
     public cPipe oPrevSize() {
-      cPipe oPipe = (cPipe)base.oPrevSibling();
-      return oPipe;
+      return (cPipe)base.oPrevSibling();
     }
 
     //---------------------------------------------------------------------------------------------
@@ -613,8 +596,7 @@ namespace Lib {
         if(oEl.sName == zsName) return oEl;
       }//foreach
       //Not Found create new
-      cElbow oEl2 = new cElbow(zsName);
-      return oEl2;
+      return new cElbow(zsName);
     }
     //--------------------------------------------------------------------------------------------
     public static cElbow FindOrCreateNewByDisplName(string zsDisplayName) {
@@ -623,8 +605,7 @@ namespace Lib {
         if(oEl.sDisplayName == zsDisplayName || oEl.sName == zsDisplayName) return oEl;
       }//foreach
       //Not Found create new
-      cElbow oEl2 = new cElbow(zsDisplayName);
-      return oEl2;
+      return new cElbow(zsDisplayName);
     }
     //--------------------------------------------------------------------------------------------
     public static void InitAll() {
@@ -666,8 +647,7 @@ namespace Lib {
       get {
         // Diameter in inches, then the angle, then the name. For example, a 6 in elbow at 45
         // degrees shows as "6 (45)  " followed by the name.
-        string sName = (rDiameter * 12.0).ToString("G4") + " (" + this.rAngle.ToString("G4") + ")  " + base.sName;
-        return sName;
+        return (rDiameter * 12.0).ToString("G4") + " (" + this.rAngle.ToString("G4") + ")  " + base.sName;
       }
     }
 
@@ -729,8 +709,7 @@ namespace Lib {
     [A.DBAttribute("Diameter_Inner")]
     public double rInnerDiamIn_DB {
       get {
-        double rBack = gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
-        return rBack;
+        return gMathEngine.FeetToInches(m_rDiam_Inner.rValue);
       }
       set {
         double rDiamInch = value;

@@ -65,8 +65,7 @@ namespace Lib
 
             // Didn't find the object - will create a new one.
 
-            cReducer oNew = new cReducer(zsDisplayName);
-            return oNew;
+            return new cReducer(zsDisplayName);
         }  
 
 
@@ -159,9 +158,7 @@ namespace Lib
             {
                 // Diameters are kept in feet and shown in inches; the outlet is shown first.
                 // Example: 0.5 ft out and 0.25 ft in give "6x3 name".
-                string sRes = (rDiam_Out * 12).ToString("G4") + "x" + (rDiam_In * 12).ToString("G4") + " " + sName;
-
-                return sRes;
+                return (rDiam_Out * 12).ToString("G4") + "x" + (rDiam_In * 12).ToString("G4") + " " + sName;
             }
         }
 
@@ -406,8 +403,7 @@ namespace Lib
         {
             get
             {
-                double rRes = gMathEngine.FeetToInches(m_rDiam_In_Inner.rValue);
-                return rRes; 
+                return gMathEngine.FeetToInches(m_rDiam_In_Inner.rValue);
             }
             set
             {
@@ -471,8 +467,7 @@ namespace Lib
         {
             get
             {
-                double rRes = gMathEngine.FeetToInches(m_rDiam_Out_Inner.rValue);
-                return rRes; 
+                return gMathEngine.FeetToInches(m_rDiam_Out_Inner.rValue);
             }
             set
             {

@@ -31,10 +31,8 @@ namespace Lib
 		}
 		public AChild CreateChild(string zsMenuName)
 		{
-			AChild hoChild = null ;
 			// Every new state gets the same default name until renamed.
-			hoChild = new cStateUSA(S_NEW_ITEM_NAME);
-			return hoChild;
+			return new cStateUSA(S_NEW_ITEM_NAME);
 		}
 		#endregion
 	}

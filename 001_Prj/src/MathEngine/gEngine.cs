@@ -12,9 +12,7 @@ namespace MathEngine
         {
             // Area of a circle from its diameter, pi*d*d/4; for d = 2 this gives about 3.1416, in
             // the square of the diameter's unit.
-            double zrSquare = 3.141592653589793 * zrDiameter * zrDiameter / 4;
-
-            return zrSquare;
+            return System.Math.PI * zrDiameter * zrDiameter / 4;
         }
         /// <summary>
         /// The temperature argument is ignored and the same density is returned for any zT.
@@ -40,9 +38,7 @@ namespace MathEngine
         /// </summary>
         public static double Calculate_Re(double rVelocity, double rDiam, double rViscosity)
         {
-            double zrRe_Limitted = rVelocity * rDiam / rViscosity;
-
-            return zrRe_Limitted;
+            return rVelocity * rDiam / rViscosity;
         }
         /// <summary>
         /// In ft-s units.
@@ -50,9 +46,7 @@ namespace MathEngine
         /// </summary>
         public static double Calculate_FrictionFactor(double zRe, double zDiametr, double zAbsRoughness)// zAbsRoughnes == roughness.e
         {
-            double zf = gEngineHelper.f(zRe, zDiametr, zAbsRoughness);
-
-            return zf;
+            return gEngineHelper.f(zRe, zDiametr, zAbsRoughness);
         }
     }
 }

@@ -295,8 +295,7 @@ namespace MathEngine
             double h = 1 - 2*Full;
             Theta = 2 * (Math.Atan(-h / Math.Sqrt(-h*h + 1)) + 2 * Math.Atan(1));
             //cross-sectional area or wetted area
-            double csa = 0.125 * Dia * Dia *(Theta- Math.Sin(Theta));
-            return csa;
+            return 0.125 * Dia * Dia *(Theta- Math.Sin(Theta));
         }
         
         /// <summary>
@@ -365,8 +364,7 @@ namespace MathEngine
         {
             // Colebrook residual, zero at the friction factor that balances the equation. x must
             // be above 0 or Sqrt gives NaN.
-            double retVal= 1 / Math.Sqrt(x) + 2 * Log10(E / (3.71 * ID) + 2.51 / (Re * Math.Sqrt(x)));
-            return retVal;
+            return 1 / Math.Sqrt(x) + 2 * Log10(E / (3.71 * ID) + 2.51 / (Re * Math.Sqrt(x)));
         }
 
         public static double Eloss(
@@ -383,8 +381,7 @@ namespace MathEngine
             // Velocity head V^2/2g. The result is head loss (K + f*L/ID) * V^2/2g, in the units of
             // V^2/g.
             double P = Math.Pow(V, 2) / (2 * 32.158);
-            double Pf = Ktot * P + f(Re, ID, E) * (L / ID) * P;
-            return Pf;
+            return Ktot * P + f(Re, ID, E) * (L / ID) * P;
         }
         
         public static double JLeg(
@@ -465,8 +462,7 @@ namespace MathEngine
         {
             // Dividing by B^4 refers K to the velocity in the other pipe. Example: B = 0.5, Th =
             // 30 gives 2.6*0.2588*0.5625 = 0.379 from Kinc1, then 0.379/0.0625 = 6.06.
-            double retVal = Kinc1(B, Th) / Math.Pow(B, 4);
-            return retVal;
+            return Kinc1(B, Th) / Math.Pow(B, 4);
         }
 
         public static double Kred1(double B, double Th)
@@ -481,8 +477,7 @@ namespace MathEngine
 
         public static double Kred2(double B, double Th)
         {
-            double retVal = Kred1(B, Th) / Math.Pow(B, 4);
-            return retVal;
+            return Kred1(B, Th) / Math.Pow(B, 4);
         }
         
         public static double Patm(double h)
@@ -491,8 +486,7 @@ namespace MathEngine
             double Tair = 59 - 0.00356 * h;
             // 518.7 R is 59 F, so h = 0 returns exactly 33.94. Example: h = 5000 gives Tair = 41.2
             // and about 33.94*0.9659^5.256, roughly 28.3.
-            double retVal=33.94 * Math.Pow((Tair + Fabs) / 518.7, 5.256);
-            return retVal;
+            return 33.94 * Math.Pow((Tair + Fabs) / 518.7, 5.256);
         }
         
         public static double Froude(double V, double L) //L=4A/P (hydraulic mean depth)
@@ -509,8 +503,7 @@ namespace MathEngine
             double Retval = 0.25 * Math.Sqrt(g) * (Math.Pow(ID / 2.0, 2.5) / Math.Pow(2 * KK - KK * KK, 0.25));
             // Power 0.5*3 is 1.5 applied to the segment-area term.
             double TB = Math.Pow(2 * Math.Acos(1 - KK) - 2 * (1 - KK) * Math.Sqrt(2 * KK - KK * KK), 0.5 * 3);
-            double TC = Retval * TB;
-            return TC;
+            return Retval * TB;
         }
 
     }

@@ -89,7 +89,7 @@ namespace Prj {
                 while (true) {
                     if (o == null) return null;
                     if (o is cProject) return (cProject)o;
-                    o = ((AChild)o).oParent;
+                    o = o.oParent;
                 }
             }
         }

@@ -125,7 +125,7 @@ namespace Prj
 				{
 					if (loPrnt is cDischarge )
 						return loPrnt as cDischarge ;
-					loPrnt = ((AChild)loPrnt).oParent ;
+					loPrnt = loPrnt.oParent ;
 				}
 				return null ;
 			}
@@ -790,8 +790,7 @@ namespace Prj
 				var v = this.rV_Out ;
 				// Velocity head v^2 / (2g) in feet, with g = 32.174 ft/s^2. Example: v 10 ft/s
 				// gives 100 / 64.348 ≈ 1.554 ft.
-				var lrRes = v*v/2/32.174 ;
-				return lrRes ;
+				return v*v/2/MathEngine.gConst.g ;
 			}
 		}
 		
@@ -801,8 +800,7 @@ namespace Prj
 			get 
 			{
 				var v = this.rV_In ;
-				var lrRes = v*v/2/32.174 ;
-				return lrRes ;
+				return v*v/2/MathEngine.gConst.g ;
 			}
 		}
 		
@@ -812,7 +810,7 @@ namespace Prj
 			get 
 			{ 
 				var v = this.rV_Out  ;
-				var lrVelHead = v*v/2/32.174 ;
+				var lrVelHead = v*v/2/MathEngine.gConst.g ;
 				xCheckDoubleReadOnly("Velocity Head Out",EColorExceptioRule.eRaise,lrVelHead);
 				return lrVelHead;
 			}
@@ -823,7 +821,7 @@ namespace Prj
 			get 
 			{ 
 				var v = this.rV_In  ;
-				var lrVelHead = v*v/2/32.174 ;
+				var lrVelHead = v*v/2/MathEngine.gConst.g ;
 				xCheckDoubleReadOnly("Velocity Head In",EColorExceptioRule.eRaise,lrVelHead);
 				return lrVelHead;
 			}
@@ -879,8 +877,7 @@ namespace Prj
 
 		protected bool xxCheckQ(EColorExceptioRule zeRule)
 		{
-			var lbRes = this.xxxCheckQ( "Flow Rate (cbs)",this.rQ, zeRule ) ;		
-			return lbRes ;
+			return this.xxxCheckQ( "Flow Rate (cbs)",this.rQ, zeRule ) ;
 		}
 		
 		#region AdditionalCheckSection
@@ -1583,7 +1580,7 @@ namespace Prj
 				var v = this.rV_Out;
 				// Loss = K * v^2 / (2g) with g = 32.174 ft/s^2, using outlet velocity. Example: K
 				// 0.5, v 8 ft/s gives 0.5 * 64 / 64.348 ≈ 0.497 ft.
-				m_rEnergyLost = m_rK *  v * v / 2 / 32.174 ;
+				m_rEnergyLost = m_rK *  v * v / 2 / MathEngine.gConst.g ;
 				
 
 			}

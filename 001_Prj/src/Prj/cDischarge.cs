@@ -206,7 +206,7 @@ namespace Prj
 				double rRes = rImbalance;
 				// The percentage is of the highest drain inlet. For example, 1.2 ft over a 20 ft
 				// height gives 6. A height of 0 shows "n/a".
-				string sMaxHeightPercent = m_rMaxHeight == 0 ? "n/a" : ((double) rRes * (double) 100/ (double) m_rMaxHeight).ToString("G3");
+				string sMaxHeightPercent = m_rMaxHeight == 0 ? "n/a" : (rRes * 100 / m_rMaxHeight).ToString("G3");
 				string txtValue = 
 					"Imbalance: " + rRes.ToString("G4") + 
 					",    Max height: " + m_rMaxHeight.ToString("G3") +

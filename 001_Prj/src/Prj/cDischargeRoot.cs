@@ -82,12 +82,8 @@ using Sys.Base;
 
         public Sys.Base.AChild CreateChild(string zsName)
         {
-            AChild oChild = null;
-
             // zsName is not passed on; the new cDischarge gets only this root as its parent.
-            oChild = new cDischarge(this);
-
-            return oChild;
+            return new cDischarge(this);
         }
 
         #endregion

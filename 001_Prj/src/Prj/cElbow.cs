@@ -41,8 +41,7 @@ namespace Prj
 			{
 				string sDiameter = (cProject.oRoot.bIsDisplayDiameterPrfx ? "(" + (rDiam_In*12).ToString("G4") + ") " : "");
 				string sElevation = (cProject.oRoot.bIsDisplayHeightPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
-				string sDispl = sDiameter + sElevation + base.sName;
-				return sDispl;
+				return sDiameter + sElevation + base.sName;
 			}																																																															 
 		}
 		#endregion

@@ -134,8 +134,7 @@ namespace Prj
 		{
 			get
 			{
-				double rV = gMathEngine.CalculateVelocity ( rQleg_In , oLibJunction.rDiam_Leg_Inner );
-				return rV;   
+				return gMathEngine.CalculateVelocity ( rQleg_In , oLibJunction.rDiam_Leg_Inner );
 
 			}
 		}
@@ -266,9 +265,7 @@ namespace Prj
                 double rV = rVbranch_In;
                 // v²/(2g) with g = 32.174 ft/s², so 2g = 64.348. Example: 8 ft/s gives 64/64.348 ≈
                 // 0.995 ft.
-                double rVelocityHead = rV * rV / 64.348;
-
-                return rVelocityHead;
+                return rV * rV / 64.348;
             }
         }
 
@@ -276,8 +273,7 @@ namespace Prj
         {
             get
             {
-                double rK = oLibJunction.Calculate_FrictionFactor_K_ForLeg(this);
-                return rK;
+                return oLibJunction.Calculate_FrictionFactor_K_ForLeg(this);
             }
 
         }
@@ -285,8 +281,7 @@ namespace Prj
         {
             get
             {
-                double rK = oLibJunction.Calculate_FrictionFactor_K_ForBranch(this);
-                return rK;
+                return oLibJunction.Calculate_FrictionFactor_K_ForBranch(this);
             }
         }
 

@@ -371,8 +371,7 @@ namespace Prj
 					Sys.g.RaiseError(" ** Internal Error woProject == null");
 					return Double.NaN;
 				}
-				double rRe = MathEngine.gEngine.Calculate_Re(rV_In, oLibPipe.rDiameter, oProject.rViscosity);
-				return rRe;
+				return MathEngine.gEngine.Calculate_Re(rV_In, oLibPipe.rDiameter, oProject.rViscosity);
 			}
 		}
 		#endregion
@@ -507,8 +506,7 @@ namespace Prj
 
 		public override bool CheckAll(EErrRule zeErrRule)
 		{
-			bool bRes =  base.CheckAll(zeErrRule);
-			return bRes;
+			return base.CheckAll(zeErrRule);
 		}
 	}
 }

@@ -45,8 +45,7 @@ namespace Prj
 				// The size is shown as out x in, in inches.
 				string sElevation = (cProject.oRoot.bIsDisplayHeightPrfx ? "(H=" + rHeight_In.ToString("G4") + ") " : "");
 				string sDiameter = (cProject.oRoot.bIsDisplayDiameterPrfx ? (rDiam_Out * 12).ToString("G4") + "x" + (rDiam_In * 12).ToString("G4") + " " : "");
-				string sDispl = sDiameter + sElevation + base.sName;
-				return sDispl;
+				return sDiameter + sElevation + base.sName;
 			}																																																															 
 		}
 		#endregion

@@ -133,8 +133,7 @@ namespace Prj
                  // values are also refreshed.
                  double rTotalEnergyLost = this.rTotalEnergyLost;
 				double rHeightOfWaterAtDischarge = ( rHeight_In - zoDis.rHeight_In - zoDis.rPressure_Out );
-				double rResidualHead = rHeightOfWaterAtDischarge - rTotalEnergyLost;
-				return rResidualHead;
+				return rHeightOfWaterAtDischarge - rTotalEnergyLost;
 			}
 		}
         
@@ -145,8 +144,7 @@ namespace Prj
             {
                 // Library diameters are in feet; 0.5 ft * 12 = 6 inches. This getter has no range
                 // check, so CheckAll can report a bad diameter instead of throwing.
-                double rDiam = oLibRoofDrain == null? 0 :  oLibRoofDrain.rDiameter * 12;  // LibPiece is in Feat * 12 = Inches
-                return rDiam;
+                return oLibRoofDrain == null? 0 :  oLibRoofDrain.rDiameter * 12; // LibPiece is in Feat * 12 = Inches
             }
         }
         [XmlAttribute("Diam")]

@@ -114,9 +114,7 @@ namespace Prj
         public AChild CreateChild( string zsName )
         {
             // The name argument is not used; each new project names itself in its own constructor.
-            AChild lRet = new cProject();
-
-            return lRet;
+            return new cProject();
         }
 
         #endregion
@@ -726,19 +724,15 @@ namespace Prj
         {
             get
             {
-                double lrviscosity = double.NaN;
-
                 // An engine failure shows as NaN instead of an exception, so read-only views still
                 // draw.
                 try
                 {
-                    lrviscosity = MathEngine.gEngine.getWaterViscosity(rTemperature);
-                    return lrviscosity;
+                    return MathEngine.gEngine.getWaterViscosity(rTemperature);
 
                 }
                 catch
                 {
-                    lrviscosity = double.NaN;
                 }
 
                 return double.NaN;
@@ -767,16 +761,13 @@ namespace Prj
         {
             get
             {
-                double lrDensity = double.NaN;
                 try
                 {
-                    lrDensity = MathEngine.gEngine.getWaterDensity(rTemperature);
-                    return lrDensity;
+                    return MathEngine.gEngine.getWaterDensity(rTemperature);
 
                 }
                 catch
                 {
-                    lrDensity = double.NaN;
                 }
 
                 return double.NaN;
@@ -986,9 +977,7 @@ namespace Prj
         bool xxCheckDensity( EColorExceptioRule zeRule )
         {
             {
-                bool lbOk = xCheckDoubleReadOnly("Density", zeRule, rDensity);
-
-                return lbOk;
+                return xCheckDoubleReadOnly("Density", zeRule, rDensity);
 
             }
         }
@@ -996,9 +985,7 @@ namespace Prj
         bool xxCheckViscosity( EColorExceptioRule zeRule )
         {
             {
-                bool lbOk = xCheckDoubleReadOnly("Viscosity", zeRule, rViscosity);
-
-                return lbOk;
+                return xCheckDoubleReadOnly("Viscosity", zeRule, rViscosity);
 
             }
         }
@@ -1190,9 +1177,9 @@ namespace Prj
 
             foreach ( cRoofDrain loElem in arrAllDrains )
             {
-                // Drain flow is intensity times area divided by 3600; for example, 0.5 × 7200
+                // Drain flow is intensity times area divided by the seconds in an hour; for example, 0.5 × 7200
                 // gives 1.
-                loElem.rQ = (m_rRainIntensity*loElem.rArea)/3600;
+                loElem.rQ = (m_rRainIntensity*loElem.rArea)/g.gConst.iCOUNT_SEC_IN_HOUR;
             }
 
             ArrayList loArr = arrAllJunctions ;

@@ -126,8 +126,7 @@ namespace Sys.U
                 return false;
 
             }
-            bool  bzOK = zMaterial.CheckAll (  zeErrRule );
-            return bzOK;
+            return zMaterial.CheckAll (  zeErrRule );
         }
         public  static bool CheckLibElem ( EErrRule zeErrRule , ABasicPiping zoPrjEl , ALibElem zoLibEl )
         {
