@@ -26,7 +26,7 @@ namespace Tests
             int iPort = ((IPEndPoint)l.LocalEndpoint).Port; l.Stop();
             m_oProcess = Process.Start(new ProcessStartInfo("dotnet",
                 string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", Path.Combine(s_sRoot, "stubs/SqlServer/bin/Debug/net10.0/SqlServer.dll"), iPort, sFile,
-                    Path.Combine(s_sRoot, "001_Prj/src/Lib/Library.sql"))) { UseShellExecute = false, RedirectStandardOutput = true });
+                    Path.Combine(s_sRoot, "src/Lib/Library.sql"))) { UseShellExecute = false, RedirectStandardOutput = true });
             m_oProcess.StandardOutput.ReadLine();
             sConnStr = "Data Source=127.0.0.1," + iPort + ";Initial Catalog=Library;User ID=sa;Password=x;Pooling=false";
         }

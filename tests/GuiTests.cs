@@ -193,7 +193,7 @@ namespace Tests
             from.Text = f;
             fExportNow();
             Check(from.Enabled && ((Button)typeof(frmExportToExcel).GetField("cmdExportNow", NP).GetValue(x)).Enabled, "inputs back after a failed start");
-            from.Text = System.IO.Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls");
+            from.Text = System.IO.Path.Combine(StandIn.s_sRoot, "src/Report/ReportTemplate.xls");
             ((TextBox)typeof(frmExportToExcel).GetField("txtExcelTo", NP).GetValue(x)).Text = f + ".xls";
             fExportNow();
             Check(p.PathExcelFrom == from.Text && p.PathExcelTo == f + ".xls", "paths stored");

@@ -201,7 +201,7 @@ namespace Tests
             ArrayList all = p.BuildArrOfAllElements();
             ((Prj.cRoofDrain)all[6]).sName = "East"; ((Prj.cRoofDrain)all[8]).sName = "West";
             p.CalculateAll();
-            var book = Book(Path.Combine(StandIn.s_sRoot, "001_Prj/src/Report/ReportTemplate.xls"));
+            var book = Book(Path.Combine(StandIn.s_sRoot, "src/Report/ReportTemplate.xls"));
             KeepMarks(book.GetSheet("Discharge Template"), 1);
             KeepMarks(book.GetSheet("Drain Template"), 2);
             string sFrom = Path.GetTempFileName(), sTo = sFrom + ".xls";
