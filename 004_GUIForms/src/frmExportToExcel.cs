@@ -235,8 +235,7 @@ namespace GUI.Forms
             set { m_curProject.PathExcelTo = value; }
         }
         /// <summary>
-        /// This overload has an empty body. Load calls it, so the enabled state set in the designer
-        /// is kept on open.
+        /// This overload has an empty body; Load calls the overload that takes the build state.
         /// </summary>
         private void xxPopulateEnableStatus()
         {

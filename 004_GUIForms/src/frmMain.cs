@@ -1711,7 +1711,7 @@ namespace GUI.Forms
 		{
 			get
 			{
-				if (m_oBaseObj == null) return null as Prj.ABasicPiping;
+				if (m_oBaseObj == null) return null;
 				if (!(m_oBaseObj is Prj.ABasicPiping)) return null;
 				return (Prj.ABasicPiping)m_oBaseObj;
 			}
@@ -1732,10 +1732,8 @@ namespace GUI.Forms
 				if (m_oBaseObj is Prj.cProject) return (Prj.cProject)m_oBaseObj;
 				Prj.ABasicPiping oBasicPiping;
 				oBasicPiping = this.oBasicPiping;
-				if (oBasicPiping == null) return null as Prj.cProject;
-				Prj.cProject oProject = oBasicPiping.oProject;
-				
-				return oProject;
+				if (oBasicPiping == null) return null;
+				return oBasicPiping.oProject;
 			}
 			// Setting a project only makes it the current object. The getter then returns it
 			// through the cProject branch.
@@ -1755,8 +1753,7 @@ namespace GUI.Forms
 			{
 				Prj.ABasicPiping oBasicPiping = this.oBasicPiping;
 				if (oBasicPiping == null) return null;
-				Prj.cDischarge oDischarge = oBasicPiping.oDischarge;
-				return oDischarge;
+				return oBasicPiping.oDischarge;
 			}
 		}
 #endregion
@@ -2076,9 +2073,8 @@ namespace GUI.Forms
 			oItem.ImageIndex = 1;
 
 
-			ListViewItem.ListViewSubItem SubItem;
-			SubItem = oItem.SubItems.Add(zoLogItem.tmEvent.ToString("MM/dd/yy hh:mm:ss.fff"));
-			SubItem = oItem.SubItems.Add(zoLogItem.sMsg);
+			oItem.SubItems.Add(zoLogItem.tmEvent.ToString("MM/dd/yy hh:mm:ss.fff"));
+			oItem.SubItems.Add(zoLogItem.sMsg);
 			oItem.Tag = zoLogItem;
 		}
 
@@ -2119,7 +2115,7 @@ namespace GUI.Forms
 				Prj.ABase oPrj;
 				oPrj = (Prj.ABase)m_oBaseObj;
 				labPropertyStatus.BackColor = oPrj.oStatusColor;
-				labPropertyStatus.Text = "*** " + oPrj.sName + " ***  " + ((Prj.ABase)oPrj).sStatusText;
+				labPropertyStatus.Text = "*** " + oPrj.sName + " ***  " + oPrj.sStatusText;
 			}
 
 		}
@@ -3965,7 +3961,7 @@ namespace GUI.Forms
 				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [StateAbr], State, CapitalCity from TableOfStates";
-				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);
+				System.Data.OleDb.OleDbDataReader oDataReader = oDb.ExecOleDbDataReader(connectString, sSql);
 
 				while (oDataReader.Read())
 				{
@@ -4033,7 +4029,7 @@ namespace GUI.Forms
 				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [ZIP_CODE], State, City, Latitude, Longitude  from TableOfZips";
-				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);
+				System.Data.OleDb.OleDbDataReader oDataReader = oDb.ExecOleDbDataReader(connectString, sSql);
 				int iCount = 0;
 				int iMod = 0;
 				while (oDataReader.Read())
@@ -4118,7 +4114,7 @@ namespace GUI.Forms
 				Sys.SQL.SqlDb oDb = new Sys.SQL.SqlDb(Sys.SQL.ESql.eOleDb, connectString);
 
 				string sSql = "select [Temp (R)], [Density (lb/cf)], [Viscosity (ft2/s)] from [Water]";
-				System.Data.OleDb.OleDbDataReader oDataReader = (System.Data.OleDb.OleDbDataReader) oDb.ExecOleDbDataReader(connectString, sSql);
+				System.Data.OleDb.OleDbDataReader oDataReader = oDb.ExecOleDbDataReader(connectString, sSql);
 
 				while (oDataReader.Read())
 				{
