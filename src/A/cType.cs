@@ -24,28 +24,21 @@ namespace A {
 
 
 		public static cType FindOrCreateNew(Type zoType) {
-			cType xInfoEx = null;
 			if (s_oRoot.htItemsByType.Contains(zoType)) {
-				xInfoEx = (cType)s_oRoot.htItemsByType[zoType];
-				return xInfoEx;
+				return (cType)s_oRoot.htItemsByType[zoType];
 			}
-			xInfoEx = new cType(zoType);
-			return xInfoEx;
+			return new cType(zoType);
 		}
 
 		public static cType FindType(Type zoType) {
-			cType xInfoEx = null;
 			if (s_oRoot.htItemsByType.Contains(zoType)) {
-				xInfoEx = (cType)s_oRoot.htItemsByType[zoType];
-				return xInfoEx;
+				return (cType)s_oRoot.htItemsByType[zoType];
 			}
 			return null;
 		}
 		public static cType GetType(Type zoType) {
-			cType xInfoEx = null;
 			if (s_oRoot.htItemsByType.Contains(zoType)) {
-				xInfoEx = (cType)s_oRoot.htItemsByType[zoType];
-				return xInfoEx;
+				return (cType)s_oRoot.htItemsByType[zoType];
 			}
 			g.RaiseError("Cannot Find Type Extension By Type : \"" + zoType.FullName + "\"");
 			return null;
