@@ -235,12 +235,6 @@ namespace GUI.Forms
             set { m_curProject.PathExcelTo = value; }
         }
         /// <summary>
-        /// This overload has an empty body; Load calls the overload that takes the build state.
-        /// </summary>
-        private void xxPopulateEnableStatus()
-        {
-        }
-        /// <summary>
         /// All path and export controls follow the build state. Cancel is never disabled, because
         /// it is the way to stop a running build.
         /// </summary>
